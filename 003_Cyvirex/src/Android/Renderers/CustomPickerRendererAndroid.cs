@@ -1,0 +1,87 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Util;
+using Android.Views;
+using Cyvirex.Renderers;
+using System;
+using System.ComponentModel;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Color = Xamarin.Forms.Color;
+
+namespace Cyvirex.Android.Renderers
+{
+    public class CustomPickerRendererAndroid : PickerRenderer
+    {
+        public static new void Init()
+        {
+        }
+
+        public CustomPickerRendererAndroid(Context context) : base(context)
+        {
+        }
+
+        public static float DpToPixels(Context context, float valueInDp)
+        {
+            DisplayMetrics metrics = context?.Resources?.DisplayMetrics;
+            return TypedValue.ApplyDimension(ComplexUnitType.Dip, valueInDp, metrics);
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement == null)
+            {
+                var element = ((CustomPicker)Element);
+                Control.Background = null;
+                var layoutParams = new MarginLayoutParams(Control.LayoutParameters);
+                layoutParams.SetMargins(0, 0, 0, 0);
+                LayoutParameters = layoutParams;
+                Control.LayoutParameters = layoutParams;
+                Control.SetPadding(10, 0, 0, 0);
+                SetPadding(0, 0, 0, 0);
+                var background = new GradientDrawable();
+                background.SetShape(ShapeType.Rectangle);
+
+                background.SetColor(((VisualElement)element).BackgroundColor.ToAndroid());
+                background.SetStroke((int)element.BorderWidth, element.BorderColor.ToAndroid());
+                background.SetCornerRadius(DpToPixels(base.Context, Convert.ToSingle(element.CornerRadius)));
+                Control.SetBackground(background);
+            }
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+
+            if (Control == null)
+                return;
+
+            if (e.PropertyName == RoundedEntry.IsBorderErrorVisibleProperty.PropertyName)
+            {
+                UpdateBorders();
+            }
+
+        }
+
+        private void UpdateBorders()
+        {
+            var gd = new GradientDrawable();
+
+            gd.SetShape(ShapeType.Rectangle);
+            gd.SetCornerRadius(10);
+            if (((CustomPicker)Element).IsBorderErrorVisible)
+            {
+                gd.SetStroke(3, ((CustomPicker)Element).BorderErrorColor.ToAndroid());
+            }
+            else
+            {
+                gd.SetStroke(3, global::Android.Graphics.Color.LightGray);
+                Control.SetBackground(gd);
+            }
+
+            Control.SetBackground(gd);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Cyvirex.Constants;
+using Cyvirex.Services.CrashServices;
+using Cyvirex.Services.DatabaseServices;
+
+
+namespace Cyvirex.Services.BaseDbServices
+{
+  public class Database0Service : DatabaseService
+  {
+    /// <summary>
+    /// Passes the crash service first, then the file name and a location-qualified resource name.
+    /// </summary>
+    public Database0Service(CrashService crashService)
+      : base(crashService, Database.Db0FileName, $"{Database.Db0Location}.{Database.Db0FileName}")
+    {
+    }
+  }
+}

@@ -1,0 +1,18 @@
+using Cyvirex.Constants;
+using Cyvirex.Services.CrashServices;
+using Cyvirex.Services.DatabaseServices;
+
+
+namespace Cyvirex.Services.BaseDbServices
+{
+  public class Database1Service : DatabaseService
+  {
+    /// <summary>
+    /// Passes the file name before the crash service, unlike the sibling services.
+    /// </summary>
+    public Database1Service(CrashService crashService)
+      :base(Database.Db1FileName, crashService)
+    {
+    }
+  }
+}

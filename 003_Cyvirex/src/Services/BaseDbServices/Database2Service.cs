@@ -1,0 +1,17 @@
+using Cyvirex.Constants;
+using Cyvirex.Services.CrashServices;
+using Cyvirex.Services.DatabaseServices;
+
+namespace Cyvirex.Services.BaseDbServices
+{
+  public class Database2Service : DatabaseService
+  {
+    /// <summary>
+    /// Takes the crash service and the file name only.
+    /// </summary>
+    public Database2Service(CrashService crashService)
+      :base(crashService, Database.Db2FileName)
+    {
+    }
+  }
+}
