@@ -1,10 +1,8 @@
-using Essential.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Cyvirex.Constants;
 using Cyvirex.Extensions;
 using Cyvirex.Helpers.ResourceSetter;
 using Cyvirex.Platforms.Common.Services.NotificationServices;
-using Cyvirex.Properties;
 using Cyvirex.Services.BaseConfigServices;
 using Cyvirex.Services.BaseInitializeDataServices;
 using Cyvirex.Services.BaseResourceServices;

@@ -7,7 +7,7 @@ namespace Cyvirex.Constants
 		/// <summary>
 		/// A new Uri is built on every access. The endpoint names below are relative to this base.
 		/// </summary>
-		public static Uri AzureFunctionsEndpointUrl => new Uri("https://functions.example");
+		public static Uri AzureFunctionsEndpointUrl => new Uri(Environment.GetEnvironmentVariable("AZURE_FUNCTIONS_URL") ?? "https://functions.example");
 
 		/// <summary>
 		/// Each key below belongs to the matching endpoint name. Keep each key and its endpoint in

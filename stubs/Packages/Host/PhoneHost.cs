@@ -40,6 +40,11 @@ namespace Stubs
         }
 
         public static MainLoop Loop { get; set; } = new MainLoop();
+
+        /// <summary>The installed app as the phone knows it (the launcher label, its version).</summary>
+        public static string AppName { get; set; } = "Calctic";
+        public static string AppVersion { get; set; } = "1.0";
+        public static string AppBuild { get; set; } = "1";
     }
 
     /// <summary>

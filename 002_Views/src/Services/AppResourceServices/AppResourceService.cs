@@ -17,8 +17,7 @@ namespace Services.AppResourceServices
 
         public void Init()
         {
-            // The order matters only if later setters depend on earlier ones. The size and layout
-            // setters currently set nothing.
+            // The order matters only if later setters depend on earlier ones.
             SetFontsSize();
             SetLayouts();
             SetFontsName();
@@ -26,6 +25,7 @@ namespace Services.AppResourceServices
 
         public override void SetFontsName()
         {
+            base.SetFontsName();
             // Picks Roboto on Android and SF UI Text elsewhere.
             Helper.SetResources(
                 (AppFonts.DefaultRegular, Device.RuntimePlatform == "Android" ? "RobotoRegular" : "SFUITextRegular"),
@@ -35,11 +35,13 @@ namespace Services.AppResourceServices
 
         public override void SetFontsSize()
         {
+            base.SetFontsSize();
             Helper.SetResources();
         }
 
         public override void SetLayouts()
         {
+            base.SetLayouts();
             Helper.SetResources();
         }
     }

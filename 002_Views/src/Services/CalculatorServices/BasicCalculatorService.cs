@@ -86,7 +86,7 @@ namespace Services.CalculatorServices
             catch (Exception e)
             {
                 // The report is not awaited, so the empty string returns at once.
-                _crashService.RegisterCrash($"{nameof(UnitConverterService)}.{nameof(EquationPrettier)}()", e)
+                _crashService.RegisterCrash($"{nameof(BasicCalculatorService)}.{nameof(EquationPrettier)}()", e)
                     .ConfigureAwait(false);
                 return "";
             }

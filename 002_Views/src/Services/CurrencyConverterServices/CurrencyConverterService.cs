@@ -85,8 +85,8 @@ namespace Services.CurrencyConverterServices
                             Message = string.Format("Last update: {0:ddd, MMMM dd, yyyy}",
                                 json.GetProperty("date").GetDateTime()),
 
-                            Multiplier = Math.Round(json
-                                .GetProperty($"{toCurrencyUnit}".ToLower()).GetDecimal(), 2)
+                            Multiplier = json
+                                .GetProperty($"{toCurrencyUnit}".ToLower()).GetDecimal()
                         };
 
                         // The entry expires at 09:00 on the next local calendar day, whatever time

@@ -5,7 +5,6 @@ using LiveSharp;
 using Cyvirex.Renderers;
 using Cyvirex.Templates.Contents;
 using Cyvirex.Templates.Contents.ContentBlocks;
-using Cyvirex.Templates.Contents.ContentCategories;
 using Cyvirex.Templates.Pages.HeadingFooterPages;
 using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Services.AppConfigServices;
 using Cyvirex.Constants;
 using Cyvirex.Helpers.Command;
-using Cyvirex.Helpers.Extensions;
 using Cyvirex.Templates.Contents;
 using Cyvirex.Templates.Labels;
 using Cyvirex.Templates.Lines;

@@ -1,4 +1,4 @@
-using Cyvirex.Constants;
+using DatabaseConstants = Cyvirex.Constants.Database;
 using Cyvirex.Services.CrashServices;
 using Cyvirex.Services.DatabaseServices;
 
@@ -11,7 +11,7 @@ namespace Cyvirex.Services.BaseDbServices
     /// Passes the crash service first, then the file name and a location-qualified resource name.
     /// </summary>
     public Database0Service(CrashService crashService)
-      : base(crashService, Database.Db0FileName, $"{Database.Db0Location}.{Database.Db0FileName}")
+      : base(crashService, DatabaseConstants.Db0FileName, $"{DatabaseConstants.Db0Location}.{DatabaseConstants.Db0FileName}")
     {
     }
   }

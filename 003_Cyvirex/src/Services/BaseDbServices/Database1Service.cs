@@ -1,4 +1,4 @@
-using Cyvirex.Constants;
+using DatabaseConstants = Cyvirex.Constants.Database;
 using Cyvirex.Services.CrashServices;
 using Cyvirex.Services.DatabaseServices;
 
@@ -11,7 +11,7 @@ namespace Cyvirex.Services.BaseDbServices
     /// Passes the file name before the crash service, unlike the sibling services.
     /// </summary>
     public Database1Service(CrashService crashService)
-      :base(Database.Db1FileName, crashService)
+      :base(DatabaseConstants.Db1FileName, crashService)
     {
     }
   }

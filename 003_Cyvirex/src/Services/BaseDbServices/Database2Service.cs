@@ -1,4 +1,4 @@
-using Cyvirex.Constants;
+using DatabaseConstants = Cyvirex.Constants.Database;
 using Cyvirex.Services.CrashServices;
 using Cyvirex.Services.DatabaseServices;
 
@@ -10,7 +10,7 @@ namespace Cyvirex.Services.BaseDbServices
     /// Takes the crash service and the file name only.
     /// </summary>
     public Database2Service(CrashService crashService)
-      :base(crashService, Database.Db2FileName)
+      :base(crashService, DatabaseConstants.Db2FileName)
     {
     }
   }

@@ -38,7 +38,7 @@ namespace Cyvirex.Services.BaseThemeServices
         {
             // Only Auto mode follows the phone's theme. In Light or Dark mode the user's explicit
             // choice wins, and a system change leaves the status bar untouched.
-            if (_baseConfigService.ThemeMode != ThemeMode.Auto)
+            if ((ThemeMode)_baseConfigService.ThemeMode != ThemeMode.Automatic)
                 return;
 
             // The RequestedThemeChanged event is not guaranteed to arrive on the UI thread.

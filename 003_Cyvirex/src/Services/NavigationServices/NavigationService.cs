@@ -174,10 +174,6 @@ namespace Cyvirex.Services.NavigationServices
 
             var result = await alertPopup.GetResult();
 
-            // Pops whichever popup is on top, which is this alert only while nothing else was
-            // pushed after it.
-            await ClosePopupAsync();
-
             return (bool)result;
         }
 
@@ -198,9 +194,6 @@ namespace Cyvirex.Services.NavigationServices
             await OpenPopupAsync(promptPopup);
 
             var result = await promptPopup.GetResult();
-
-            // Pops whichever popup is on top once the answer has arrived.
-            await ClosePopupAsync();
 
             return result;
         }

@@ -13,7 +13,7 @@ namespace Cyvirex.Templates.Popups
         /// </summary>
         public PopupHorizontal()
         {
-            TopExpand()
+            this.TopExpand()
                 .FillExpandHorizontal()
                 .Margin(0)
                 .DynamicResources(
@@ -31,7 +31,7 @@ namespace Cyvirex.Templates.Popups
         /// </summary>
         public PopupVertical()
         {
-            FillExpandVertical()
+            this.FillExpandVertical()
                 .CenterExpandHorizontal()
                 .Margin(0)
                 .DynamicResources(

@@ -3,7 +3,6 @@ using FFImageLoading;
 using Xamarin.Forms;
 using FFImageLoading.Svg.Forms;
 using Xamarin.CommunityToolkit.Markup;
-using Cyvirex.Common;
 
 namespace Cyvirex.Templates.SVG
 {

@@ -25,7 +25,7 @@ public class AboutPageViewModel : BaseViewModel
         OpenTermsPageCmd = new AsyncSingleCommand(() => NavigationService.OpenPageAsync<TermsPage>());
         // Assumes the current application is a CyvirexApp; any other Application type makes the
         // cast throw.
-        ReviewAppCmd = new AsyncSingleCommand(() => ((CyvirexApp)Application.Current).ReviewAppAsync());
+        ReviewAppCmd = new AsyncSingleCommand(() => ((CyvirexApp)Application.Current).ReviewAppAsync(0));
         ShareWithFriendsCmd = new AsyncSingleCommand(ShareWithFriends);
         TalkToUsCmd = new AsyncSingleCommand(() => NavigationService.OpenPageAsync<FBPage>());
     }

@@ -28,6 +28,13 @@ namespace Cyvirex.Views.Welcome
         /// </summary>
         private readonly IndicatorView _indicatorView;
 
+        public WelcomePage(WelcomePageViewModel vm, string[] headerCollection, string[] footerCollection)
+            : base(GetViewModel(vm, headerCollection, footerCollection))
+        {
+            _indicatorView = IndicatorView();
+            Build();
+        }
+
         /// <summary>
         /// Gets the bottom stack layout containing the button to skip onboarding.
         /// </summary>

@@ -1,5 +1,5 @@
 using System;
-using Helpers.CustomUnits.Enums;
+using Enums;
 using UnitsNet;
 using UnitsNet.Units;
 using System.Linq;
@@ -21,15 +21,15 @@ CurrencyConverterUnit.USD,
 Zero,
 new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
 
-        QuantityInfo IQuantity.QuantityInfo { get; }
+        QuantityInfo IQuantity.QuantityInfo => QuantityInfo;
 
-        public BaseDimensions Dimensions { get; }
+        public BaseDimensions Dimensions => BaseDimensions.Dimensionless;
 
         public CurrencyConverterUnit Unit { get; }
 
-        Enum IQuantity.Unit { get; }
+        Enum IQuantity.Unit => Unit;
 
-        QuantityValue IQuantity.Value { get; }
+        QuantityValue IQuantity.Value => decimal.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);
 
         public string Value { get; }
 
@@ -39,6 +39,37 @@ new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
         public static CurrencyUnit Zero => new CurrencyUnit("0", CurrencyConverterUnit.AED);
 
         private static bool _hasAbbreviationsDefined;
+
+        /// <summary>
+        /// Rates are not registered with UnitsNet (CurrencyConverterService fetches them), so only
+        /// the same currency or a registered conversion function converts here.
+        /// </summary>
+        public CurrencyUnit ToUnit(CurrencyConverterUnit unit) =>
+            unit == Unit ? this
+            : UnitConverter.Default.TryGetConversionFunction<CurrencyUnit>(Unit, unit, out var conversion) ? (CurrencyUnit)conversion(this)
+            : throw new NotImplementedException($"Can not convert {Unit} to {unit}.");
+
+        IQuantity IQuantity.ToUnit(Enum unit) => ToUnit((CurrencyConverterUnit)unit);
+
+        IQuantity<CurrencyConverterUnit> IQuantity<CurrencyConverterUnit>.ToUnit(CurrencyConverterUnit unit) => ToUnit(unit);
+
+        public double As(CurrencyConverterUnit unit) => (double)((IQuantity)ToUnit(unit)).Value;
+
+        double IQuantity.As(Enum unit) => As((CurrencyConverterUnit)unit);
+
+        // No unit has base units, so no unit system matches.
+        double IQuantity.As(UnitSystem unitSystem) => throw new ArgumentException("No units were found for the given UnitSystem.", nameof(unitSystem));
+
+        IQuantity IQuantity.ToUnit(UnitSystem unitSystem) => throw new ArgumentException("No units were found for the given UnitSystem.", nameof(unitSystem));
+
+        IQuantity<CurrencyConverterUnit> IQuantity<CurrencyConverterUnit>.ToUnit(UnitSystem unitSystem) => throw new ArgumentException("No units were found for the given UnitSystem.", nameof(unitSystem));
+
+        public bool Equals(IQuantity other, IQuantity tolerance) =>
+            other is CurrencyUnit currency && Math.Abs(As(Unit) - currency.As(Unit)) <= tolerance.As(Unit);
+
+        public string ToString(IFormatProvider provider) => $"{Value} {GetAbbrevieation(Unit)}";
+
+        public string ToString(string format, IFormatProvider provider) => ToString(provider);
 
 
         public CurrencyUnit(string valueWithLetters, CurrencyConverterUnit unit) : this()

@@ -1,6 +1,6 @@
 using System;
 using UnitsNet;
-using Helpers.CustomUnits.Enums;
+using Enums;
 using UnitsNet.Units;
 using System.Linq;
 
@@ -19,11 +19,11 @@ namespace Helpers.CustomUnits.NumberSystemUnits
 
         public NumberSystemUnit Unit { get; }
 
-        Enum IQuantity.Unit { get; }
+        Enum IQuantity.Unit => Unit;
 
-        QuantityValue IQuantity.Value { get; }
+        QuantityValue IQuantity.Value => ToBase10(Value, Unit.GetRadix());
 
-        public UnitsNet.BaseDimensions Dimensions { get; }
+        public UnitsNet.BaseDimensions Dimensions => BaseDimensions.Dimensionless;
 
         /// <summary>
         /// Builds a new info object on every read; the default enum value is left out of the unit
@@ -36,7 +36,7 @@ namespace Helpers.CustomUnits.NumberSystemUnits
     Zero,
     new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
 
-        QuantityInfo IQuantity.QuantityInfo { get; }
+        QuantityInfo IQuantity.QuantityInfo => QuantityInfo;
 
         /// <param name="valueWithLetters">The numeric value.</param>
         /// <param name="unit">The unit representation.</param>

@@ -3,7 +3,7 @@ namespace System.Runtime.CompilerServices
     /// <summary>
     /// This type is needed to compile init accessors and records on .NET Standard 2.1.
     /// </summary>
-    public class IsExternalInit
+    internal class IsExternalInit
     {
     }
 }

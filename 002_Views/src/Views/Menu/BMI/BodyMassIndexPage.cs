@@ -105,7 +105,7 @@ namespace Views.Menu.BMI
                 new SingleEntryGrid
                 {
                     IconText = "\uf548", MaxVal = 999, MinVal = 0, EntryWidth = 50, Padding = 0 }
-                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.FirstHeight), source: ViewModel)
+                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.FirstHeight), BindingMode.TwoWay, source: ViewModel)
                     .Bind(BaseGrid.LabelTextProperty, nameof(ViewModel.FirstHeightStatement), source: ViewModel)
                     .Bind(SingleEntryGrid.EntryMaxLengthProperty, nameof(ViewModel.FirstHeightCharLimit), source: ViewModel)
                     .DynamicResource(BaseGrid.IconBackgroundColorProperty, AppColorResources.AdaptiveOrange)
@@ -116,7 +116,7 @@ namespace Views.Menu.BMI
                 new SingleEntryGrid
                 {
                     IconText = "\uf548", MaxVal = 999, MinVal = 0, EntryWidth = 50, Padding = 0 }
-                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.SecondHeight), source: ViewModel)
+                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.SecondHeight), BindingMode.TwoWay, source: ViewModel)
                     .Bind(BaseGrid.LabelTextProperty, nameof(ViewModel.SecondHeightStatement), source: ViewModel)
                     .Bind(SingleEntryGrid.EntryMaxLengthProperty, nameof(ViewModel.SecondHeightCharLimit), source: ViewModel)
                     .Bind(IsVisibleProperty, nameof(ViewModel.IsSecondHeightFieldVisible), source: ViewModel)
@@ -128,7 +128,7 @@ namespace Views.Menu.BMI
                 new SingleEntryGrid
                 {
                     IconText = "\uf496", MaxVal = 999, MinVal = 0, EntryWidth = 50, Padding = 0 }
-                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.FirstWeight), source: ViewModel)
+                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.FirstWeight), BindingMode.TwoWay, source: ViewModel)
                     .Bind(BaseGrid.LabelTextProperty, nameof(ViewModel.FirstWeightStatement), source: ViewModel)
                     .Bind(SingleEntryGrid.EntryMaxLengthProperty, nameof(ViewModel.FirstWeightCharLimit), source: ViewModel)
                     .DynamicResource(BaseGrid.IconBackgroundColorProperty, AppColorResources.AdaptiveOrange)
@@ -139,7 +139,7 @@ namespace Views.Menu.BMI
                 new SingleEntryGrid
                 {
                     IconText = "\uf496", MaxVal = 999, MinVal = 0, EntryWidth = 50, Padding = 0 }
-                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.SecondWeight), source: ViewModel)
+                    .Bind(SingleEntryGrid.EntryTextProperty, nameof(ViewModel.SecondWeight), BindingMode.TwoWay, source: ViewModel)
                     .Bind(BaseGrid.LabelTextProperty, nameof(ViewModel.SecondWeightStatement), source: ViewModel)
                     .Bind(IsVisibleProperty, nameof(ViewModel.IsSecondWeightFieldVisible), source: ViewModel)
                     .Bind(SingleEntryGrid.EntryMaxLengthProperty, nameof(ViewModel.SecondWeightCharLimit), source: ViewModel)

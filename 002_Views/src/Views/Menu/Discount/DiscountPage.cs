@@ -3,8 +3,6 @@ using Enums;
 using Microsoft.AppCenter.Crashes;
 using Cyvirex.Templates.Icons;
 using Cyvirex.Templates.Pages.HeadingFooterPages;
-using Cyvirex.Templates.TapGesture;
-using Cyvirex.Templates.ViewModels;
 using System;
 using System.Collections.Generic;
 using Xamarin.CommunityToolkit.Markup;
@@ -18,6 +16,8 @@ namespace Views.Menu.Discount
 {
     public class DiscountPage : HeadingFooterPage<DiscountPageViewModel>
     {
+        private Style _headerStyle, _valueStyle;
+
         /// <summary>
         /// Shows the amount saved and the final price side by side in two equal columns. Both
         /// values are bound to the view model and are display only, with no tap handlers.

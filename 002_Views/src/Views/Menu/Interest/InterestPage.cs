@@ -4,27 +4,24 @@ using Cyvirex.Constants;
 using Constants;
 
 using Cyvirex.Templates.Pages.HeadingFooterPages;
-using Cyvirex.Templates.Grids.NewCalculatorGrids;
-using Cyvirex.Templates.Buttons.CalculatorButtons;
-using Cyvirex.Resources.Styles;
 using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Enums;
 using Cyvirex.Helpers.ResourceSetter;
 using Cyvirex.Templates.Frames;
-using Templates.Buttons.CalculatorButtons;
 using Templates.Buttons.NewCalculatorButtons;
 using Cyvirex.Templates.Grids.OneButtonGrids;
 using Cyvirex.Templates.Labels;
 using Cyvirex.Templates.Popups.PopupBases;
 using Cyvirex.Templates.Buttons.FrameButtons;
-using Styles = Cyvirex.Resources.Styles.Styles;
 
 namespace Views.Menu.Interest
 {
     public partial class InterestPage : HeadingFooterPage<InterestCalculatorViewModel>
     {
+        private Style _headerStyle, _valueStyle;
+
         /// <summary>
         /// Results panel with two equal columns: total interest on the left and final value on the
         /// right, each with a fixed caption above a larger bound value.

@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Constants;
 using Enums;
 using LiveSharp;
+using Cyvirex.Templates.Icons;
 using Cyvirex.Templates.Labels;
 using Cyvirex.Templates.Pages.HeadingFooterPages;
 using Templates.Buttons;
 using Templates.Buttons.NewCalculatorButtons;
 using Templates.Frames;
+using NewCalculatorButtons = Templates.Buttons.NewCalculatorButtons;
 using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;
 using static Constants.AppColorResources;
@@ -349,6 +352,22 @@ public partial class UnitConvertersPage
 #region page setup
 public partial class UnitConvertersPage 
 {
+    /// <summary>
+    /// GetViewModel hands the unit type to the view model before the base constructor builds the
+    /// page. The star adds or removes the converter from the favourites.
+    /// </summary>
+    public UnitConvertersPage(UnitConvertersPageViewModel viewModel, Type unitType) : base(GetViewModel(viewModel, unitType))
+    {
+        IsFooterVisible = false;
+        PageTitle = viewModel.ConverterName;
+        NavigationBarRightIcons = new List<PageHeadingIcon>
+        {
+            new PageHeadingIcon(Fonts.FontAwesomeSolid.Star, true)
+                .Bind(PageHeadingIcon.IconColorProperty, nameof(viewModel.FavoriteBtnTextColor), source: viewModel)
+                .BindTapGesture(nameof(viewModel.ManipulateFavoriteCmd), viewModel)
+        };
+    }
+
     /// <summary>
     /// The top row is fixed at 200 for the equations, and the keypad takes the rest of the height.
     /// The loading view spans both rows and is added last, so it draws above them.

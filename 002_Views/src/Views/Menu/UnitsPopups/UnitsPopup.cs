@@ -11,14 +11,13 @@ using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-using static Constants;
+using Constants;
 using static Constants.AppColorResources;
 using static Constants.AppSizeResources;
 using static Constants.AppStaticResources;
-using static Enums;
+using Enums;
 using static Xamarin.CommunityToolkit.Markup.GridRowsColumns;
 
-using Cyvirex.Packages.Essentials.Partials;
 
 namespace Views.Menu.UnitsPopups
 {
@@ -28,6 +27,16 @@ namespace Views.Menu.UnitsPopups
     /// </summary>
     public class UnitsPopup : PopupBase<UnitsPopupViewModel>
     {
+        // Set before the base constructor runs Build.
+        private readonly bool _isAndroid = Device.RuntimePlatform == Device.Android;
+
+        internal CollectionView _unitsCollectionView;
+
+        public UnitsPopup(UnitsPopupViewModel vm, Type unit, EquationArea equationArea, int originallySelectedUnitId)
+            : base(GetViewModel(vm, unit, equationArea, originallySelectedUnitId))
+        {
+        }
+
         /// <summary>
         /// The list height is bound to the view model rather than measured, so the view model must
         /// keep it in step with the number of units.

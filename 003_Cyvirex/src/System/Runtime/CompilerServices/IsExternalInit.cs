@@ -1,7 +1,7 @@
 namespace System.Runtime.CompilerServices
 {
     // This class is necessary to support using C# 9 record types
-    public class IsExternalInit
+    internal class IsExternalInit
     {
     }
 }

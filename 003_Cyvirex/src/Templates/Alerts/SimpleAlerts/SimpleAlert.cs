@@ -17,6 +17,9 @@ namespace Cyvirex.Templates.Alerts.SimpleAlerts
     /// </summary>
     public class SimpleAlert : PopupBase<SimpleAlertViewModel>
     {
+        public SimpleAlert(SimpleAlertViewModel vm, string heading, string message, string okText, string cancelText)
+            : base(GetViewModel(vm, heading, message, okText, cancelText)) { }
+
         public override void Build()
         {
             var isAndroid = Device.RuntimePlatform == Device.Android;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Cyvirex.Helpers.Command;
-using Cyvirex.Resources.Language;
 using Cyvirex.ViewModels.Base;
 
 namespace Cyvirex.Templates.Alerts.SimpleAlerts

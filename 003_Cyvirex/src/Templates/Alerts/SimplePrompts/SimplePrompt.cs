@@ -14,6 +14,9 @@ namespace Cyvirex.Templates.Alerts.SimplePrompts
 {
     public class SimplePrompt : PopupBase<SimplePromptViewModel>
     {
+        public SimplePrompt(SimplePromptViewModel vm, string heading, string message, string okText, string cancelText, string placeHolder, Keyboard keyboard, int maxLength)
+            : base(GetViewModel(vm, heading, message, okText, cancelText, placeHolder, keyboard, maxLength)) { }
+
         public override void Build()
         {
             // Android gets tighter padding, start-aligned text and no spacers; other platforms

@@ -2,7 +2,6 @@ using Cyvirex.Constants;
 using Cyvirex.Extensions;
 using Cyvirex.Templates.Grids.BaseGrids;
 using Cyvirex.Templates.Labels;
-using Cyvirex.Templates.Labels.BaseLabels;
 using Cyvirex.Templates.Labels.Icons;
 using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;

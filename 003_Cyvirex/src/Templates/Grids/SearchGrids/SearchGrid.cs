@@ -1,11 +1,8 @@
 using Cyvirex.Constants;
-using Cyvirex.Templates.BindingContext.SearchBindings;
 using Cyvirex.Templates.Buttons;
 using Cyvirex.Templates.Buttons.BaseButtons;
-using Cyvirex.Templates.Buttons.Icons;
 using Cyvirex.Templates.Entries;
 using Cyvirex.Templates.Grids.BaseGrids;
-using Cyvirex.Templates.Labels.BaseLabels;
 using System.Windows.Input;
 using Xamarin.Forms;
 using static Xamarin.CommunityToolkit.Markup.GridRowsColumns;

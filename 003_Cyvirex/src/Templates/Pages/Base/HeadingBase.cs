@@ -16,6 +16,7 @@ using Cyvirex.Enums;
 using Page = Xamarin.Forms.Page;
 using ScrollView = Xamarin.Forms.ScrollView;
 using Label = Xamarin.Forms.Label;
+using Application = Xamarin.Forms.Application;
 
 namespace Cyvirex.Templates.Pages.Base;
 
@@ -500,7 +501,7 @@ public class HeadingBase : ContentPage
                     .BindTapGesture(nameof(BackIconTapCmd), this)
             }
         }.Bind(IsVisibleProperty, nameof(BackIconVisible), source: this)
-            .Bind(MarginProperty, nameof(HeaderMargin), source: this);
+            .Bind(View.MarginProperty, nameof(HeaderMargin), source: this);
     }
 
     /// <summary>
@@ -517,7 +518,7 @@ public class HeadingBase : ContentPage
                 VerticalOptions = LayoutOptions.CenterAndExpand
             }.Bind(Label.TextProperty, nameof(PageTitle), source: this)
             .Bind(IsVisibleProperty, nameof(PageTitleVisible), source: this)
-            .Bind(MarginProperty, nameof(HeaderMargin), source: this);
+            .Bind(View.MarginProperty, nameof(HeaderMargin), source: this);
     }
 
     /// <summary>

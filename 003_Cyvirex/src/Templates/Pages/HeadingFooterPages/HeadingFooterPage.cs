@@ -1,11 +1,8 @@
 using Cyvirex.Extensions;
 using Cyvirex.Helpers;
 using Cyvirex.Templates.Buttons.PopupButtons;
-using Cyvirex.Templates.CollectionViews.SuggestionBoxes;
 using Cyvirex.Templates.Contents;
-using Cyvirex.Templates.DataEntries;
 using Cyvirex.Templates.Popups;
-using Cyvirex.Templates.Types;
 using Cyvirex.ViewModels.Base;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Services;
@@ -20,7 +17,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
         {
             // Binding is set before Init and Build so bindings created in Build resolve against
             // this view model.
-            this.ViewModel = this.BindingContext = viewModel;
+            this.BindingContext = this.ViewModel = viewModel;
             viewModel.Init();
             Build();
         }

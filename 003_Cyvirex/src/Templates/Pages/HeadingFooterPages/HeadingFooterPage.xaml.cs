@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using Cyvirex.Builders;
-using Cyvirex.CommonConstants;
 using Cyvirex.Constants;
 using Cyvirex.Extensions;
 using Cyvirex.Helpers;
 using Cyvirex.Services;
 using Cyvirex.Templates.Icons;
 using Cyvirex.Templates.Labels;
-using Cyvirex.Templates.Model;
 using Cyvirex.Templates.Pages.Base;
 using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;

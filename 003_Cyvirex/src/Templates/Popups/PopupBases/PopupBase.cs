@@ -3,7 +3,6 @@ using Cyvirex.Constants;
 using Cyvirex.Extensions;
 using Cyvirex.Templates.Buttons.PopupButtons;
 using Cyvirex.Templates.Contents;
-using Cyvirex.Templates.Layouts;
 using Cyvirex.ViewModels.Base;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
@@ -105,7 +104,7 @@ namespace Cyvirex.Templates.Popups.PopupBases
             // the first show.
             SetupPopupPageSpecificProperties();
 
-            this.ViewModel = this.BindingContext = viewModel;
+            this.BindingContext = this.ViewModel = viewModel;
 
             this._isAndroid = Device.RuntimePlatform == "Android";
 
@@ -163,7 +162,7 @@ namespace Cyvirex.Templates.Popups.PopupBases
 
         private readonly Grid _bottomButtonGrid;
 
-        private readonly bool _isAndroid;
+        protected readonly bool _isAndroid;
 
         protected ContentStack ContentStack
         {

@@ -2,8 +2,6 @@ using System;
 using Microsoft.Extensions.DependencyInjection;
 using Cyvirex.Constants;
 using Cyvirex.Helpers;
-using Cyvirex.Packages.Constants;
-using Cyvirex.Packages.DependencyService;
 using Cyvirex.Services.BaseConfigServices;
 using Cyvirex.ViewModels.Base;
 using Xamarin.CommunityToolkit.ObjectModel;
@@ -18,7 +16,7 @@ namespace Cyvirex.Views.About.Details
     /// About-screen view model. All values are read once in the constructor and are not refreshed
     /// while the page stays open.
     /// </summary>
-    public class DetailsPageViewModel : BaseViewModel
+    public partial class DetailsPageViewModel : BaseViewModel
     {
         bool buildVisible = false;
        

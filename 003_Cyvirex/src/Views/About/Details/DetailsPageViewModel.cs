@@ -6,7 +6,7 @@ namespace Cyvirex.Views.About.Details;
 /// Has no state or commands of its own. It exists so the page can satisfy the generic view model
 /// argument of its base class.
 /// </summary>
-public class DetailsPageViewModel : BaseViewModel
+public partial class DetailsPageViewModel : BaseViewModel
 {
     public DetailsPageViewModel()
     {

@@ -79,9 +79,9 @@ public class FBPageViewModel : BaseViewModel
 
             if (!_isValid)
             {
-                await NavigationService.ShowAlertPopupAsync(title: "Invalid Email",
+                await NavigationService.ShowAlertPopupAsync(heading: "Invalid Email",
                     message: "Please enter a valid email address",
-                    confirmButtonText: "OK");
+                    acceptText: "OK");
 
                 IsBackArrowVisible = true;
 
@@ -95,19 +95,19 @@ public class FBPageViewModel : BaseViewModel
         // message.
         if (Connectivity.NetworkAccess == NetworkAccess.Internet)
         {
-            await _logService.LogFeedback(NameText, EmailText, MessageText);
+            await _logService.LogFeedback(NameText, EmailText, MessageText, 0);
 
-            await NavigationService.ShowAlertPopupAsync(title: "Feedback Submitted",
+            await NavigationService.ShowAlertPopupAsync(heading: "Feedback Submitted",
                 message:
                 "Thank you for contacting us.\n\nWe will do our best to address your question, issue or suggestion.",
-                confirmButtonText: "OK");
+                acceptText: "OK");
         }
         else
         {
-            await NavigationService.ShowAlertPopupAsync(title: "Feedback Submitted",
+            await NavigationService.ShowAlertPopupAsync(heading: "Feedback Submitted",
                 message:
                 "Thank you for contacting us.\n\nWe will do our best to address your question, issue or suggestion.\n\nAs you currently do not have an internet connection, this message will be sent to us when you are online and next open this application.",
-                confirmButtonText: "OK");
+                acceptText: "OK");
         }
 
         // This clear only runs after a submit. Setting MessageText to "" also disables the Submit

@@ -4,7 +4,6 @@ using Essential.Interfaces.Helpers;
 using LiveSharp;
 using Cyvirex.Templates.Buttons.PopupButtons;
 using Cyvirex.Templates.Calendars;
-using Cyvirex.Templates.Contents.ContentStacks;
 using Cyvirex.Templates.Labels.Popup;
 using Cyvirex.Templates.Popups.PopupBases;
 using Xamarin.CommunityToolkit.Markup;

@@ -1,7 +1,6 @@
 using Cyvirex.Templates.Popups.PopupBases;
 
 using Cyvirex.Renderers;
-using Cyvirex.Templates.Grids.PopupGrids;
 using Cyvirex.Templates.Pages.HeadingFooterPages;
 using Cyvirex.Templates.Labels.Popup;
 using Cyvirex.Templates.Buttons.PopupButtons;

@@ -1,0 +1,7 @@
+namespace Constants
+{
+	public static class AppMessages
+	{
+		public static string UnitChanged => "UnitChanged";
+	}
+}

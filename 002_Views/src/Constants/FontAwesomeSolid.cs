@@ -1,0 +1,7 @@
+namespace Fonts
+{
+	public static class FontAwesomeSolid
+	{
+		public static string Star => "\uf005";
+	}
+}

@@ -1,0 +1,9 @@
+namespace Enums
+{
+    public enum BMIUnitType
+    {
+        Metric,
+        ImperialPound,
+        ImperialStone
+    }
+}

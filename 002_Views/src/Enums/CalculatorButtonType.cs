@@ -1,0 +1,10 @@
+namespace Enums
+{
+    public enum CalculatorButtonType
+    {
+        Normal,
+        Digits,
+        Special1,
+        Special2
+    }
+}

@@ -1,0 +1,9 @@
+namespace Enums
+{
+    public enum DiscountEntity
+    {
+        OriginalPrice,
+        Discount,
+        AddedTax
+    }
+}

@@ -1,0 +1,10 @@
+namespace Enums
+{
+    public enum InterestEntity
+    {
+        PrincipalValue,
+        InterestRate,
+        TimePeriod,
+        CompoundFrequency
+    }
+}

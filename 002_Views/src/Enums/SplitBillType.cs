@@ -1,0 +1,9 @@
+namespace Enums
+{
+    public enum SplitBillType
+    {
+        Equal,
+        Percentage,
+        Amount
+    }
+}

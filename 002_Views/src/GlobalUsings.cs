@@ -1,0 +1,1 @@
+global using static Xamarin.CommunityToolkit.Markup.GridRowsColumns;

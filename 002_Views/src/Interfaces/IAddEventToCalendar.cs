@@ -1,0 +1,9 @@
+using System;
+
+namespace Interfaces
+{
+	public interface IAddEventToCalendar
+	{
+		void AddToCalendar(DateTime eventDate);
+	}
+}

@@ -1,0 +1,8 @@
+namespace Cyvirex.Interfaces
+{
+    public interface IHapticFeedback
+    {
+        void PlayButtonSound();
+        void PlayHapticFeedback();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Cyvirex.Interfaces
+{
+    public interface ISoundMethod
+    {
+        Task<string> IsDeviceSilent();
+    }
+}

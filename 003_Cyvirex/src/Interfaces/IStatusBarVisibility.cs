@@ -1,0 +1,7 @@
+namespace Cyvirex.Interfaces
+{
+    public interface IStatusBarVisibility
+    {
+        void SetStatusBarVisiblity(bool isVisible);
+    }
+}

@@ -1,0 +1,26 @@
+using Cyvirex.Constants;
+using Cyvirex.Templates.Buttons.FrameButtons;
+using Xamarin.CommunityToolkit.Markup;
+using Xamarin.Forms;
+
+namespace Cyvirex.Templates.Frames
+{
+    /// <summary>
+    /// Square coloured tile showing one icon glyph; the tile colour is its BackgroundColor.
+    /// </summary>
+    public class IconFontFrame : FrameButton
+    {
+        public IconFontFrame()
+        {
+            CornerRadius = 6;
+            Padding = 0;
+            FontFamily = BaseFonts.FaProSolid;
+
+            this.CenterVertical()
+                .DynamicResources(
+                    (FrameButtonFontSizeProperty, BaseFonts.TabIconFontSize),
+                    (WidthRequestProperty, BaseLayouts.SvgIconWidthRequest),
+                    (HeightRequestProperty, BaseLayouts.SvgIconWidthRequest));
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stands in for Android.Media of the Xamarin.Android bindings: the phone's audio manager.
+using Stubs;
+
+namespace Android.Media
+{
+    public enum SoundEffect
+    {
+        KeypressStandard = 5,
+    }
+
+    public enum Stream
+    {
+        Music = 3,
+    }
+
+    public class AudioManager : Java.Lang.Object
+    {
+        // The phone's media volume, out of 15.
+        internal int MusicVolume { get; set; } = 8;
+
+        public void PlaySoundEffect(SoundEffect effectType, float volume) =>
+            PhoneHost.Report($"sound effect {effectType}, volume {volume}");
+
+        public int GetStreamVolume(Stream streamType) => streamType == Stream.Music ? MusicVolume : 0;
+    }
+}
