@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Android.App;
 using Android.OS;
 using Stubs.Server;
 using Xamarin.Forms;
@@ -16,8 +15,8 @@ namespace Stubs.Device
     public sealed class Phone : IDisposable
     {
         readonly List<string> _output = new List<string>();
-        readonly Screen _screen = new Screen();
-        Activity _activity;
+        readonly Display _screen = new Display();
+        Android.App.Activity _activity;
         bool _quit;
 
         /// <summary>Also prints every line as it comes (the phone run from a console).</summary>
@@ -63,10 +62,10 @@ namespace Stubs.Device
         public string Launch()
         {
             var activityType = Assembly.Load("App.Droid").GetTypes()
-                .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+                .Single(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);
             return Run(() =>
             {
-                _activity = (Activity)Activator.CreateInstance(activityType);
+                _activity = (Android.App.Activity)Activator.CreateInstance(activityType);
                 try
                 {
                     activityType.GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Bundle) }, null)
@@ -92,10 +91,10 @@ namespace Stubs.Device
             switch (verb)
             {
                 case "screen": return Screen();
-                case "tap": return Run(() => _screen.Tap(Screen.Unescape(rest)));
-                case "type": return Run(() => { var (n, text) = Numbered(rest); _screen.Type(n, Screen.Unescape(text)); });
+                case "tap": return Run(() => _screen.Tap(Display.Unescape(rest)));
+                case "type": return Run(() => { var (n, text) = Numbered(rest); _screen.Type(n, Display.Unescape(text)); });
                 case "enter": return Run(() => _screen.Enter(Numbered(rest).n));
-                case "pick": return Run(() => { var (n, value) = Numbered(rest); _screen.Pick(n, Screen.Unescape(value)); });
+                case "pick": return Run(() => { var (n, value) = Numbered(rest); _screen.Pick(n, Display.Unescape(value)); });
                 case "back": return Run(() => _screen.Back(_activity));
                 case "network" when rest == "on" || rest == "off": return Run(() => PhoneHost.NetworkOn = rest == "on");
                 case "reload": return Run(() => LiveSharp.Runtime.LiveSharpRuntime.Reload());
@@ -167,10 +166,10 @@ namespace Stubs.Device
         string Quit()
         {
             var start = Output.Count;
-            if (!_quit && Application.Current != null)
+            if (!_quit && Xamarin.Forms.Application.Current != null)
             {
                 _quit = true;
-                RunOnMain(() => Application.Current.SendSleep());
+                RunOnMain(() => Xamarin.Forms.Application.Current.SendSleep());
                 Print("phone: app closed");
             }
             return Since(start);

@@ -136,7 +136,7 @@ namespace Android.Content.Res
         public DisplayMetrics DisplayMetrics => new DisplayMetrics((float)PhoneHost.Density);
 
         // Framework ids are named "android:id/NAME"; the phone knows the ones its views carry.
-        internal static readonly string[] FrameworkIds = { "android:id/search_plate", "android:id/search_close_btn" };
+        internal static readonly string[] FrameworkIds = { "android:id/search_plate", "android:id/search_mag_icon", "android:id/search_close_btn" };
 
         public int GetIdentifier(string name, string defType, string defPackage)
         {

@@ -39,7 +39,7 @@ namespace Android.OS
     {
         public void Vibrate(VibrationEffect vibe) => PhoneHost.Report("vibrate " + vibe);
 
-        [System.Obsolete]
+        [System.Obsolete("deprecated")]
         public void Vibrate(long milliseconds) => PhoneHost.Report($"vibrate {milliseconds} ms");
     }
 

@@ -60,7 +60,18 @@ namespace Android.Widget
         }
     }
 
-    /// <summary>A search field: its plate holds the query text and the close (clear) button.</summary>
+    public class ImageView : View
+    {
+        public ImageView(Context context) : base(context)
+        {
+        }
+
+        internal Android.Graphics.Color? ColorFilter { get; private set; }
+
+        public void SetColorFilter(Android.Graphics.Color color) => ColorFilter = color;
+    }
+
+    /// <summary>A search field: its plate holds the search icon, the query text and the close (clear) button.</summary>
     public class SearchView : ViewGroup
     {
         internal event Action<string> QueryTextChange;
@@ -68,12 +79,13 @@ namespace Android.Widget
         public SearchView(Context context) : base(context)
         {
             var plate = new ViewGroup(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[0], null, null) };
-            CloseButton = new View(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[1], null, null) };
+            plate.AddView(new ImageView(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[1], null, null) });
+            CloseButton = new ImageView(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[2], null, null) };
             plate.AddView(CloseButton);
             AddView(plate);
         }
 
-        internal View CloseButton { get; }
+        internal ImageView CloseButton { get; }
         internal string Query { get; private set; } = "";
         internal bool IconifiedByDefault { get; private set; } = true;
 

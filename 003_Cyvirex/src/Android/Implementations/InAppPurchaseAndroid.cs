@@ -15,6 +15,7 @@ using Xamarin.Essentials;
 using Xamarin.Essentials.Interfaces;
 using Xamarin.Forms;
 using AccountIdentifiers = Cyvirex.Models.AccountIdentifiers;
+using Task = System.Threading.Tasks.Task;
 
 namespace Cyvirex.Android.Implementations
 {
@@ -98,7 +99,7 @@ namespace Cyvirex.Android.Implementations
             foreach (string productID in productIds)
             {
                 productList.Add(QueryProductDetailsParams.Product.NewBuilder().SetProductId(productID)
-                    .SetProductType(ProductType.Inapp).Build());
+                    .SetProductType(BillingClient.ProductType.Inapp).Build());
             }
             if (_billingClient.IsFeatureSupported(BillingClient.FeatureType.ProductDetails).ResponseCode == BillingResponseCode.Ok)
             {
@@ -129,7 +130,7 @@ namespace Cyvirex.Android.Implementations
             if (!IsConnected)
                 throw new Exception("You are not connected to google play store");
 
-            var querry = await _billingClient.QueryPurchasesAsync(QueryPurchasesParams.NewBuilder().SetProductType(ProductType.Inapp).Build());
+            var querry = await _billingClient.QueryPurchasesAsync(QueryPurchasesParams.NewBuilder().SetProductType(BillingClient.ProductType.Inapp).Build());
 
             if (querry.Result.ResponseCode == BillingResponseCode.Ok)
             {

@@ -12,6 +12,7 @@ using Java.Lang.Reflect;
 using Xamarin.Essentials;
 using Cyvirex.Services.CrashServices;
 using Cyvirex.DependencyInjection;
+using Array = System.Array;
 
 namespace Cyvirex.Android.Implementations
 {

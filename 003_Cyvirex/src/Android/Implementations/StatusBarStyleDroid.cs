@@ -8,6 +8,7 @@ using Cyvirex.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
 using Color = Xamarin.Forms.Color;
+using Platform = Xamarin.Essentials.Platform;
 
 namespace Cyvirex.Android.Implementations
 {
@@ -30,7 +31,7 @@ namespace Cyvirex.Android.Implementations
         {
 
             var activity = Platform.CurrentActivity;
-            if (theme == ThemeMode.SystemMode)
+            if (theme == ThemeMode.Automatic)
             {
                 var nightModeFlags = activity.Resources.Configuration.UiMode;
                 switch (nightModeFlags)

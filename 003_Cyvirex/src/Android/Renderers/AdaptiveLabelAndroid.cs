@@ -7,6 +7,8 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AdaptiveLabel), typeof(Cyvirex.Android.Renderers.AdaptiveLabelAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class AdaptiveLabelAndroid : LabelRenderer

@@ -6,6 +6,8 @@ using Cyvirex.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BorderlessDatePicker), typeof(Cyvirex.Android.Renderers.BorderlessDatePickerRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class BorderlessDatePickerRendererAndroid : DatePickerRenderer

@@ -10,6 +10,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static Android.Views.ViewTreeObserver;
 
+[assembly: ExportRenderer(typeof(BorderlessEditor), typeof(Cyvirex.Android.Renderers.BorderlessEditorRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class BorderlessEditorRendererAndroid : EditorRenderer

@@ -6,6 +6,8 @@ using Cyvirex.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BorderlessEntry), typeof(Cyvirex.Android.Renderers.BorderlessEntryRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class BorderlessEntryRendererAndroid : EntryRenderer

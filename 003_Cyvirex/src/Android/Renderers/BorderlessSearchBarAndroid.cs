@@ -7,6 +7,8 @@ using Cyvirex.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BorderlessSearchBar), typeof(Cyvirex.Android.Renderers.BorderlessSearchBarAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public partial class BorderlessSearchBarAndroid : SearchBarRenderer, global::Android.Views.View.IOnClickListener

@@ -4,6 +4,8 @@ using Cyvirex.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BorderlessTimePicker), typeof(Cyvirex.Android.Renderers.BorderlessTimePickerAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class BorderlessTimePickerAndroid : TimePickerRenderer

@@ -9,6 +9,8 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using Color = Android.Graphics.Color;
 using Math = System.Math;
 
+[assembly: ExportRenderer(typeof(CustomFrame), typeof(Cyvirex.Android.Renderers.CustomFrameRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class CustomFrameRendererAndroid : Xamarin.Forms.Platform.Android.AppCompat.FrameRenderer

@@ -10,6 +10,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Xamarin.Forms.Color;
 
+[assembly: ExportRenderer(typeof(CustomPicker), typeof(Cyvirex.Android.Renderers.CustomPickerRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class CustomPickerRendererAndroid : PickerRenderer

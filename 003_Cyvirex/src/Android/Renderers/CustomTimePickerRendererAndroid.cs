@@ -7,6 +7,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomTimePicker), typeof(Cyvirex.Android.Renderers.CustomTimePickerRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class CustomTimePickerRendererAndroid : TimePickerRenderer

@@ -5,6 +5,8 @@ using Android.Util;
 using Cyvirex.Renderers;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(RoundedEntry), typeof(Cyvirex.Android.Renderers.RoundedEntryRendererAndroid))]
+
 namespace Cyvirex.Android.Renderers
 {
     public class RoundedEntryRendererAndroid : EntryRenderer

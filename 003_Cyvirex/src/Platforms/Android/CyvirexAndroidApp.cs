@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
-using Android.Webkit;
 using Cyvirex.Android.Implementations;
 using Cyvirex.Interfaces;
 using Cyvirex.Services.NotificationServices;
@@ -14,14 +13,10 @@ using Plugin.LocalNotification.Platforms;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
-using Cyvirex.Models.MessageModels;
 using FFImageLoading.Forms.Platform;
 using Android.Content;
 using SkiaSharp.Views.Forms;
-using Android.Gms.Common.Apis;
-using Android.Gms.Auth.Api.SignIn;
 using Android.Runtime;
-using Android.Gms.Common;
 using Xamarin.Forms;
 
 namespace Cyvirex.Platforms.Android 

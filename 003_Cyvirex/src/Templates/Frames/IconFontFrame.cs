@@ -6,7 +6,8 @@ using Xamarin.Forms;
 namespace Cyvirex.Templates.Frames
 {
     /// <summary>
-    /// Square coloured tile showing one icon glyph; the tile colour is its BackgroundColor.
+    /// Square coloured tile showing one icon glyph; the tile colour is its BackgroundColor. Taps pass
+    /// through it to the row it sits in.
     /// </summary>
     public class IconFontFrame : FrameButton
     {
@@ -15,6 +16,7 @@ namespace Cyvirex.Templates.Frames
             CornerRadius = 6;
             Padding = 0;
             FontFamily = BaseFonts.FaProSolid;
+            InputTransparent = true;
 
             this.CenterVertical()
                 .DynamicResources(

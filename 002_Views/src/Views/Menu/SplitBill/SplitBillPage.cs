@@ -156,7 +156,7 @@ namespace Views.Menu.SplitBill
                         bottom: 1
                     ).DynamicResource
                     (
-                        BindableObject.BackgroundColorProperty,
+                        VisualElement.BackgroundColorProperty,
                         nameof(BaseColorResources.EntryFrameBackgroundColor)
                     )
                 }
@@ -457,7 +457,7 @@ namespace Views.Menu.SplitBill
                                 FrameButtonTextColor = Color.White
                             }.DynamicResource
                             (
-                                BindableObject.BackgroundColorProperty,
+                                VisualElement.BackgroundColorProperty,
                                 nameof(AppColorResources.AdaptiveOrange)
                             ),
                             new AdaptiveLabel

@@ -17,7 +17,7 @@ using Xamarin.Forms.Platform.Android;
 
 namespace Stubs.Device
 {
-    sealed class Screen
+    sealed class Display
     {
         internal readonly List<AlertArguments> Alerts = new List<AlertArguments>();
 
@@ -52,9 +52,12 @@ namespace Stubs.Device
         /// </summary>
         internal void Realize()
         {
-            var screen = Device.Info.ScaledScreenSize;
+            var screen = Xamarin.Forms.Device.Info.ScaledScreenSize;
+            for (Page page = Application.Current?.MainPage; page != null; page = (page as IPageContainer<Page>)?.CurrentPage)
+                page.IsPlatformEnabled = true;
             foreach (var root in Roots().ToList())
             {
+                root.IsPlatformEnabled = true;
                 foreach (var element in Tree(root, visibleOnly: false).OfType<VisualElement>())
                 {
                     element.IsPlatformEnabled = true;
@@ -224,7 +227,7 @@ namespace Stubs.Device
                 {
                     var span = (element as Label)?.FormattedText?.Spans.FirstOrDefault(s => s.Text == text);
                     if (span == null && Text(element) != text && element.ClassId != text && element.AutomationId != text) continue;
-                    if (span != null && Tapped(span, (View)element)) return;
+                    if (span != null && Tapped(span.GestureRecognizers, (View)element)) return;
                     for (var e = element; e != null && e != root.Parent; e = e.Parent)
                         if (Handle(e)) return;
                     return;
@@ -232,9 +235,9 @@ namespace Stubs.Device
             throw new PhoneException($"nothing shows \"{Escape(text)}\"");
         }
 
-        static bool Tapped(GestureElement element, View view)
+        static bool Tapped(IList<IGestureRecognizer> recognizers, View view)
         {
-            var taps = element.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            var taps = recognizers.OfType<TapGestureRecognizer>().ToList();
             foreach (var tap in taps)
                 tap.SendTapped(view);
             return taps.Count > 0;
@@ -269,7 +272,7 @@ namespace Stubs.Device
                     return true;
             }
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
-                return !view.IsEnabled || Tapped(view, view);
+                return !view.IsEnabled || Tapped(view.GestureRecognizers, view);
             if (_itemOf.TryGetValue(element, out var itemOf) && itemOf.Owner is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
             {
                 if (selectable.SelectionMode == SelectionMode.Single) selectable.SelectedItem = itemOf.Item;
