@@ -15,6 +15,7 @@ namespace Stubs.Device
     public sealed class Phone : IDisposable
     {
         readonly List<string> _output = new List<string>();
+        readonly string _ownDataDir;
         readonly Display _screen = new Display();
         Android.App.Activity _activity;
         bool _quit;
@@ -30,7 +31,7 @@ namespace Stubs.Device
 
         public Phone(string dataDir = null)
         {
-            dataDir ??= Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            if (dataDir == null) dataDir = _ownDataDir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
             Environment.SetEnvironmentVariable("APP_DATA_DIR", dataDir);
 
@@ -187,6 +188,8 @@ namespace Stubs.Device
                 Environment.SetEnvironmentVariable("AZURE_FUNCTIONS_URL", null);
                 Environment.SetEnvironmentVariable("CURRENCY_API_URL", null);
             }
+            if (_ownDataDir != null)
+                try { Directory.Delete(_ownDataDir, recursive: true); } catch (IOException) { }
         }
     }
 

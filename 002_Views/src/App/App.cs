@@ -23,7 +23,6 @@ using Views.ArithmeticCalculator;
 using Views.Favorites;
 using Views.Menu;
 using Views.Settings;
-using Xamarin.Essentials;
 using Xamarin.Essentials.Interfaces;
 using Xamarin.Forms;
 
@@ -65,7 +64,8 @@ namespace Apps
             // The class App hides the namespace App.Resx here.
             InitLocalization(global::App.Resx.AppResources.ResourceManager);
 
-            AndroidAppId = AppInfo.PackageName;
+            // The package name in the Android manifest, which is also the store id.
+            AndroidAppId = "com.calctic.app";
 
             // The container shows the selected tab's content above the footer tabs.
             var container = new HeadingFooterPage()

@@ -4,5 +4,7 @@ namespace Constants
 	{
 		public static string UnitChanged => "UnitChanged";
 		public static string PersonAdded => "PersonAdded";
+		public static string DateSelected => "DateSelected";
+		public static string MonthAndYearSelected => "MonthAndYearSelected";
 	}
 }

@@ -56,14 +56,6 @@ namespace Android.App
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
 
-        internal void Show() => PhoneHost.Report("dialog shown: " + GetType().Name);
-
-        internal void Cancel()
-        {
-            CancelEvent?.Invoke(this, EventArgs.Empty);
-            Dismiss();
-        }
-
         internal void Dismiss() => DismissEvent?.Invoke(this, EventArgs.Empty);
     }
 

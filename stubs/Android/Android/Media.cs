@@ -16,7 +16,7 @@ namespace Android.Media
     public class AudioManager : Java.Lang.Object
     {
         // The phone's media volume, out of 15.
-        internal int MusicVolume { get; set; } = 8;
+        const int MusicVolume = 8;
 
         public void PlaySoundEffect(SoundEffect effectType, float volume) =>
             PhoneHost.Report($"sound effect {effectType}, volume {volume}");

@@ -12,8 +12,6 @@ namespace Android.Views
 {
     public class View : Java.Lang.Object
     {
-        IOnClickListener _onClick;
-
         public View(Context context) => Context = context;
 
         public Context Context { get; }
@@ -42,15 +40,8 @@ namespace Android.Views
 
         public virtual View FindViewById(int id) => Id == id ? this : null;
 
-        public void SetOnClickListener(IOnClickListener l) => _onClick = l;
-
-        /// <summary>A touch on this view.</summary>
-        internal bool PerformClick()
-        {
-            if (_onClick == null) return false;
-            _onClick.OnClick(this);
-            return true;
-        }
+        internal IOnClickListener OnClickListener { get; private set; }
+        public void SetOnClickListener(IOnClickListener l) => OnClickListener = l;
 
         /// <summary>Runs the action on the main thread, after what is queued there now.</summary>
         public bool Post(Action action)

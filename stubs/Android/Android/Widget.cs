@@ -80,12 +80,9 @@ namespace Android.Widget
         {
             var plate = new ViewGroup(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[0], null, null) };
             plate.AddView(new ImageView(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[1], null, null) });
-            CloseButton = new ImageView(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[2], null, null) };
-            plate.AddView(CloseButton);
+            plate.AddView(new ImageView(context) { Id = context.Resources.GetIdentifier(Resources.FrameworkIds[2], null, null) });
             AddView(plate);
         }
-
-        internal ImageView CloseButton { get; }
         internal string Query { get; private set; } = "";
         internal bool IconifiedByDefault { get; private set; } = true;
 

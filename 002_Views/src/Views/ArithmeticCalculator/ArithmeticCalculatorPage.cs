@@ -105,7 +105,7 @@ namespace Views.ArithmeticCalculator
         /// The equation and answer labels sit in a horizontal FlexLayout inside a ScrollView, so an
         /// expression too long to show at full size can still be scrolled into view.
         /// </summary>
-        Frame EquationBlock() => new()
+        Frame EquationBlock() => new Frame()
         {
             Padding = new Thickness(10, 10, 10, 0),
             CornerRadius = 10,

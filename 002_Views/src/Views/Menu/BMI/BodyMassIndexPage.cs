@@ -69,7 +69,7 @@ namespace Views.Menu.BMI
                           // example, Metric on Android with a 400-wide row and 80 of padding gives
                           // 0.24 × 320 ≈ 77. Android gets slightly larger shares than other
                           // platforms.
-                          return new FlexBasis(value, relative: true);
+                          return new FlexBasis(value, isRelative: true);
                       },
                       source: ViewModel));
             // The results block has no basis and takes the remaining width. Top keeps it from

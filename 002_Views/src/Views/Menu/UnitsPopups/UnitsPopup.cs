@@ -13,8 +13,6 @@ using Xamarin.Forms;
 
 using Constants;
 using static Constants.AppColorResources;
-using static Constants.AppSizeResources;
-using static Constants.AppStaticResources;
 using Enums;
 using static Xamarin.CommunityToolkit.Markup.GridRowsColumns;
 

@@ -20,6 +20,11 @@ namespace Views.Menu.Age.Calendar
     /// </summary>
     public class CalendarPopup : PopupBase<CalendarPopupViewModel>
     {
+        public CalendarPopup(CalendarPopupViewModel vm, string calendarHeader, DateTime passedDate)
+            : base(GetViewModel(vm, calendarHeader, passedDate))
+        {
+        }
+
         public override void Build()
         {
             // Rows are stacked in the order given, so the header label always sits above the

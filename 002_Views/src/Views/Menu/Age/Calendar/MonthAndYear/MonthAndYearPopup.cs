@@ -18,6 +18,11 @@ namespace Views.Menu.Age.Calendar.MonthAndYear
     /// </summary>
     public class MonthAndYearPopup : PopupBase<MonthAndYearPopupViewModel>
     {
+        public MonthAndYearPopup(MonthAndYearPopupViewModel vm, DateTime passedDate)
+            : base(GetViewModel(vm, passedDate))
+        {
+        }
+
         public override void Build()
         {
             // The Done label is added first, so it sits above the scroller.

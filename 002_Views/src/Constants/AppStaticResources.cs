@@ -1,6 +1,0 @@
-namespace Constants
-{
-	public static class AppStaticResources
-	{
-	}
-}
