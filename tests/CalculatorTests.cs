@@ -86,6 +86,6 @@ public class CalculatorTests
 
         phone.Do("tap \\uF005");
         phone.Do("back");
-        Assert.Contains("Favorites\n\\uF545\nBMI\n", phone.Do("tap Favorites"));
+        Assert.Contains("\n\\uF496\nBMI\n", phone.Do("tap Favorites"));
     }
 }

@@ -53,7 +53,7 @@ namespace Cyvirex.Templates.Charts
                                 (Label.TextColorProperty, BaseColorResources.LabelTextColor)),
                         new Grid
                         {
-                            ColumnDefinitions = Columns.Define(Stars(entry.Value), Stars(max - entry.Value)),
+                            ColumnDefinitions = Columns.Define(Stars(Math.Max(entry.Value, 0.001)), Stars(Math.Max(max - entry.Value, 0.001))),
                             Children = { new BoxView { Color = entry.Color, HeightRequest = 12 }.CenterVertical() }
                         }.Column(1)
                     }
