@@ -82,6 +82,9 @@ namespace Views.ArithmeticCalculator
         private void SetFavoriteBtnTextColor(bool isFavorite) =>
             FavoriteBtnTextColor = isFavorite ? (Color)Application.Current.Resources[AppColorResources.AdaptiveOrange] : Color.Gray;
 
+        /// <summary>
+        /// The page is a kept tab, so the star is refreshed each time it shows.
+        /// </summary>
         public override void OnAppearing() =>
             SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.ArithmeticCalculator, checkIfFavorite: true));
 
@@ -165,6 +168,8 @@ namespace Views.ArithmeticCalculator
             DeleteEquationCmd = new Command(DeleteEquation);
             GetAnswerCmd = new AsyncSingleCommand(GetAnswer);
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
+
+            OnAppearing();
         }
 
         #endregion constructor

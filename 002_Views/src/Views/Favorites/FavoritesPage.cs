@@ -32,9 +32,9 @@ namespace Views.Favorites
             {
                 Placeholder = "Search for calculator or converter"
             }
-            .Bind(BorderlessSearchBar.ClearCmdProperty, nameof(ViewModel.ClearSearchCmd))
-            .Bind(SearchBar.TextProperty, nameof(ViewModel.SearchQuery))
-            .Bind(SearchBar.SearchCommandProperty, nameof(ViewModel.SearchItemCmd))
+            .Bind(BorderlessSearchBar.ClearCmdProperty, nameof(ViewModel.ClearSearchCmd), source: ViewModel)
+            .Bind(SearchBar.TextProperty, nameof(ViewModel.SearchQuery), source: ViewModel)
+            .Bind(SearchBar.SearchCommandProperty, nameof(ViewModel.SearchItemCmd), source: ViewModel)
             .DynamicResources((BorderlessSearchBar.BackgroundColorProperty ,AppColorResources.SearchBarBackgroundColor),
                     (SearchBar.CancelButtonColorProperty, AppColorResources.SearchBarCancelButtonColor),
                     (SearchBar.PlaceholderColorProperty, AppColorResources.SearchBarPlaceholderColor),

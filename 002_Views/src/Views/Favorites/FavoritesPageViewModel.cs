@@ -128,16 +128,18 @@ namespace Views.Favorites
         /// <summary>
         /// Hides every view whose ClassId does not contain the search text, ignoring case. End
         /// spacers are skipped, and separator lines carry their grid's name as ClassId, so a line
-        /// hides together with its grid. This method only hides views. Hidden items come back only
-        /// when the list is rebuilt through ClearSearchCmd or OnAppearing.
+        /// hides together with its grid. Each search starts from a rebuilt list, so items hidden by
+        /// the previous query come back. The no-favorites label has no ClassId and stays shown.
         /// </summary>
         void SearchItem()
         {
+            GenerateFavoriteMenuItems();
+
             // Store the favorites page search content block views. We are going to hide some views as the user searches
             var customFrame = ((FavoritesPage)HeadingBase.CurrentView)._favoritesContentBlock.CustomFrame;
 
             // Filter the views that are not arrow grids and the searched items
-            var searchElementEnumerable = customFrame.Where(e => e.GetType() != typeof(ContentBlockEndSpacer)).Where(e => !e.ClassId.Contains(SearchQuery, StringComparison.InvariantCultureIgnoreCase));
+            var searchElementEnumerable = customFrame.Where(e => e.GetType() != typeof(ContentBlockEndSpacer)).Where(e => e.ClassId?.Contains(SearchQuery, StringComparison.InvariantCultureIgnoreCase) == false);
 
             // Iterate search enumerable items
             foreach (var element in searchElementEnumerable)

@@ -142,6 +142,10 @@ namespace Views.Menu
             // otherwise.
             var menuPage = (MenuPage)Cyvirex.Templates.Pages.Base.HeadingBase.CurrentView!;
 
+            // Each search starts from the full menu, so rows hidden by the previous query return.
+            IsEmptyBlockVisible = false;
+            GenerateDefaultMenuItems();
+
             var basicCalc = menuPage._basicCalculatorBlock;
             var financeCalc = menuPage._financeCalculatorBlock;
             var personalCalc = menuPage._personalCalculatorBlock;
@@ -160,8 +164,7 @@ namespace Views.Menu
             RemoveMenuItems(physicsConvert);
             RemoveMenuItems(otherConvert);
 
-            // The empty-results block is shown only when all blocks are hidden. It is cleared
-            // again only through OnSearchQueryChanged with a blank query.
+            // The empty-results block is shown only when all blocks are hidden.
             if (basicCalc.IsVisible == false &&
                 financeCalc.IsVisible == false &&
                 personalCalc.IsVisible == false &&

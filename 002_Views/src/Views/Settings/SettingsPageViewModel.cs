@@ -99,11 +99,12 @@ namespace Views.Settings
         }
 
         /// <summary>
-        /// Any parameter other than "No" turns the status bar on.
+        /// The parameter is the caption shown before the tap: "Yes" turns the status bar off, any
+        /// other turns it on.
         /// </summary>
         private void ShowStatusBar(string btnText)
         {
-            var showStatusText = btnText == "No" ? OnOff.Off : OnOff.On;
+            var showStatusText = btnText == "Yes" ? OnOff.Off : OnOff.On;
 
             ShowStatusBarText = showStatusText.ToBool() ? "Yes" : "No";
             ShowStatusBarState = showStatusText.ToBool() ? "E" : "D";

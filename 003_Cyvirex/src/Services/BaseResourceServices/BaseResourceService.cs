@@ -160,7 +160,7 @@ namespace Cyvirex.Services.BaseResourceServices
         (BaseLayouts.EntryFrameCornerRadius, 5),
         (BaseLayouts.ArrowGridPadding, new Thickness(15, 0, 5, 0)),
         (BaseLayouts.BaseGridPadding, new Thickness(15, 0, 15, 0)),
-        (BaseLayouts.DefaultGridHeight, 50 * Fs),
+        (BaseLayouts.DefaultGridHeight, Convert.ToInt32(50 * Fs)),
         (BaseLayouts.GridButtonCornerRadius, Convert.ToInt32(7 * Ms)),
         (BaseLayouts.GridButtonHeightRequest, Convert.ToInt32(26 * Ms)),
         (BaseLayouts.GridTemplateColumnSpacing, 15),

@@ -54,12 +54,13 @@ namespace Cyvirex.Services.HttpServices
                     {
                         foreach (var item in offlineData)
                         {
-                            // Any stored type other than these three throws here, which lands in
-                            // the catch below and skips both the delete and the new post.
+                            // Any stored type other than these throws here, which lands in the
+                            // catch below and skips both the delete and the new post.
                             var apiPathOffline = item.SerializedType switch
                             {
                                 "LogStart" => Azure.PostStartDataEndpoint,
                                 "LogEvent" => Azure.PostEventDataEndpoint,
+                                "LogFeedback" => Azure.PostFeedbackDataEndpoint,
                                 "Crash" => Azure.RegisterCrashEndpoint,
                                 _ => throw new ArgumentException("Invalid API key for " + item.SerializedType),
                             };
@@ -68,6 +69,7 @@ namespace Cyvirex.Services.HttpServices
                             {
                                 "LogStart" => Azure.PostStartDataApiKey,
                                 "LogEvent" => Azure.PostEventDataApiKey,
+                                "LogFeedback" => Azure.PostFeedbackDataApiKey,
                                 "Crash" => Azure.RegisterCrashApiKey,
                                 _ => throw new ArgumentException("Invalid API key for " + item.SerializedType),
                             };
@@ -89,12 +91,12 @@ namespace Cyvirex.Services.HttpServices
                 }
                 else
                 {
-                    // Maps only these three paths; any other path throws, so feedback posted while
-                    // offline ends up recorded as a crash instead of being queued.
+                    // Maps only these paths; any other path throws and is recorded as a crash.
                     var localTable = apiPath switch
                     {
                         "PostStartData" => "LogStart",
                         "PostEventData" => "LogEvent",
+                        "PostFeedbackData" => "LogFeedback",
                         "RegisterCrash" => "Crash",
                         _ => throw new ArgumentException("Invalid local database mapping for " + apiPath),
                     };

@@ -25,7 +25,7 @@ namespace Views.Settings.Appearance
         private readonly AppThemeService _appThemeService;
         private readonly BaseConfigService _baseConfigService;
         /// <summary>
-        /// This is the theme that was active when the page was built. Taps are compared against it.
+        /// This is the theme that was active when the page was built; its row is marked at open.
         /// </summary>
         private readonly int _originalTheme;
         private int _proposedTheme;
@@ -75,9 +75,8 @@ namespace Views.Settings.Appearance
         {
             _proposedTheme = Helper.SetState(selected.Text, THCCollection);
 
-            // The setting is written only when the theme differs from the one at page open. Going
-            // back to the original value after a change is therefore not stored.
-            if (_proposedTheme != _originalTheme)
+            // The setting is written only when the theme differs from the stored one.
+            if (_proposedTheme != _baseConfigService.ThemeMode)
             {
                 _baseConfigService.ThemeMode = _proposedTheme;
             }

@@ -91,12 +91,11 @@ public class FBPageViewModel : BaseViewModel
             }
         }
 
-        // Only the online branch calls the logging service. The offline branch just shows a longer
-        // message.
+        // Offline, the logging service queues the feedback and the longer message says so.
+        await _logService.LogFeedback(NameText, EmailText, MessageText, 0);
+
         if (Connectivity.NetworkAccess == NetworkAccess.Internet)
         {
-            await _logService.LogFeedback(NameText, EmailText, MessageText, 0);
-
             await NavigationService.ShowAlertPopupAsync(heading: "Feedback Submitted",
                 message:
                 "Thank you for contacting us.\n\nWe will do our best to address your question, issue or suggestion.",

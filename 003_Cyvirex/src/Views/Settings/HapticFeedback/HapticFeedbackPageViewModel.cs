@@ -23,9 +23,9 @@ public class HapticFeedbackPageViewModel : BaseViewModel
 
     private void ButtonSoundOptionChange(string btnText)
     {
-        // Only the exact text "No" switches the option off; any other parameter, including null or
-        // "no", turns it on.
-        var selected = btnText == "No" ? OnOff.Off : OnOff.On;
+        // The parameter is the caption shown before the tap: only the exact text "Yes" switches the
+        // option off; any other parameter, including null or "yes", turns it on.
+        var selected = btnText == "Yes" ? OnOff.Off : OnOff.On;
         // State, text and stored setting are all derived from the same value so the three cannot
         // disagree.
         ButtonSoundsState = selected.ToBool() ? "E" : "D";
@@ -35,7 +35,7 @@ public class HapticFeedbackPageViewModel : BaseViewModel
 
     private void HapticFeedbackOptionChanged(string btnText)
     {
-        var selected = btnText == "No" ? OnOff.Off : OnOff.On;
+        var selected = btnText == "Yes" ? OnOff.Off : OnOff.On;
         HapticFeedbackState = selected.ToBool() ? "E" : "D";
         HapticFeedbackText = selected.ToBool() ? "Yes" : "No";
         _baseConfigService.HasHapticFeedback = selected.ToBool();
