@@ -156,7 +156,7 @@ namespace Cyvirex.App
           _trackingService.Trk2 = _trackingService.Trk2 + 1;
 
         _performanceService.PopulateMetrics();
-        await _logService.LogStart().ConfigureAwait(false);
+        await _logService.LogStart();
 
                 if (_baseConfigService.AppReviewed)
                     return;

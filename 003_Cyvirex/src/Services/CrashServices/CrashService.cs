@@ -97,7 +97,7 @@ namespace Cyvirex.Services.CrashServices
         public async Task RegisterCrash(string location, Exception ex, int count = 0, int index = 0, string text = "")
         {
             // The HTTP service never throws here, so the alert and tracking always run.
-            await _httpService.PostCrashDataToAzure(location, ex, count, index, text).ConfigureAwait(false);
+            await _httpService.PostCrashDataToAzure(location, ex, count, index, text);
 
             // Show exception details only when a debugger is attached.
             if (Debugger.IsAttached)

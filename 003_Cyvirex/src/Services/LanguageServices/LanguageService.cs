@@ -43,9 +43,7 @@ public class LanguageService
         var culture = CultureInfo.DefaultThreadCurrentUICulture?.Name;
         if(culture == null)
             culture = CultureInfo.DefaultThreadCurrentCulture?.Name;
-        // The enum member name is used as the culture name, so each Language member must be named
-        // like a valid culture, e.g. "de" or "en-US".
-        var language = ((Language)_baseConfigService.Language).ToString();
+        var language = ((Language)_baseConfigService.Language).ToTwoLetterLanguageCode();
         // Ordinal string comparison; "en-us" and "en-US" count as different, so the cultures are
         // reset and the event raised again.
         if(culture != language)

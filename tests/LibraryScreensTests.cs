@@ -1,0 +1,94 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
+using Cyvirex.Services.BaseConfigServices;
+using Cyvirex.Services.LanguageServices;
+using Cyvirex.Services.NavigationServices;
+using Cyvirex.Views.Welcome;
+using Microsoft.Extensions.DependencyInjection;
+using Stubs.Device;
+using Xamarin.Forms;
+using Xunit;
+
+public class LibraryScreensTests
+{
+    [Fact]
+    public void WelcomeArrowsTimerAndGetStarted()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var skipped = 0;
+        phone.RunOnMain(() =>
+        {
+            var vm = phone.Services.GetRequiredService<WelcomePageViewModel>();
+            vm.OnSkip = () => skipped++;
+            _ = phone.Services.GetRequiredService<NavigationService>()
+                .OpenPageAsync(new WelcomePage(vm, new[] { "One", "Two" }, new[] { "First", "Second" }));
+        });
+
+        var screen = phone.Do("screen");
+        Assert.Contains("== WelcomePage\nOne\nFirst\n\\uF054\nGet started", screen);
+        Assert.DoesNotContain("\\uF053", screen);
+
+        screen = phone.Do("tap \\uF054");
+        Assert.Contains("== WelcomePage\nTwo\nSecond\n\\uF053\nGet started", screen);
+
+        Thread.Sleep(5300);
+        Assert.Contains("== WelcomePage\nOne\nFirst\n\\uF054\nGet started", phone.Do("screen"));
+
+        phone.Do("tap Get started");
+        Assert.Equal(1, skipped);
+    }
+
+    [Fact]
+    public void PromptReturnsTypedTextOrEmptyOnCancel()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var nav = phone.Services.GetRequiredService<NavigationService>();
+        Task<string> Ask() => phone.RunOnMain(() => nav.ShowPromptAsync("Name", "Who are you?", Keyboard.Text, placeHolder: "Your name"));
+
+        var answer = Ask();
+        var screen = phone.Do("tap OK");
+        Assert.Contains("== popup SimplePrompt\nName\nWho are you?\n[1] entry \"Your name\" = \"\"\nCancel\nOK", screen);
+        Assert.False(answer.IsCompleted);
+
+        phone.Do("type 1 Ada");
+        Assert.DoesNotContain("popup", phone.Do("tap OK"));
+        Assert.Equal("Ada", answer.Result);
+
+        answer = Ask();
+        phone.Do("type 1 Bob");
+        Assert.DoesNotContain("popup", phone.Do("tap Cancel"));
+        Assert.Equal("", answer.Result);
+    }
+
+    [Fact]
+    public void LanguageServiceSetsTheStoredLanguagesCulture()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var (culture, uiCulture) = (CultureInfo.DefaultThreadCurrentCulture, CultureInfo.DefaultThreadCurrentUICulture);
+        string raised = null;
+        EventHandler<string> changed = (_, language) => raised = language;
+        try
+        {
+            phone.RunOnMain(() =>
+            {
+                phone.Services.GetRequiredService<BaseConfigService>().Language = 1;
+                var languageService = phone.Services.GetRequiredService<LanguageService>();
+                languageService.PreferredLanguageChanged += changed;
+                languageService.Initialize();
+            });
+            Assert.Equal("fr", CultureInfo.DefaultThreadCurrentUICulture.Name);
+            Assert.Equal("fr", CultureInfo.DefaultThreadCurrentCulture.Name);
+            Assert.Equal("fr", raised);
+        }
+        finally
+        {
+            (CultureInfo.DefaultThreadCurrentCulture, CultureInfo.DefaultThreadCurrentUICulture) = (culture, uiCulture);
+            GC.KeepAlive(changed);
+        }
+    }
+}
