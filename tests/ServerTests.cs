@@ -21,7 +21,7 @@ public class ServerTests
 
         using var table = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "rates.json")));
         var rates = table.RootElement.GetProperty("rates");
-        Assert.Equal(Math.Round(rates.GetProperty("jpy").GetDecimal() / rates.GetProperty("gbp").GetDecimal(), 2), model.Multiplier);
+        Assert.Equal(rates.GetProperty("jpy").GetDecimal() / rates.GetProperty("gbp").GetDecimal(), model.Multiplier, 6);
         Assert.Contains(phone.Server.Requests, r => r.StartsWith("POST /api/PostStartData"));
     }
 }

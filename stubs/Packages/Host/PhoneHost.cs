@@ -83,7 +83,14 @@ namespace Stubs
         public void RunUntilIdle(int quietMs = 150, int timeoutMs = 20000)
         {
             Thread = System.Threading.Thread.CurrentThread;
+            var caller = Current;
             SetSynchronizationContext(this);
+            try { Run(quietMs, timeoutMs); }
+            finally { SetSynchronizationContext(caller); }
+        }
+
+        void Run(int quietMs, int timeoutMs)
+        {
             var end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             while (DateTime.UtcNow < end)
             {

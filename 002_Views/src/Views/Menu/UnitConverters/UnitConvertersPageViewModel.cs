@@ -176,7 +176,7 @@ namespace Views.Menu.UnitConverters
 
         private void AppendDecimalPoint()
         {
-            if (PassedUnit != typeof(NumberSystemUnit) && !Input.Contains("."))
+            if (!Input.Contains("."))
                 Input += ".";
         }
 
