@@ -14,7 +14,7 @@ namespace Cyvirex.Services.DatabaseServices
         public bool NewDb2 { get; private set; }
 
         private readonly object _locker = new object();
-        private static readonly string BasePath = FileSystem.AppDataDirectory;
+        private static string BasePath => FileSystem.AppDataDirectory;
         private readonly CrashService _crashService;
 
         /// <summary>
