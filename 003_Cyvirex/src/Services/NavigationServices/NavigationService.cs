@@ -204,7 +204,8 @@ namespace Cyvirex.Services.NavigationServices
         /// </summary>
         private async Task<bool> ValidationHelper()
         {
-            var currentViewModel = HeadingBase.CurrentView.BindingContext as Cyvirex.ViewModels.Base.BaseViewModel;
+            var currentViewModel = HeadingBase.CurrentView?.BindingContext as Cyvirex.ViewModels.Base.BaseViewModel;
+            if (currentViewModel == null) return true;
             var isValid = currentViewModel.ValidatePage();
 
             // The asynchronous check runs only after the synchronous one passes.
