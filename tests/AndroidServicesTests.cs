@@ -1,24 +1,22 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.BillingClient.Api;
 using Cyvirex.Interfaces;
 using Cyvirex.Models;
-using Cyvirex.Services.InAppPurchaseServices;
 using Cyvirex.Services.BaseDbServices;
+using Cyvirex.Services.InAppPurchaseServices;
 using Cyvirex.Tables.DB1;
 using Microsoft.Extensions.DependencyInjection;
 using Plugin.LocalNotification;
-using Plugin.LocalNotification.Platforms;
 using Plugin.LocalNotification.EventArgs;
+using Plugin.LocalNotification.Platforms;
 using Stubs.Device;
 using Xunit;
-using Xunit.Abstractions;
 
 public class AndroidServicesTests
 {
-    readonly ITestOutputHelper _out;
-    public AndroidServicesTests(ITestOutputHelper o) => _out = o;
-
+    // Runs the call on the main thread and keeps the loop going until its task is done.
     static T Await<T>(Phone phone, Func<Task<T>> call)
     {
         var task = phone.RunOnMain(call);
@@ -26,43 +24,111 @@ public class AndroidServicesTests
         return task.Result;
     }
 
-    [Fact]
-    public void Explore()
+    static Phone Launched()
     {
-        using var phone = new Phone();
+        var phone = new Phone();
         phone.Launch();
-        var start = phone.Output.Count;
-        var s = phone.Services;
-        var svc = s.GetService<InAppPurchaseService>();
-        _out.WriteLine("buy " + Await(phone, () => svc.BuyInAppPurchaseForUser(new InAppBilling { InAppBillingId = "1", ObfuscatedAccountId = "acc", ProductId = "coffee", ProductType = "inapp", PurchaseToken = "t1", Quantity = 1 })));
-        _out.WriteLine("buy " + Await(phone, () => svc.BuyInAppPurchaseForUser(new InAppBilling { InAppBillingId = "2", ObfuscatedAccountId = "acc", ProductId = "coffee", ProductType = "inapp", PurchaseToken = "t2", Quantity = 1 })));
-        var list = Await(phone, () => svc.GetPurchasedInAppPurchasesForUser("acc")).ToList();
-        _out.WriteLine("list " + list.Count + " " + string.Join(",", list.Select(p => p.InAppBillingId + p.ProductId + p.IsConsumed)));
-        _out.WriteLine("consume " + Await(phone, () => svc.ConsumeInAppPurchaseForUser("acc", "coffee")));
-        list = Await(phone, () => svc.GetPurchasedInAppPurchasesForUser("acc")).ToList();
+        return phone;
+    }
+
+    [Fact]
+    public void StorePurchaseEndsCancelledAndNothingIsPaid()
+    {
+        using var phone = Launched();
+        var iap = phone.Services.GetRequiredService<IInAppPurchase>();
+        var paid = 0;
+        iap.PurchaseCompleted += (_, _) => paid++;
+        BillingClient.Offer("coffee", "Coffee", "A coffee", "$1.99");
+
+        phone.RunOnMain(() => iap.ConnectAsync());
+        var products = Await(phone, () => iap.GetProductDetailsAsync(new[] { "coffee", "tea" })).ToList();
+        Assert.True(iap.IsConnected);
+        Assert.Equal("coffee Coffee $1.99", string.Join(";", products.Select(p => $"{p.ProductId} {p.Name} {p.LocalizedPrice}")));
+
+        phone.RunOnMain(() => iap.PurchaseAsync("coffee", "account1"));
+        phone.RunOnMain(() => iap.HandlePendingTransactions());
+        phone.RunOnMain(() => { iap.SignIn("server-client"); iap.SignOut(); });
+        var printed = string.Join("\n", phone.Output);
+        Assert.Contains("device: billing flow: coffee for account account1\ndevice: billing flow ended: cancelled by the user", printed);
+        Assert.Contains("device: sign-in requested:", printed);
+        Assert.Contains("device: signed out", printed);
+        Assert.Equal(0, paid);
+    }
+
+    [Fact]
+    public void ServerPurchasesAreBoughtListedConsumedAndSynced()
+    {
+        using var phone = Launched();
+        var service = phone.Services.GetRequiredService<InAppPurchaseService>();
+        foreach (var id in new[] { "1", "2" })
+            Assert.True(Await(phone, () => service.BuyInAppPurchaseForUser(new InAppBilling { InAppBillingId = id, ObfuscatedAccountId = "account1", ProductId = "coffee", PurchaseToken = "token" + id, Quantity = 1 })));
+        Assert.True(Await(phone, () => service.ConsumeInAppPurchaseForUser("account1", "coffee")));
+        Assert.Empty(Await(phone, () => service.GetPurchasedInAppPurchasesForUser("account2")));
+
+        var bought = Await(phone, () => service.GetPurchasedInAppPurchasesForUser("account1")).ToList();
         var forSale = new[] { new InAppBillingProduct { ProductId = "coffee", Name = "Coffee", Description = "A coffee" } };
-        phone.RunOnMain(() => svc.SyncLocalInAppPurchaseDatabase(list, forSale));
-        var rows = phone.RunOnMain(() => s.GetService<Database1Service>().Find<InAppBilling>().ToList());
-        _out.WriteLine("rows " + string.Join(";", rows.Select(r => $"{r.InAppBillingId} {r.ProductName} {r.IsConsumed} {r.Quantity}")));
-        var cleaned = svc.CleanPurchasedInAppPurchases(list, forSale).ToList();
-        _out.WriteLine("clean " + string.Join(";", cleaned.Select(r => $"{r.InAppBillingId} {r.ProductName} {r.Quantity}")));
+        phone.RunOnMain(() => service.SyncLocalInAppPurchaseDatabase(bought, forSale));
 
-        var ns = s.GetService<INotificationService>();
-        _out.WriteLine("same " + ReferenceEquals(ns, LocalNotificationCenter.Current));
-        phone.RunOnMain(() => ((NotificationServiceImpl)LocalNotificationCenter.Current).OnNotificationActionTapped(new NotificationActionEventArgs { ActionId = 100, Request = new NotificationRequest { NotificationId = 7, Title = "Hi" } }));
+        var rows = phone.RunOnMain(() => phone.Services.GetRequiredService<Database1Service>().Find<InAppBilling>().OrderBy(r => r.InAppBillingId).ToList());
+        Assert.Equal("1 Coffee True;2 Coffee False", string.Join(";", rows.Select(r => $"{r.InAppBillingId} {r.ProductName} {r.IsConsumed}")));
+        Assert.Equal(1, service.CleanPurchasedInAppPurchases(bought, forSale).Single().Quantity);
+    }
 
+    [Fact]
+    public void BiometricPromptEndsInAnErrorOnAPhoneWithNoLock()
+    {
+        using var phone = Launched();
+        var biometrics = phone.Services.GetRequiredService<IBiometricAuth>();
+        var outcome = "";
+        biometrics.OnAuthError += (_, code) => outcome += "error " + code;
+        biometrics.OnAuthSuccess += (_, _) => outcome += "success";
+
+        Assert.False(biometrics.CanAuthenticate());
+        Assert.Equal(Cyvirex.Enums.BiometricMethod.None, biometrics.GetAvailableBiometricMethods());
+        phone.RunOnMain(() => biometrics.Authenticate("Unlock", "Calctic", "Confirm it is you"));
+
+        Assert.Contains("device: biometric prompt: \"Unlock\", \"Calctic\", \"Confirm it is you\"", string.Join("\n", phone.Output));
+        Assert.Equal("error 14", outcome);
+    }
+
+    [Fact]
+    public void PhoneServiceReadsTheTelephonyAndItsCountryReachesTheStartLog()
+    {
+        using var phone = Launched();
+        var service = phone.Services.GetRequiredService<IPhoneService>();
+
+        Assert.Equal("Stand-in Mobile United States 310 260", $"{service.CellularProvider} {service.ICC} {service.MCC} {service.MNC}");
+        Assert.Equal((false, true, false), (service.IsCellularDataEnabled, service.IsNetworkAvailable, service.IsCellularDataRoamingEnabled));
+        Assert.Contains(phone.Server.Requests, r => r.StartsWith("POST /api/PostStartData") && r.Contains("\"country\":\"United States\""));
+    }
+
+    [Fact]
+    public void TappedNotificationReachesItsHandler()
+    {
+        using var phone = Launched();
+        var notifications = (NotificationServiceImpl)phone.Services.GetRequiredService<INotificationService>();
+        var request = new NotificationRequest { NotificationId = 7, Title = "Rates updated", Description = "See the new rates" };
+
+        Assert.True(Await(phone, () => notifications.Show(request)));
+        phone.RunOnMain(() => notifications.OnNotificationActionTapped(new NotificationActionEventArgs { ActionId = 100, Request = request }));
+
+        Assert.Contains("device: notification 7 \"Rates updated\": See the new rates", phone.Output);
+        Assert.Contains(phone.Server.Requests, r => r.StartsWith("POST /api/PostEventData") && r.Contains("\"eventType\":100,\"intParam\":7,\"strParam\":\"Rates updated\""));
+    }
+
+    [Fact]
+    public void ReloadRebuildsTheMenuTab()
+    {
+        using var phone = Launched();
         phone.Do("tap Menu");
-        object before = phone.RunOnMain(() => ((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).CurrentPage is Cyvirex.Templates.Pages.HeadingFooterPages.HeadingFooterPage h ? h.InnerContent : null);
-        phone.Do("reload");
-        object after = phone.RunOnMain(() => ((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).CurrentPage is Cyvirex.Templates.Pages.HeadingFooterPages.HeadingFooterPage h ? h.InnerContent : null);
-        _out.WriteLine("rebuilt " + !ReferenceEquals(before, after) + " " + (before != null));
-        phone.Do("tap Age");
-        phone.Do("reload");
-        phone.Do("back");
-        phone.Do("tap About");
-        phone.Do("reload");
-        phone.Do("tap Settings");
-        phone.Do("reload");
-        foreach (var l in phone.Output.Skip(start).Where(l => l.StartsWith("device") || l.StartsWith("server") || l.StartsWith("crash") || l.StartsWith("  ") || l.StartsWith("phone"))) _out.WriteLine(l);
+        Func<object> shown = () => ((Cyvirex.Templates.Pages.HeadingFooterPages.HeadingFooterPage)((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).CurrentPage).InnerContent;
+        var before = phone.RunOnMain(shown);
+
+        var screen = phone.Do("reload");
+
+        Assert.NotSame(before, phone.RunOnMain(shown));
+        Assert.Contains("Menu\n[1] search", screen);
+        Assert.Contains("\nSplit Bill\n", screen);
+        Assert.Contains("\nTorque\n", screen);
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for the Google Play Billing binding (Android.BillingClient.Api, with the binding's
-// async additions). The phone's store offers this app nothing and it has bought nothing: product
-// queries and purchase queries come back empty, and a purchase flow ends cancelled by the user.
+// async additions). The phone's store offers this app nothing (unless a test offers a product) and
+// it has bought nothing: purchase queries come back empty, and a purchase flow ends cancelled by
+// the user.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +42,13 @@ namespace Android.BillingClient.Api
         // Purchases the phone's account holds for this app.
         static readonly List<Purchase> Purchases = new List<Purchase>();
 
+        // Products the store offers this app, by id.
+        static readonly Dictionary<string, ProductDetails> Catalogue = new Dictionary<string, ProductDetails>();
+
+        /// <summary>Not in the binding: a test offers a product in the store, as its console would. Nothing is bought.</summary>
+        public static void Offer(string productId, string name, string description, string formattedPrice) =>
+            Catalogue[productId] = new ProductDetails { ProductId = productId, Name = name, Description = description, Offer = new ProductDetails.OneTimePurchaseOfferDetails { FormattedPrice = formattedPrice } };
+
         public static Builder NewBuilder(Context context) => new Builder();
 
         public Task<BillingResult> StartConnectionAsync(Action onDisconnected = null)
@@ -62,7 +70,7 @@ namespace Android.BillingClient.Api
         public BillingResult IsFeatureSupported(string feature) => Result;
 
         public Task<QueryProductDetailsResult> QueryProductDetailsAsync(QueryProductDetailsParams @params) =>
-            Task.FromResult(new QueryProductDetailsResult(Result, new List<ProductDetails>()));
+            Task.FromResult(new QueryProductDetailsResult(Result, @params.Products.Where(p => Catalogue.ContainsKey(p.ProductId)).Select(p => Catalogue[p.ProductId]).ToList()));
 
         public Task<QueryPurchasesResult> QueryPurchasesAsync(QueryPurchasesParams @params) =>
             Task.FromResult(new QueryPurchasesResult(Result, Purchases.Where(p => p.ProductType == @params.ProductType).ToList()));

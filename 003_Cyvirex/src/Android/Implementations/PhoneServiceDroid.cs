@@ -28,8 +28,8 @@ namespace Cyvirex.Android.Implementations
                 ICC = string.IsNullOrWhiteSpace(manager.SimCountryIso)
                                 ? "N/A"
                                 : new RegionInfo(manager.SimCountryIso).EnglishName;
-                MCC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Remove(3, 3);
-                MNC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Remove(0, 3);
+                MCC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Substring(0, 3);
+                MNC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Substring(3);
 
                 ConnectivityManager connectivityManager = Application.Context.GetSystemService(Context.ConnectivityService) as ConnectivityManager;
 

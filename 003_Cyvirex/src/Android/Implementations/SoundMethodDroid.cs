@@ -13,7 +13,7 @@ namespace Cyvirex.Android.Implementations
             string silentMode = "";
 
             int? stream = (Platform.CurrentActivity.ApplicationContext?.GetSystemService(Context.AudioService) as AudioManager)?.GetStreamVolume(Stream.Music);
-            if (stream is > 1 and  < 5)
+            if (stream is >= 1 and  < 5)
             {
                 silentMode = "Phone volume set low.";
             }

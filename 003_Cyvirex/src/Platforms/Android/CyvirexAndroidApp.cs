@@ -46,7 +46,7 @@ namespace Cyvirex.Platforms.Android
             services.AddSingleton<ISoundMethod, SoundMethodDroid>();
             services.AddSingleton<IRequestNotificationPermission, RequestNotificationPermission>();
             services.AddSingleton<IPhoneService, PhoneServiceDroid>();
-            services.AddSingleton<INotificationService, NotificationServiceImpl>();
+            services.AddSingleton(_ => LocalNotificationCenter.Current);
             services.AddSingleton<IInAppPurchase, InAppPurchaseAndroid>();
             services.AddSingleton<IHapticFeedback, HapticFeedbackAndroid>();
             services.AddSingleton<IBiometricAuth, BiometricAuthAndroid>();
