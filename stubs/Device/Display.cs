@@ -24,6 +24,7 @@ namespace Stubs.Device
         readonly ConditionalWeakTable<ItemsView, List<(object item, View view)>> _itemViews = new ConditionalWeakTable<ItemsView, List<(object, View)>>();
         readonly ConditionalWeakTable<Element, ItemOf> _itemOf = new ConditionalWeakTable<Element, ItemOf>();
         readonly ConditionalWeakTable<ItemsView, View> _emptyViews = new ConditionalWeakTable<ItemsView, View>();
+        readonly ConditionalWeakTable<CarouselView, object> _carousels = new ConditionalWeakTable<CarouselView, object>();
         readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> _renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
         readonly List<VisualElement> _inputs = new List<VisualElement>();
         VisualElement _focused;
@@ -32,6 +33,7 @@ namespace Stubs.Device
         {
             public Element Owner;
             public object Item;
+            public Action Tapped;
         }
 
         /// <summary>The page shown (a navigation page shows its current page), then the open popups, bottom first.</summary>
@@ -52,6 +54,7 @@ namespace Stubs.Device
         /// </summary>
         internal void Realize()
         {
+            if (Application.Current == null) return;
             var screen = Xamarin.Forms.Device.Info.ScaledScreenSize;
             for (Page page = Application.Current?.MainPage; page != null; page = (page as IPageContainer<Page>)?.CurrentPage)
                 page.IsPlatformEnabled = true;
@@ -129,6 +132,7 @@ namespace Stubs.Device
         {
             Label l => l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text,
             Button b => b.Text,
+            TextCell c => c.Text,
             RadioButton r => r.Content?.ToString(),
             _ => null,
         };
@@ -149,6 +153,8 @@ namespace Stubs.Device
         {
             ContentPage page => page.Content == null ? Enumerable.Empty<Element>() : new[] { page.Content },
             ItemsView items => ItemViews(items),
+            ListView list => ListCells(list),
+            ViewCell cell => cell.View == null ? Enumerable.Empty<Element>() : new[] { cell.View },
             SfCalendar calendar => calendar.HeaderView == null ? Enumerable.Empty<Element>() : new[] { calendar.HeaderView },
             _ => ((IElementController)element).LogicalChildren.ToList(),
         };
@@ -181,11 +187,49 @@ namespace Stubs.Device
                 return EmptyView(itemsView) is View empty ? new[] { empty } : Enumerable.Empty<Element>();
             if (itemsView is CarouselView carousel)
             {
-                if (carousel.CurrentItem == null) carousel.CurrentItem = items[Math.Clamp(carousel.Position, 0, items.Count - 1)];
+                Follow(carousel);
+                if (carousel.CurrentItem == null) ((IElementController)carousel).SetValueFromRenderer(CarouselView.CurrentItemProperty, items[Math.Clamp(carousel.Position, 0, items.Count - 1)]);
                 var current = items.IndexOf(carousel.CurrentItem);
                 return new[] { kept[current >= 0 ? current : Math.Clamp(carousel.Position, 0, items.Count - 1)].view };
             }
             return kept.Select(v => v.view);
+        }
+
+        /// <summary>The list's cells, made from its template with each item as binding context (not grouped).</summary>
+        IEnumerable<Element> ListCells(ListView list)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems.ToList();
+            for (var i = 0; i < cells.Count; i++)
+            {
+                var (cell, index) = (cells[i], i);
+                var target = (Element)(cell as ViewCell)?.View ?? cell;
+                if (!_itemOf.TryGetValue(target, out _))
+                    _itemOf.Add(target, new ItemOf { Owner = list, Item = cell.BindingContext, Tapped = () => list.NotifyRowTapped(index, cell) });
+            }
+            return cells;
+        }
+
+        /// <summary>As the carousel's renderer does: a new position scrolls to its item, which becomes current, and a new current item scrolls to its position.</summary>
+        void Follow(CarouselView carousel)
+        {
+            if (_carousels.TryGetValue(carousel, out _)) return;
+            _carousels.Add(carousel, null);
+            carousel.PropertyChanged += (_, e) =>
+            {
+                var items = carousel.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+                if (items.Count == 0) return;
+                var controller = (IElementController)carousel;
+                if (e.PropertyName == CarouselView.PositionProperty.PropertyName)
+                {
+                    var item = items[Math.Clamp(carousel.Position, 0, items.Count - 1)];
+                    if (!Equals(carousel.CurrentItem, item)) controller.SetValueFromRenderer(CarouselView.CurrentItemProperty, item);
+                }
+                else if (e.PropertyName == CarouselView.CurrentItemProperty.PropertyName)
+                {
+                    var index = items.IndexOf(carousel.CurrentItem);
+                    if (index >= 0 && index != carousel.Position) controller.SetValueFromRenderer(CarouselView.PositionProperty, index);
+                }
+            };
         }
 
         View CreateItemView(ItemsView itemsView, object item)
@@ -273,6 +317,11 @@ namespace Stubs.Device
             }
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
                 return !view.IsEnabled || Tapped(view.GestureRecognizers, view);
+            if (_itemOf.TryGetValue(element, out var row) && row.Tapped != null)
+            {
+                row.Tapped();
+                return true;
+            }
             if (_itemOf.TryGetValue(element, out var itemOf) && itemOf.Owner is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
             {
                 if (selectable.SelectionMode == SelectionMode.Single) selectable.SelectedItem = itemOf.Item;
@@ -357,7 +406,7 @@ namespace Stubs.Device
         static bool OnOff(string value) =>
             value == "on" || (value == "off" ? false : throw new PhoneException("on or off: " + value));
 
-        /// <summary>The back key: an alert is cancelled, else the top popup closes unless it keeps it, else the activity takes it.</summary>
+        /// <summary>The back key: an alert is cancelled, else the top popup closes, else the activity takes it.</summary>
         internal void Back(Android.App.Activity activity)
         {
             if (Alerts.Count > 0)
@@ -367,10 +416,9 @@ namespace Stubs.Device
                 alert.SetResult(false);
                 return;
             }
-            var popup = PopupNavigation.Instance.PopupStack.LastOrDefault();
-            if (popup != null)
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
             {
-                if (!popup.SendBackButtonPressed()) _ = PopupNavigation.Instance.PopAsync();
+                _ = PopupNavigation.Instance.PopAsync();
                 return;
             }
             activity?.OnBackPressed();

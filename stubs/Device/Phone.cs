@@ -16,6 +16,7 @@ namespace Stubs.Device
     {
         readonly List<string> _output = new List<string>();
         readonly string _ownDataDir;
+        readonly string[] _serverSettings;
         readonly Display _screen = new Display();
         Android.App.Activity _activity;
         bool _quit;
@@ -42,13 +43,15 @@ namespace Stubs.Device
             Rg.Plugins.Popup.Services.PopupNavigation.Reset();
             LiveSharp.Runtime.LiveSharpRuntime.Reset();
 
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("AZURE_FUNCTIONS_URL"))
-                && string.IsNullOrEmpty(Environment.GetEnvironmentVariable("CURRENCY_API_URL")))
+            // The stand-in server answers for whichever service no setting points elsewhere.
+            _serverSettings = new[] { "AZURE_FUNCTIONS_URL", "CURRENCY_API_URL" }
+                .Where(name => string.IsNullOrEmpty(Environment.GetEnvironmentVariable(name))).ToArray();
+            if (_serverSettings.Length > 0)
             {
                 Server = StandInServer.Start();
                 Server.Output = Print;
-                Environment.SetEnvironmentVariable("AZURE_FUNCTIONS_URL", Server.BaseAddress.ToString());
-                Environment.SetEnvironmentVariable("CURRENCY_API_URL", Server.BaseAddress.ToString());
+                foreach (var name in _serverSettings)
+                    Environment.SetEnvironmentVariable(name, Server.BaseAddress.ToString());
             }
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (_, alert) => _screen.Alerts.Add(alert));
         }
@@ -183,11 +186,8 @@ namespace Stubs.Device
             Quit();
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             Server?.Dispose();
-            if (Server != null)
-            {
-                Environment.SetEnvironmentVariable("AZURE_FUNCTIONS_URL", null);
-                Environment.SetEnvironmentVariable("CURRENCY_API_URL", null);
-            }
+            foreach (var name in _serverSettings)
+                Environment.SetEnvironmentVariable(name, null);
             if (_ownDataDir != null)
                 try { Directory.Delete(_ownDataDir, recursive: true); } catch (IOException) { }
         }

@@ -86,8 +86,9 @@ namespace Xamarin.Forms
             /// <summary>Calls back on the main thread every interval while the callback returns true.</summary>
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
+                var loop = PhoneHost.Loop;
                 Timer timer = null;
-                timer = new Timer(_ => PhoneHost.Loop.BeginInvoke(() =>
+                timer = new Timer(_ => loop.BeginInvoke(() =>
                 {
                     if (!callback()) timer.Dispose();
                 }), null, interval, interval);
