@@ -440,6 +440,6 @@ namespace Stubs.Device
         }
 
         internal static string Unescape(string text) =>
-            Regex.Replace(text, @"\\u([0-9A-Fa-f]{4})", m => ((char)int.Parse(m.Groups[1].Value, NumberStyles.HexNumber)).ToString());
+            Regex.Replace(text, @"\\u([0-9A-Fa-f]{4})|\\n", m => m.Value == "\\n" ? "\n" : ((char)int.Parse(m.Groups[1].Value, NumberStyles.HexNumber)).ToString());
     }
 }

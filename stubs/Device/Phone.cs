@@ -2,9 +2,12 @@
 // main thread (Stubs.PhoneHost.Loop), prints its screen and takes the user's commands.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using Android.OS;
 using Stubs.Server;
 using Xamarin.Forms;
@@ -42,6 +45,8 @@ namespace Stubs.Device
             PhoneHost.NetworkOn = true;
             Rg.Plugins.Popup.Services.PopupNavigation.Reset();
             LiveSharp.Runtime.LiveSharpRuntime.Reset();
+            HttpWatch.Start();
+            Plugin.LocalNotification.LocalNotificationCenter.Reset();
 
             // The stand-in server answers for whichever service no setting points elsewhere.
             _serverSettings = new[] { "AZURE_FUNCTIONS_URL", "CURRENCY_API_URL" }
@@ -197,5 +202,42 @@ namespace Stubs.Device
     sealed class PhoneException : Exception
     {
         public PhoneException(string message) : base(message) { }
+    }
+
+    /// <summary>Counts the app's HTTP requests as outside work, so the phone waits for their answers before it is idle.</summary>
+    sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        static readonly ConditionalWeakTable<object, MainLoop> Loops = new ConditionalWeakTable<object, MainLoop>();
+        static int _started;
+
+        internal static void Start()
+        {
+            if (Interlocked.Exchange(ref _started, 1) == 0) DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+        }
+
+        public void OnNext(DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this);
+        }
+
+        public void OnNext(KeyValuePair<string, object> e)
+        {
+            var request = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value);
+            if (request == null) return;
+            if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+            {
+                var loop = PhoneHost.Loop;
+                Loops.AddOrUpdate(request, loop);
+                loop.BeginWork();
+            }
+            else if (e.Key == "System.Net.Http.HttpRequestOut.Stop" && Loops.TryGetValue(request, out var loop))
+            {
+                Loops.Remove(request);
+                loop.EndWork();
+            }
+        }
+
+        public void OnCompleted() { }
+        public void OnError(Exception error) { }
     }
 }

@@ -7,7 +7,7 @@ namespace Stubs.Device
     {
         static void Main()
         {
-            using var phone = new Phone { Echo = Console.WriteLine };
+            using var phone = new Phone(PhoneHost.AppDataDirectory) { Echo = Console.WriteLine };
             phone.Launch();
             string command;
             while ((command = Console.ReadLine()) != null && command.Trim() != "quit")

@@ -21,8 +21,11 @@ namespace Plugin.LocalNotification
 
     public static class LocalNotificationCenter
     {
-        static readonly Lazy<INotificationService> current = new Lazy<INotificationService>(() => new NotificationServiceImpl());
-        public static INotificationService Current => current.Value;
+        static INotificationService current;
+        public static INotificationService Current => current ??= new NotificationServiceImpl();
+
+        /// <summary>A new phone: the notification service of the app that ran before is gone.</summary>
+        public static void Reset() => current = null;
 
         public static bool CreateNotificationChannel(NotificationChannelRequest channelRequest = null)
         {
