@@ -112,8 +112,8 @@ public class AboutTests
         using var phone = new Phone();
         phone.Launch();
         phone.Do("tap About");
-        Assert.Contains("device: store page opens for com.calctic.app", phone.Do("tap Review app"));
-        Assert.Contains("device: share sheet: title \"Share application\", text \"Share Calctic with your friends!\", uri \"https://play.google.com/store/apps/details?id=com.calctic.app\"",
+        Assert.Contains("device: store page opens for com.example.calctic", phone.Do("tap Review app"));
+        Assert.Contains("device: share sheet: title \"Share application\", text \"Share Calctic with your friends!\", uri \"https://play.google.com/store/apps/details?id=com.example.calctic\"",
             phone.Do("tap Share with Friends"));
         Assert.Contains("Version\n1.0\nBuild\n1\n", phone.Do("tap Application Info"));
         phone.Do("back");
@@ -137,6 +137,6 @@ public class AboutTests
         using var fifth = new Phone(dataDir);
         fifth.Launch();
         Assert.Contains("We noticed that you've used this application 5 times", AfterRequest(fifth, StartOf(5)));
-        Assert.Contains("device: store page opens for com.calctic.app", fifth.Do("tap Yes"));
+        Assert.Contains("device: store page opens for com.example.calctic", fifth.Do("tap Yes"));
     }
 }

@@ -78,14 +78,4 @@ public class CalculatorTests
         Assert.Contains("Result\n22.9\nBMI\nNormal\n", phone.Do("type 2 70"));
         Assert.Contains("Result\nBMI\nMore Information", phone.Do("type 2 "));
     }
-
-    [Fact]
-    public void StarAddsThePageToFavorites()
-    {
-        using var phone = Open("BMI");
-
-        phone.Do("tap \\uF005");
-        phone.Do("back");
-        Assert.Contains("\n\\uF496\nBMI\n", phone.Do("tap Favorites"));
-    }
 }

@@ -65,7 +65,7 @@ namespace Apps
             InitLocalization(global::App.Resx.AppResources.ResourceManager);
 
             // The package name in the Android manifest, which is also the store id.
-            AndroidAppId = "com.calctic.app";
+            AndroidAppId = "com.example.calctic";
 
             // The container shows the selected tab's content above the footer tabs.
             var container = new HeadingFooterPage()

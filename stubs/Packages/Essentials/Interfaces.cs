@@ -69,7 +69,3 @@ namespace Xamarin.Essentials.Implementation
     }
 }
 
-// Namespaces the app imports without using anything from them.
-namespace Essential.Interfaces { class EssentialInterfacesNamespace { } }
-namespace Essential.Interfaces.Helpers { class EssentialHelpersNamespace { } }
-namespace Essential.Interfaces.BasePageModels { class EssentialBasePageModelsNamespace { } }

@@ -1,6 +1,4 @@
 using Constants;
-using Essential.Interfaces.BasePageModels;
-using Essential.Interfaces.Helpers;
 using LiveSharp;
 using Cyvirex.Renderers;
 using Cyvirex.Templates.Contents;

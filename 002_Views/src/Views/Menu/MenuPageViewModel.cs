@@ -79,8 +79,8 @@ namespace Views.Menu
         }
 
         /// <summary>
-        /// Only an empty or blank query restores the full menu; a non-empty query is applied only
-        /// by SearchItemCmd.
+        /// An empty or blank query restores the full menu; a non-empty query is applied by
+        /// SearchItemCmd.
         /// </summary>
         private void OnSearchQueryChanged()
         {

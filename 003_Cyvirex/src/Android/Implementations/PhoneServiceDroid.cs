@@ -29,7 +29,7 @@ namespace Cyvirex.Android.Implementations
                                 ? "N/A"
                                 : new RegionInfo(manager.SimCountryIso).EnglishName;
                 MCC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Substring(0, 3);
-                MNC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Substring(3);
+                MNC = string.IsNullOrWhiteSpace(manager.NetworkOperator) ? "N/A" : manager.NetworkOperator.Remove(0, 3);
 
                 ConnectivityManager connectivityManager = Application.Context.GetSystemService(Context.ConnectivityService) as ConnectivityManager;
 

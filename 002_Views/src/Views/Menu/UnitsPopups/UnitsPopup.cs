@@ -25,9 +25,6 @@ namespace Views.Menu.UnitsPopups
     /// </summary>
     public class UnitsPopup : PopupBase<UnitsPopupViewModel>
     {
-        // Set before the base constructor runs Build.
-        private readonly bool _isAndroid = Device.RuntimePlatform == Device.Android;
-
         internal CollectionView _unitsCollectionView;
 
         public UnitsPopup(UnitsPopupViewModel vm, Type unit, EquationArea equationArea, int originallySelectedUnitId)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Essential.Interfaces.Helpers;
 using LiveSharp;
 using Cyvirex.Templates.Buttons.PopupButtons;
 using Cyvirex.Templates.Calendars;

@@ -1,5 +1,4 @@
 using System;
-using Essential.Interfaces.Helpers;
 using LiveSharp;
 using Cyvirex.Templates.Calendars;
 using Cyvirex.Templates.Labels;
