@@ -5,6 +5,7 @@ using Constants;
 using Cyvirex.DependencyInjection;
 using Cyvirex.Helpers.Command;
 using Cyvirex.ViewModels.Base;
+using Extensions;
 using Services.AppConfigServices;
 using Services.CalculatorServices;
 using Xamarin.CommunityToolkit.ObjectModel;
@@ -77,16 +78,13 @@ namespace Views.ArithmeticCalculator
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.ArithmeticCalculator));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? (Color)Application.Current.Resources[AppColorResources.AdaptiveOrange] : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.ArithmeticCalculator).ToFavoriteColor();
 
         /// <summary>
         /// The page is a kept tab, so the star is refreshed each time it shows.
         /// </summary>
         public override void OnAppearing() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.ArithmeticCalculator, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.ArithmeticCalculator, checkIfFavorite: true).ToFavoriteColor();
 
         #endregion private methods
 

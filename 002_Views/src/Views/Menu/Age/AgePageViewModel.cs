@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Constants;
 using Cyvirex.Helpers.Command;
 using Cyvirex.ViewModels.Base;
+using Extensions;
 using Interfaces;
 using Services.AppConfigServices;
 using Views.Menu.Age.Calendar;
@@ -101,10 +102,7 @@ namespace Views.Menu.Age
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Age));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? ResourceColor(AppColorResources.AdaptiveOrange) : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Age).ToFavoriteColor();
 
         #endregion private methods
 
@@ -312,7 +310,7 @@ namespace Views.Menu.Age
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
             OpenCalandarCmd = new AsyncSingleCommand<int>(OpenCalendar);
             Calculate();
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Age, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Age, checkIfFavorite: true).ToFavoriteColor();
         }
 
         #endregion constructor

@@ -5,6 +5,7 @@ using Constants;
 using Cyvirex.DependencyInjection;
 using Cyvirex.ViewModels.Base;
 using Enums;
+using Extensions;
 using Services.AppConfigServices;
 using Xamarin.Forms;
 using MenuItem = Enums.MenuItem;
@@ -88,10 +89,7 @@ namespace ViewModels.Menu.BMI
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.BMI));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? (Color)Application.Current.Resources[AppColorResources.AdaptiveOrange] : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.BMI).ToFavoriteColor();
 
         /// <summary>
         /// Sets a typed value and recomputes the result.
@@ -234,7 +232,7 @@ namespace ViewModels.Menu.BMI
             ChangeUnitTypeCmd = new Command(ChangeUnitType);
             ManipualateFavoriteCmd = new Command(ManipulateFavorite);
 
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.BMI, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.BMI, checkIfFavorite: true).ToFavoriteColor();
         }
 
         #endregion constructor

@@ -10,6 +10,7 @@ using Cyvirex.Helpers.Command;
 using Cyvirex.Templates.Charts;
 using Cyvirex.ViewModels.Base;
 using Enums;
+using Extensions;
 using Models;
 using Services.AppConfigServices;
 using Services.UnitConverterServices;
@@ -152,10 +153,7 @@ namespace Views.Menu.SplitBill
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.SplitBill));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? ResourceColor(AppColorResources.AdaptiveOrange) : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.SplitBill).ToFavoriteColor();
 
         #endregion private methods
 
@@ -336,7 +334,7 @@ namespace Views.Menu.SplitBill
             SelectedCurrency = _unitConverterService.GetSIUnit(CurrencyConverterUnit.USD);
             SetContributionsColumn();
             Calculate();
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.SplitBill, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.SplitBill, checkIfFavorite: true).ToFavoriteColor();
         }
 
         #endregion constructor

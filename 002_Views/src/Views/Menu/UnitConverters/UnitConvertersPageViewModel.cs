@@ -7,6 +7,7 @@ using Constants;
 using Cyvirex.Helpers.Command;
 using Cyvirex.ViewModels.Base;
 using Enums;
+using Extensions;
 using Services.AppConfigServices;
 using Services.UnitConverterServices;
 using UnitsNet.Units;
@@ -187,10 +188,7 @@ namespace Views.Menu.UnitConverters
             Device.BeginInvokeOnMainThread(() => IsFetchingCurrencyConversionData = isFetching);
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? ResourceColor(AppColorResources.AdaptiveOrange) : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem).ToFavoriteColor();
 
         /// <summary>
         /// PassedUnit is set before this runs. The top line starts in the quantity's base unit and
@@ -205,7 +203,7 @@ namespace Views.Menu.UnitConverters
             CurrencyConversionMessage = string.Empty;
             IsCurrencyConversionMessageVisible = PassedUnit == typeof(CurrencyConverterUnit);
 
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem, checkIfFavorite: true).ToFavoriteColor();
             SelectEquation(EquationArea.Top);
         }
 
