@@ -1,10 +1,9 @@
 using System;
-using System.Globalization;
 using System.Windows.Input;
 using Constants;
 using Cyvirex.DependencyInjection;
-using Cyvirex.ViewModels.Base;
 using Enums;
+using Extensions;
 using Services.AppConfigServices;
 using Xamarin.Forms;
 using MenuItem = Enums.MenuItem;
@@ -14,7 +13,7 @@ namespace Views.Menu.Discount
     /// <summary>
     /// The keypad types into the selected field; amount saved and final price follow every key.
     /// </summary>
-    public class DiscountPageViewModel : BaseViewModel
+    public class DiscountPageViewModel : KeypadFieldViewModel
     {
         private readonly AppConfigService _appConfigService;
         private DiscountEntity _selectedField;
@@ -33,11 +32,7 @@ namespace Views.Menu.Discount
 
         private static Color ResourceColor(string key) => (Color)Application.Current.Resources[key];
 
-        private static double Parse(string value) => double.Parse(value, CultureInfo.InvariantCulture);
-
-        private static string Format(double value) => Math.Round(value, 2).ToString("0.##", CultureInfo.InvariantCulture);
-
-        private string SelectedValue
+        protected override string SelectedValue
         {
             get => _selectedField switch
             {
@@ -77,18 +72,6 @@ namespace Views.Menu.Discount
             AddedTaxColor = discountEntity == DiscountEntity.AddedTax ? selected : other;
         }
 
-        private void DigitTapped(string digit) =>
-            SelectedValue = SelectedValue == "0" ? (digit == "00" ? "0" : digit) : SelectedValue + digit;
-
-        private void AppendDecimalPoint()
-        {
-            if (!SelectedValue.Contains("."))
-                SelectedValue += ".";
-        }
-
-        private void Delete() =>
-            SelectedValue = SelectedValue.Length > 1 ? SelectedValue.Substring(0, SelectedValue.Length - 1) : "0";
-
         private void AllClear()
         {
             OriginalPrice = Discount = AddedTax = "0";
@@ -96,22 +79,13 @@ namespace Views.Menu.Discount
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Discount));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? ResourceColor(AppColorResources.AdaptiveOrange) : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Discount).ToFavoriteColor();
 
         #endregion private methods
 
         #region commands
 
         public ICommand AllClearCmd { get; }
-
-        public ICommand AppendDecimalPointCmd { get; }
-
-        public ICommand DeleteCmd { get; }
-
-        public ICommand DigitTappedCmd { get; }
 
         public ICommand ManipulateFavoriteCmd { get; }
 
@@ -238,14 +212,11 @@ namespace Views.Menu.Discount
             _appConfigService = Startup.GetService<AppConfigService>();
 
             AllClearCmd = new Command(AllClear);
-            AppendDecimalPointCmd = new Command(AppendDecimalPoint);
-            DeleteCmd = new Command(Delete);
-            DigitTappedCmd = new Command<string>(DigitTapped);
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
             SelectFieldCmd = new Command<DiscountEntity>(SelectField);
 
             SelectField(DiscountEntity.OriginalPrice);
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Discount, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Discount, checkIfFavorite: true).ToFavoriteColor();
         }
 
         #endregion constructor

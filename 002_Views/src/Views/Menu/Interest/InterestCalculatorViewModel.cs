@@ -1,10 +1,9 @@
 using System;
-using System.Globalization;
 using System.Windows.Input;
 using Constants;
 using Cyvirex.DependencyInjection;
-using Cyvirex.ViewModels.Base;
 using Enums;
+using Extensions;
 using Services.AppConfigServices;
 using Xamarin.Forms;
 using MenuItem = Enums.MenuItem;
@@ -15,7 +14,7 @@ namespace Views.Menu.Interest
     /// Simple or compound interest; the keypad types into the selected field and the results follow
     /// every key. The compounding frequency counts only for compound interest.
     /// </summary>
-    public class InterestCalculatorViewModel : BaseViewModel
+    public class InterestCalculatorViewModel : KeypadFieldViewModel
     {
         private const string Simple = "Simple", Compound = "Compound";
 
@@ -40,11 +39,7 @@ namespace Views.Menu.Interest
 
         private static Color ResourceColor(string key) => (Color)Application.Current.Resources[key];
 
-        private static double Parse(string value) => double.Parse(value, CultureInfo.InvariantCulture);
-
-        private static string Format(double value) => Math.Round(value, 2).ToString("0.##", CultureInfo.InvariantCulture);
-
-        private string SelectedValue
+        protected override string SelectedValue
         {
             get => _selectedField switch
             {
@@ -112,18 +107,6 @@ namespace Views.Menu.Interest
             CompoundFrequencyColor = interestEntity == InterestEntity.CompoundFrequency ? selected : other;
         }
 
-        private void DigitTapped(string digit) =>
-            SelectedValue = SelectedValue == "0" ? (digit == "00" ? "0" : digit) : SelectedValue + digit;
-
-        private void AppendDecimalPoint()
-        {
-            if (!SelectedValue.Contains("."))
-                SelectedValue += ".";
-        }
-
-        private void Delete() =>
-            SelectedValue = SelectedValue.Length > 1 ? SelectedValue.Substring(0, SelectedValue.Length - 1) : "0";
-
         private void AllClear()
         {
             PrincipalValue = InterestRate = TimePeriod = CompoundFrequency = "0";
@@ -131,10 +114,7 @@ namespace Views.Menu.Interest
         }
 
         private void ManipulateFavorite() =>
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Interest));
-
-        private void SetFavoriteBtnTextColor(bool isFavorite) =>
-            FavoriteBtnTextColor = isFavorite ? ResourceColor(AppColorResources.AdaptiveOrange) : Color.Gray;
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Interest).ToFavoriteColor();
 
         #endregion private methods
 
@@ -142,13 +122,7 @@ namespace Views.Menu.Interest
 
         public ICommand AllClearCmd { get; }
 
-        public ICommand AppendDecimalPointCmd { get; }
-
         public ICommand ChangeInterestTypeCmd { get; }
-
-        public ICommand DeleteCmd { get; }
-
-        public ICommand DigitTappedCmd { get; }
 
         public ICommand ManipulateFavoriteCmd { get; }
 
@@ -323,15 +297,12 @@ namespace Views.Menu.Interest
             _appConfigService = Startup.GetService<AppConfigService>();
 
             AllClearCmd = new Command(AllClear);
-            AppendDecimalPointCmd = new Command(AppendDecimalPoint);
             ChangeInterestTypeCmd = new Command<string>(ChangeInterestType);
-            DeleteCmd = new Command(Delete);
-            DigitTappedCmd = new Command<string>(DigitTapped);
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
             SelectFieldCmd = new Command<InterestEntity>(SelectField);
 
             SelectField(InterestEntity.PrincipalValue);
-            SetFavoriteBtnTextColor(_appConfigService.ManipulateFavoriteCalculators(MenuItem.Interest, checkIfFavorite: true));
+            FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Interest, checkIfFavorite: true).ToFavoriteColor();
         }
 
         #endregion constructor
