@@ -34,6 +34,7 @@ public class UnitConverterTests
     public void NumberSystemConvertsBasesAndDisablesInvalidDigits()
     {
         using var phone = OpenConverter("Number System");
+        Assert.Equal(phone.Screen(), phone.Do("tap A"));
         phone.Do("tap 2");
         phone.Do("tap 5");
         Assert.Contains("11111111", phone.Do("tap 5"));

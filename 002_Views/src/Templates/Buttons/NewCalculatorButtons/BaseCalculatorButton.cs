@@ -36,6 +36,14 @@ namespace Templates.Buttons.NewCalculatorButtons
             button.Opacity = (bool)newValue ? 1 : 0.3;
         }
 
+        // Setting a Command enables a button again: an untappable key stays disabled whatever the binding order.
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == IsEnabledProperty.PropertyName && IsEnabled && !IsTappable)
+                IsEnabled = false;
+        }
+
         public CalculatorButtonType CalculatorButtonType
         {
             get => _calculatorButtonType;
