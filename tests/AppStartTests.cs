@@ -30,10 +30,11 @@ public class AppStartTests
                 phone.Do("tap \\uF005");
                 phone.Do("tap Settings");
                 Assert.Contains("1.1", phone.Do("tap +"));
+                phone.Do("tap Yes");
             }
 
             using var again = new Phone(dataDir);
-            again.Launch();
+            Assert.Contains("device: window flags added: Fullscreen", again.Launch());
             Assert.Contains("1.1", again.Do("tap Settings"));
             Assert.Contains("Arithmetic Calculator", again.Do("tap Favorites"));
         }

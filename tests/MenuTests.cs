@@ -107,7 +107,7 @@ public class MenuTests
             }
             using (var phone = new Phone(dataDir))
             {
-                phone.Launch();
+                Assert.Contains("device: status bar colour #FF000000", phone.Launch());
                 Assert.Contains("Appearance\nDark\n", phone.Do("tap Settings"));
                 phone.Do("tap Appearance");
                 Assert.Contains("status bar colour #FFE6E6E6", phone.Do("tap Light"));

@@ -1,6 +1,9 @@
 using System;
 using Cyvirex.App;
+using Cyvirex.DependencyInjection;
+using Cyvirex.Enums;
 using Cyvirex.Extensions;
+using Cyvirex.Interfaces;
 using Cyvirex.Platforms.Common.Services.NotificationServices;
 using Cyvirex.Services.BaseConfigServices;
 using Cyvirex.Services.BaseInitializeDataServices;
@@ -57,6 +60,10 @@ namespace Apps
             appConfigService.Init();
             appResourceService.Init();
             appThemeService.Init();
+
+            // The stored status-bar choices apply from launch, as the settings pages apply them.
+            Startup.GetService<IStatusBarVisibility>().SetStatusBarVisiblity(baseConfigService.ShowStatusBar);
+            Startup.GetService<IStatusBarStyle>().SetStatusBarColor((ThemeMode)baseConfigService.ThemeMode);
 
             CurrencyUnit.InitCurrencyConverterSpecificCodes();
             NumberSystem.InitNumericalSystemSpecificCodes();
