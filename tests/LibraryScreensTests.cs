@@ -42,6 +42,23 @@ public class LibraryScreensTests
     }
 
     [Fact]
+    public void CustomDatePickerRunsOnDateSelectedOnlyWhenADateIsPicked()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var selected = 0;
+        var picker = new Cyvirex.Renderers.CustomDatePicker { Date = new DateTime(2026, 12, 14) };
+        picker.OnDateSelected = () => selected++;
+        phone.RunOnMain(() => phone.Services.GetRequiredService<NavigationService>().OpenPageAsync(new ContentPage { Content = picker }));
+
+        phone.Do("screen");
+        Assert.Contains("[1] date \"\" = \"2027-01-02\"", phone.Do("pick 1 2027-01-02"));
+        Assert.Equal(1, selected);
+        phone.Do("pick 1");
+        Assert.Equal(1, selected);
+    }
+
+    [Fact]
     public void PromptReturnsTypedTextOrEmptyOnCancel()
     {
         using var phone = new Phone();

@@ -372,18 +372,27 @@ namespace Stubs.Device
                     var index = picker.Items.IndexOf(value);
                     picker.SelectedIndex = index >= 0 ? index : throw new PhoneException($"picker [{n}] has no item \"{value}\"");
                     break;
+                // With no value, the date or time dialog opens and is cancelled.
                 case DatePicker date:
-                    date.Date = Date(value);
+                    if (_renderers.TryGetValue(date, out var renderer) && renderer is DatePickerRenderer dateRenderer)
+                    {
+                        var dialog = dateRenderer.ShowPickerDialog();
+                        if (value == "") { dialog.Cancel(); break; }
+                        dialog.UpdateDate(Date(value));
+                        dialog.Confirm();
+                    }
+                    else date.Date = Date(value);
                     break;
                 case TimePicker time:
-                    var picked = TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
-                    if (_renderers.TryGetValue(time, out var renderer) && renderer is TimePickerRenderer timeRenderer)
+                    if (_renderers.TryGetValue(time, out renderer) && renderer is TimePickerRenderer timeRenderer)
                     {
                         var dialog = timeRenderer.ShowPickerDialog();
+                        if (value == "") { dialog.Cancel(); break; }
+                        var picked = TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
                         dialog.UpdateTime(picked.Hours, picked.Minutes);
                         dialog.Confirm();
                     }
-                    else time.Time = picked;
+                    else time.Time = TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
                     break;
                 case Switch @switch:
                     @switch.IsToggled = OnOff(value);

@@ -57,6 +57,41 @@ namespace Android.App
         public event EventHandler CancelEvent;
 
         internal void Dismiss() => DismissEvent?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>The dialog's Cancel button: cancelled, then dismissed.</summary>
+        internal void Cancel()
+        {
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            Dismiss();
+        }
+    }
+
+    public class DatePickerDialog : Dialog
+    {
+        readonly EventHandler<DateSetEventArgs> _callBack;
+        DateTime _date;
+
+        // As on Android, the month is counted from 0.
+        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth)
+        {
+            _callBack = callBack;
+            _date = new DateTime(year, monthOfYear + 1, dayOfMonth);
+        }
+
+        internal void UpdateDate(DateTime date) => _date = date;
+
+        /// <summary>The dialog's OK button.</summary>
+        internal void Confirm()
+        {
+            _callBack?.Invoke(this, new DateSetEventArgs(_date));
+            Dismiss();
+        }
+
+        public class DateSetEventArgs : EventArgs
+        {
+            internal DateSetEventArgs(DateTime date) => Date = date;
+            public DateTime Date { get; }
+        }
     }
 
     public class TimePickerDialog : Dialog

@@ -177,6 +177,20 @@ namespace Xamarin.Forms.Platform.Android
         internal override EditText CreateNativeControl() => new EditText(Context);
 
         internal override void UpdateControl() => Control.Text = Element.Date.ToString(Element.Format);
+
+        /// <summary>A tap on the field: the date dialog opens, showing the element's date.</summary>
+        internal global::Android.App.DatePickerDialog ShowPickerDialog()
+        {
+            ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            return CreateDatePickerDialog(Element.Date.Year, Element.Date.Month - 1, Element.Date.Day);
+        }
+
+        protected virtual global::Android.App.DatePickerDialog CreateDatePickerDialog(int year, int month, int day) =>
+            new global::Android.App.DatePickerDialog(Context, (sender, e) =>
+            {
+                Element.Date = e.Date;
+                ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            }, year, month, day);
     }
 
     public class PickerRenderer : ViewRenderer<Picker, EditText>
