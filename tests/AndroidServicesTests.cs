@@ -75,6 +75,31 @@ public class AndroidServicesTests
     }
 
     [Fact]
+    public void RemoteSyncGivesEachSideThePurchasesOnlyTheOtherHolds()
+    {
+        using var phone = Launched();
+        var db = phone.Services.GetRequiredService<Database1Service>();
+        var service = phone.Services.GetRequiredService<InAppPurchaseService>();
+        Func<int> posts = () => phone.Server.Requests.Count(r => r.StartsWith("POST /api/BuyIAPForUser"));
+        // Going offline cancels a service's requests for good, so each step asks the container for a new one.
+        Func<Task<int>> sync = async () => { await phone.Services.GetRequiredService<InAppPurchaseService>().SyncRemoteInAppPurchaseDatabase("account1"); return 0; };
+        phone.RunOnMain(() => db.Insert(new InAppBilling { InAppBillingId = "local", ObfuscatedAccountId = "account1", ProductId = "coffee", PurchaseToken = "token-local" }));
+        Assert.True(Await(phone, () => service.BuyInAppPurchaseForUser(new InAppBilling { InAppBillingId = "remote", ObfuscatedAccountId = "account1", ProductId = "tea", PurchaseToken = "token-remote" })));
+
+        phone.Do("network off");
+        Await(phone, sync);
+        Assert.Single(phone.RunOnMain(() => db.Find<InAppBilling>()));
+        Assert.Equal(1, posts());
+
+        phone.Do("network on");
+        Await(phone, sync);
+        Await(phone, sync);
+        Assert.Equal(2, posts());
+        Assert.Equal("local;remote", string.Join(";", phone.RunOnMain(() => db.Find<InAppBilling>()).Select(r => r.InAppBillingId).OrderBy(id => id)));
+        Assert.Equal("local;remote", string.Join(";", Await(phone, () => phone.Services.GetRequiredService<InAppPurchaseService>().GetPurchasedInAppPurchasesForUser("account1")).Select(r => r.InAppBillingId).OrderBy(id => id)));
+    }
+
+    [Fact]
     public void BiometricPromptEndsInAnErrorOnAPhoneWithNoLock()
     {
         using var phone = Launched();

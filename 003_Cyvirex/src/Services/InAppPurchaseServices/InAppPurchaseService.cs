@@ -161,8 +161,20 @@ public class InAppPurchaseService : IDisposable
     {
         var localIapDb = _database1Service.Find<InAppBilling>();
         var remoteIapDb = await GetPurchasedInAppPurchasesForUser(obfuscatedAccountId);
-        var iapOnlyInLocalDb = localIapDb.Except<InAppBilling>(remoteIapDb).ToList();
-        var iapOnlyInRemoteDb = remoteIapDb.Except<InAppBilling>(localIapDb).ToList();
+        // Two rows are the same purchase when their purchase tokens match.
+        var iapOnlyInLocalDb = localIapDb.ExceptBy(remoteIapDb.Select(x => x.PurchaseToken), x => x.PurchaseToken).ToList();
+        var iapOnlyInRemoteDb = remoteIapDb.ExceptBy(localIapDb.Select(x => x.PurchaseToken), x => x.PurchaseToken).ToList();
+
+        // Each side gets what only the other holds. Offline nothing is read or posted, so nothing changes.
+        foreach (var iap in iapOnlyInLocalDb)
+        {
+            await BuyInAppPurchaseForUser(iap);
+        }
+
+        foreach (var iap in iapOnlyInRemoteDb)
+        {
+            _database1Service.Insert(iap);
+        }
     }
 
     public IEnumerable<InAppBilling> CleanPurchasedInAppPurchases(IEnumerable<InAppBilling> remotePurchasedIaps, IEnumerable<InAppBillingProduct> forSaleIaps)
