@@ -22,7 +22,7 @@ public class AboutTests
         return phone.Services.GetRequiredService<TrackingService>().Trk1;
     }
 
-    /// <summary>The phone does not wait for the app's requests: waits until the server has taken this one, then shows the screen.</summary>
+    /// <summary>Waits until the server has taken this request, then shows the screen.</summary>
     static string AfterRequest(Phone phone, string part)
     {
         for (var i = 0; i < 200 && !phone.Server.Requests.Any(r => r.Contains(part)); i++) Thread.Sleep(50);

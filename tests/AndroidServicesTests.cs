@@ -75,20 +75,33 @@ public class AndroidServicesTests
     }
 
     [Fact]
-    public void BiometricPromptEndsInAnErrorOnAPhoneWithNoLock()
+    public void BiometricPromptWaitsForTheEnrolledFingerOrBack()
     {
         using var phone = Launched();
         var biometrics = phone.Services.GetRequiredService<IBiometricAuth>();
         var outcome = "";
-        biometrics.OnAuthError += (_, code) => outcome += "error " + code;
-        biometrics.OnAuthSuccess += (_, _) => outcome += "success";
+        biometrics.OnAuthError += (_, code) => outcome += "error " + code + ";";
+        biometrics.OnAuthFailed += (_, _) => outcome += "failed;";
+        biometrics.OnAuthSuccess += (_, _) => outcome += "success;";
 
-        Assert.False(biometrics.CanAuthenticate());
-        Assert.Equal(Cyvirex.Enums.BiometricMethod.None, biometrics.GetAvailableBiometricMethods());
+        Assert.True(biometrics.CanAuthenticate());
+        Assert.Equal(Cyvirex.Enums.BiometricMethod.Fingerprint, biometrics.GetAvailableBiometricMethods());
+        phone.RunOnMain(() => biometrics.Authenticate("Unlock", "Calctic", "Confirm it is you"));
+        Assert.Contains("device: biometric prompt: \"Unlock\", \"Calctic\", \"Confirm it is you\"", string.Join("\n", phone.Output));
+        phone.Do("finger other");
+        phone.Do("finger match");
         phone.RunOnMain(() => biometrics.Authenticate("Unlock", "Calctic", "Confirm it is you"));
 
-        Assert.Contains("device: biometric prompt: \"Unlock\", \"Calctic\", \"Confirm it is you\"", string.Join("\n", phone.Output));
-        Assert.Equal("error 14", outcome);
+        Assert.DoesNotContain("activity MainActivity finished", phone.Do("back"));
+        Assert.Equal("failed;success;error 10;", outcome);
+    }
+
+    [Fact]
+    public void LowMediaVolumeIsReported()
+    {
+        using var phone = Launched();
+        phone.Do("volume 3");
+        Assert.Equal("Phone volume set low.", Await(phone, () => phone.Services.GetRequiredService<ISoundMethod>().IsDeviceSilent()));
     }
 
     [Fact]

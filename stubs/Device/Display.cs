@@ -406,9 +406,18 @@ namespace Stubs.Device
         static bool OnOff(string value) =>
             value == "on" || (value == "off" ? false : throw new PhoneException("on or off: " + value));
 
-        /// <summary>The back key: an alert is cancelled, else the top popup closes, else the activity takes it.</summary>
+        /// <summary>A finger on the sensor of the open biometric prompt: the enrolled one or another.</summary>
+        internal void Finger(bool enrolled) =>
+            (AndroidX.Biometric.BiometricPrompt.Shown ?? throw new PhoneException("no biometric prompt is open")).Touch(enrolled);
+
+        /// <summary>The back key: an open biometric prompt is cancelled, else an alert, else the top popup closes, else the activity takes it.</summary>
         internal void Back(Android.App.Activity activity)
         {
+            if (AndroidX.Biometric.BiometricPrompt.Shown != null)
+            {
+                AndroidX.Biometric.BiometricPrompt.Shown.Cancel();
+                return;
+            }
             if (Alerts.Count > 0)
             {
                 var alert = Alerts.Last();

@@ -39,10 +39,12 @@ namespace Stubs.Device
             Directory.CreateDirectory(dataDir);
             Environment.SetEnvironmentVariable("APP_DATA_DIR", dataDir);
 
-            // A fresh phone: its own main thread, connected, no popups or live-update runtime left over.
+            // A fresh phone: its own main thread, connected, media volume 8, no popups, biometric prompt or live-update runtime left over.
             PhoneHost.Output = Print;
             PhoneHost.Loop = new MainLoop();
             PhoneHost.NetworkOn = true;
+            PhoneHost.MediaVolume = 8;
+            AndroidX.Biometric.BiometricPrompt.Shown = null;
             Rg.Plugins.Popup.Services.PopupNavigation.Reset();
             LiveSharp.Runtime.LiveSharpRuntime.Reset();
             HttpWatch.Start();
@@ -106,6 +108,8 @@ namespace Stubs.Device
                 case "pick": return Run(() => { var (n, value) = Numbered(rest); _screen.Pick(n, Display.Unescape(value)); });
                 case "back": return Run(() => _screen.Back(_activity));
                 case "network" when rest == "on" || rest == "off": return Run(() => PhoneHost.NetworkOn = rest == "on");
+                case "volume" when int.TryParse(rest, out var volume) && volume >= 0 && volume <= 15: return Run(() => PhoneHost.MediaVolume = volume);
+                case "finger" when rest == "match" || rest == "other": return Run(() => _screen.Finger(rest == "match"));
                 case "reload": return Run(() => LiveSharp.Runtime.LiveSharpRuntime.Reload());
                 case "quit": return Quit();
                 default:

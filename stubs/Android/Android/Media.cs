@@ -15,12 +15,9 @@ namespace Android.Media
 
     public class AudioManager : Java.Lang.Object
     {
-        // The phone's media volume, out of 15.
-        const int MusicVolume = 8;
-
         public void PlaySoundEffect(SoundEffect effectType, float volume) =>
             PhoneHost.Report($"sound effect {effectType}, volume {volume}");
 
-        public int GetStreamVolume(Stream streamType) => streamType == Stream.Music ? MusicVolume : 0;
+        public int GetStreamVolume(Stream streamType) => streamType == Stream.Music ? PhoneHost.MediaVolume : 0;
     }
 }

@@ -80,12 +80,11 @@ namespace AndroidX.Biometric
     public class BiometricManager : Java.Lang.Object
     {
         public const int BiometricSuccess = 0;
-        public const int BiometricErrorNoneEnrolled = 11;
 
         public static BiometricManager From(Context context) => new BiometricManager();
 
-        // The phone has no fingerprint or face enrolled and no screen lock set.
-        public int CanAuthenticate(int authenticators) => BiometricErrorNoneEnrolled;
+        // The phone has one fingerprint enrolled.
+        public int CanAuthenticate(int authenticators) => BiometricSuccess;
 
         public static class Authenticators
         {
@@ -96,7 +95,10 @@ namespace AndroidX.Biometric
 
     public class BiometricPrompt : Java.Lang.Object
     {
-        const int ErrorNoDeviceCredential = 14;
+        const int ErrorUserCanceled = 10;
+
+        /// <summary>The prompt on the screen, waiting for a finger on the sensor or the back key.</summary>
+        internal static BiometricPrompt Shown { get; set; }
 
         readonly IExecutor _executor;
         readonly AuthenticationCallback _callback;
@@ -107,16 +109,36 @@ namespace AndroidX.Biometric
             _callback = callback;
         }
 
-        /// <summary>
-        /// Shows the prompt. With nothing enrolled and no screen lock, the prompt ends at once with
-        /// an error, given to the callback on the executor.
-        /// </summary>
+        /// <summary>Shows the prompt; what the user does then is given to the callback on the executor.</summary>
         public void Authenticate(PromptInfo info)
         {
             PhoneHost.Report("biometric prompt: " + info);
-            Action error = () => _callback.OnAuthenticationError(ErrorNoDeviceCredential, new Java.Lang.String("No device credential"));
-            if (_executor is SingleThreadExecutor worker) worker.Execute(error);
-            else error();
+            Shown = this;
+        }
+
+        /// <summary>A finger on the sensor: the enrolled one succeeds and closes the prompt; another is a failed attempt and the prompt stays.</summary>
+        internal void Touch(bool enrolled)
+        {
+            if (!enrolled)
+            {
+                Deliver(_callback.OnAuthenticationFailed);
+                return;
+            }
+            Shown = null;
+            Deliver(() => _callback.OnAuthenticationSucceeded(new AuthenticationResult()));
+        }
+
+        /// <summary>The back key: the prompt closes with the user's cancel error.</summary>
+        internal void Cancel()
+        {
+            Shown = null;
+            Deliver(() => _callback.OnAuthenticationError(ErrorUserCanceled, new Java.Lang.String("Authentication canceled by user")));
+        }
+
+        void Deliver(Action callback)
+        {
+            if (_executor is SingleThreadExecutor worker) worker.Execute(callback);
+            else callback();
         }
 
         public sealed class PromptInfo : Java.Lang.Object

@@ -219,12 +219,12 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Xamarin.Forms.Platform.Android.AppCompat
 {
-    /// <summary>A frame drawn as a card: its background is a rounded rectangle in the frame's colour.</summary>
+    /// <summary>A frame drawn as a card: its background is a rounded rectangle in the frame's colour, made once and kept.</summary>
     public class FrameRenderer : CardView, IVisualElementRenderer
     {
-        public FrameRenderer(global::Android.Content.Context context) : base(context)
-        {
-        }
+        readonly GradientDrawable _backgroundDrawable = new GradientDrawable();
+
+        public FrameRenderer(global::Android.Content.Context context) : base(context) => Background = _backgroundDrawable;
 
         protected CardView Control => this;
 
@@ -243,21 +243,19 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<Frame> e)
         {
-            if (e.NewElement != null) UpdateBackground();
+            if (e.NewElement == null) return;
+            UpdateBackgroundColor();
+            UpdateCornerRadius();
         }
 
         void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName || e.PropertyName == Frame.CornerRadiusProperty.PropertyName)
-                UpdateBackground();
+            if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName) UpdateBackgroundColor();
+            else if (e.PropertyName == Frame.CornerRadiusProperty.PropertyName) UpdateCornerRadius();
         }
 
-        void UpdateBackground()
-        {
-            var background = new GradientDrawable();
-            background.SetColor(Element.BackgroundColor.ToAndroid());
-            background.SetCornerRadius(Context.ToPixels(Element.CornerRadius));
-            Background = background;
-        }
+        void UpdateBackgroundColor() => _backgroundDrawable.SetColor(Element.BackgroundColor.ToAndroid());
+
+        void UpdateCornerRadius() => _backgroundDrawable.SetCornerRadius(Context.ToPixels(Element.CornerRadius));
     }
 }

@@ -23,6 +23,9 @@ namespace Stubs
         }
         public static event Action NetworkChanged;
 
+        /// <summary>The phone's media volume, 0 to 15.</summary>
+        public static int MediaVolume { get; set; } = 8;
+
         public static double ScreenWidth { get; set; } = 1080;
         public static double ScreenHeight { get; set; } = 2340;
         public static double Density { get; set; } = 2.75;
