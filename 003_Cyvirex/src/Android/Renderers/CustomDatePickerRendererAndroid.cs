@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content;
 using Cyvirex.Renderers;
-using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -15,8 +14,6 @@ namespace Cyvirex.Android.Renderers
     /// </summary>
     public class CustomDatePickerRendererAndroid : DatePickerRenderer
     {
-        private bool _isCancel = false;
-
         public CustomDatePickerRendererAndroid(Context context) : base(context)
         {
         }
@@ -24,25 +21,17 @@ namespace Cyvirex.Android.Renderers
         protected override DatePickerDialog CreateDatePickerDialog(int year, int month, int day)
         {
             var dialog = base.CreateDatePickerDialog(year, month, day);
+            var isCancel = false;
 
-            _isCancel = false;
-
-            dialog.CancelEvent += OnCancelEvent;
-            dialog.DismissEvent += OnDismissEvent;
+            // The dialog is dismissed after a choice and after a cancel alike, and the picker keeps its focus.
+            dialog.CancelEvent += (sender, e) => isCancel = true;
+            dialog.DismissEvent += (sender, e) =>
+            {
+                Element.Unfocus();
+                if (!isCancel)
+                    (Element as CustomDatePicker)?.OnDateSelected?.Invoke();
+            };
             return dialog;
-        }
-
-        private void OnCancelEvent(object sender, EventArgs e)
-        {
-            _isCancel = true;
-        }
-
-        // The dialog is dismissed after a choice and after a cancel alike, and the picker keeps its focus.
-        private void OnDismissEvent(object sender, EventArgs e)
-        {
-            Element.Unfocus();
-            if (!_isCancel)
-                (Element as CustomDatePicker)?.OnDateSelected?.Invoke();
         }
     }
 }
