@@ -388,11 +388,11 @@ namespace Stubs.Device
                     {
                         var dialog = timeRenderer.ShowPickerDialog();
                         if (value == "") { dialog.Cancel(); break; }
-                        var picked = TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
+                        var picked = Time(value);
                         dialog.UpdateTime(picked.Hours, picked.Minutes);
                         dialog.Confirm();
                     }
-                    else time.Time = TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
+                    else time.Time = Time(value);
                     break;
                 case Switch @switch:
                     @switch.IsToggled = OnOff(value);
@@ -407,6 +407,8 @@ namespace Stubs.Device
                     throw new PhoneException($"input [{n}] is not picked");
             }
         }
+
+        static TimeSpan Time(string value) => TimeSpan.ParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture);
 
         static DateTime Date(string value) =>
             DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
