@@ -112,12 +112,11 @@ namespace Models
         }
 
         /// <summary>
-        /// Hashes the name case-sensitively while Equals ignores case, so "Home" and "home" are
-        /// equal but may hash differently in sets and dictionaries.
+        /// Hashes the name ignoring case, as Equals compares it, so "Home" and "home" hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return HashCode.Combine(MenuName);
+            return HashCode.Combine(MenuName?.ToUpperInvariant());
         }
     }
 

@@ -20,6 +20,18 @@ namespace FFImageLoading
         public Work.TaskParameter LoadEmbeddedResource(string resourceUri) => new Work.TaskParameter(resourceUri);
     }
 
+    public static class TaskParameterExtensions
+    {
+        /// <summary>Loads the image now: the embedded resource "name?assembly=full name" is read from its assembly.</summary>
+        public static void Preload(this Work.TaskParameter parameters)
+        {
+            var parts = parameters.Path.Split("?assembly=");
+            using var stream = Assembly.Load(Uri.UnescapeDataString(parts[1])).GetManifestResourceStream(parts[0])
+                ?? throw new System.IO.FileNotFoundException("No embedded resource " + parts[0]);
+            stream.CopyTo(System.IO.Stream.Null);
+        }
+    }
+
     public static class AssemblyExtensions
     {
         public static string GetTypeAssemblyFullName(this Type type) => type?.GetTypeInfo().Assembly.FullName;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -50,9 +51,9 @@ namespace Services.CalculatorServices
 
             if (!double.IsNaN(result))
             {
-                // The result is turned into text with the current culture before being
-                // reformatted.
-                var prettyResult = EquationPrettier(result.ToString());
+                // The result is turned into text with the invariant culture, the equation's own
+                // format, before being reformatted.
+                var prettyResult = EquationPrettier(result.ToString(CultureInfo.InvariantCulture));
                 return prettyResult;
             }
 
@@ -73,11 +74,11 @@ namespace Services.CalculatorServices
                 var formattedEquation = _equationPrettierRegex.Replace(sbToString,
                     match =>
                     {
-                        var decimalValue = decimal.Parse(match.Value);
+                        var decimalValue = decimal.Parse(match.Value, CultureInfo.InvariantCulture);
                         // Byte 2 of the decimal flags word holds the scale, so 1234.50 keeps its
                         // two decimals and is shown as "1,234.50".
                         var numberOfDecimalDigitsToShow = BitConverter.GetBytes(decimal.GetBits(decimalValue)[3])[2];
-                        var strDecimal = decimalValue.ToString($"N{numberOfDecimalDigitsToShow}");
+                        var strDecimal = decimalValue.ToString($"N{numberOfDecimalDigitsToShow}", CultureInfo.InvariantCulture);
 
                         return strDecimal;
                     });

@@ -16,6 +16,9 @@ namespace Cyvirex.Android.Implementations
 
         private const int AllowedAuthenticators = BiometricManager.Authenticators.BiometricWeak | BiometricManager.Authenticators.DeviceCredential;
 
+        // One worker thread serves the callbacks of every prompt, so none is left behind per prompt.
+        private static readonly Java.Util.Concurrent.IExecutorService PromptExecutor = Java.Util.Concurrent.Executors.NewSingleThreadExecutor();
+
         public BiometricAuthAndroid()
         {
             _onAuthError = new WeakEventManager<int>();
@@ -58,7 +61,7 @@ namespace Cyvirex.Android.Implementations
             authenticationCallback.OnAuthSuccess += (_, result) => _onAuthSuccess.RaiseEvent(null, result, nameof(OnAuthSuccess));
 
             using var biometricPrompt = new global::AndroidX.Biometric.BiometricPrompt((FragmentActivity)Platform.CurrentActivity,
-                Java.Util.Concurrent.Executors.NewSingleThreadExecutor(),
+                PromptExecutor,
                     authenticationCallback);
             biometricPrompt.Authenticate(promptInfo);
         }

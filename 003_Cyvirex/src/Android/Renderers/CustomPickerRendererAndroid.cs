@@ -69,17 +69,17 @@ namespace Cyvirex.Android.Renderers
 
         private void UpdateBorders()
         {
-            var gd = new GradientDrawable();
+            // The background built in OnElementChanged is kept, with its colour and corners; only
+            // its border changes, to the error colour and back to the picker's own.
+            var gd = (GradientDrawable)Control.Background;
 
-            gd.SetShape(ShapeType.Rectangle);
-            gd.SetCornerRadius(10);
             if (((CustomPicker)Element).IsBorderErrorVisible)
             {
                 gd.SetStroke(3, ((CustomPicker)Element).BorderErrorColor.ToAndroid());
             }
             else
             {
-                gd.SetStroke(3, global::Android.Graphics.Color.LightGray);
+                gd.SetStroke((int)((CustomPicker)Element).BorderWidth, ((CustomPicker)Element).BorderColor.ToAndroid());
                 Control.SetBackground(gd);
             }
 

@@ -41,8 +41,12 @@ namespace Cyvirex.Android.Renderers
                     gradientDrawable.SetCornerRadius(DpToPixels(Context,Convert.ToSingle(element.CornerRadius)));
                     Control.SetBackground(gradientDrawable);
                 }
+                else
+                {
+                    // The plain border shape is the background only where no curved one was built.
+                    UpdateBorders();
+                }
                 Control.SetPadding( (int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingTop, (int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingBottom);
-                UpdateBorders();
             }
         }
 

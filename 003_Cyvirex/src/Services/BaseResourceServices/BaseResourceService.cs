@@ -170,7 +170,7 @@ namespace Cyvirex.Services.BaseResourceServices
         (BaseLayouts.HeadingPageLeftMargin, new Thickness(5, 0, 0, 0)),
         (BaseLayouts.HeadingPageRightMargin, new Thickness(0, 0, 5, 0)),
         (BaseLayouts.SpacerDefaultHeight, 10 * Fs),
-        (BaseLayouts.PageMargin, DevWidth switch { Size.L or Size.M => new Thickness(500, 0),
+        (BaseLayouts.PageMargin, DevWidth switch { Size.L => new Thickness(500, 0),
                        _ => new Thickness() }),
         (BaseLayouts.PageTitleFontSize, 17),
         (BaseLayouts.PopupMargin,

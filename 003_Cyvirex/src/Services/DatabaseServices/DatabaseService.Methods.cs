@@ -52,9 +52,8 @@ namespace Cyvirex.Services.DatabaseServices
             catch (Exception ex)
             {
                 _crashService.RegisterCrash("DatabaseDDL.cs:TableColumnMissing", ex).ConfigureAwait(false);
-                // Returns false on error, the same as TableColumnExists, so the two are not exact
-                // opposites when the lookup fails.
-                return false;
+                // A failed lookup counts as missing, so a needed migration is not skipped.
+                return true;
             }
         }
 
@@ -82,9 +81,8 @@ namespace Cyvirex.Services.DatabaseServices
             catch (Exception ex)
             {
                 _crashService.RegisterCrash("DatabaseDDL.cs:TableMissing", ex).ConfigureAwait(false);
-                // Also false on error, so an error reads as "table exists" here and "table
-                // missing" in TableExists.
-                return false;
+                // A failed lookup counts as missing, so a missing table is not skipped.
+                return true;
             }
         }
     }
@@ -243,101 +241,92 @@ namespace Cyvirex.Services.DatabaseServices
         public (int, int) RunExecute(string s1, string s2)
         {
             int rc1 = 0, rc2 = 0;
-            Database.RunInTransaction(() =>
+            Database.BeginTransaction();
+            try
             {
-                try
+                lock (_locker)
                 {
-                    lock (_locker)
-                    {
-                        rc1 = Database.Execute(s1);
-                        rc2 = Database.Execute(s2);
-                        // Commit and Rollback are called inside RunInTransaction, which also
-                        // manages the transaction itself.
-                        Database.Commit();
-                    }
+                    rc1 = Database.Execute(s1);
+                    rc2 = Database.Execute(s2);
+                    // Commit ends the transaction begun above; a failure rolls it back instead.
+                    Database.Commit();
                 }
-                catch (Exception e)
-                {
-                    Database.Rollback();
-                    _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2).ConfigureAwait(false);
-                }
-            });
+            }
+            catch (Exception e)
+            {
+                Database.Rollback();
+                _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2).ConfigureAwait(false);
+            }
             return (rc1, rc2);
         }
 
         public (int, int, int) RunExecute(string s1, string s2, string s3)
         {
             int rc1 = 0, rc2 = 0, rc3 = 0;
-            Database.RunInTransaction(() =>
+            Database.BeginTransaction();
+            try
             {
-                try
+                lock (_locker)
                 {
-                    lock (_locker)
-                    {
-                        rc1 = Database.Execute(s1);
-                        rc2 = Database.Execute(s2);
-                        rc3 = Database.Execute(s3);
-                        Database.Commit();
-                    }
+                    rc1 = Database.Execute(s1);
+                    rc2 = Database.Execute(s2);
+                    rc3 = Database.Execute(s3);
+                    Database.Commit();
                 }
-                catch (Exception e)
-                {
-                    Database.Rollback();
-                    _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3).ConfigureAwait(false);
-                }
-            });
+            }
+            catch (Exception e)
+            {
+                Database.Rollback();
+                _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3).ConfigureAwait(false);
+            }
             return (rc1, rc2, rc3);
         }
 
         public (int, int, int, int) RunExecute(string s1, string s2, string s3, string s4)
         {
             int rc1 = 0, rc2 = 0, rc3 = 0, rc4 = 0;
-            Database.RunInTransaction(() =>
+            Database.BeginTransaction();
+            try
             {
-                try
+                lock (_locker)
                 {
-                    lock (_locker)
-                    {
-                        rc1 = Database.Execute(s1);
-                        rc2 = Database.Execute(s2);
-                        rc3 = Database.Execute(s3);
-                        rc4 = Database.Execute(s4);
-                        Database.Commit();
-                    }
+                    rc1 = Database.Execute(s1);
+                    rc2 = Database.Execute(s2);
+                    rc3 = Database.Execute(s3);
+                    rc4 = Database.Execute(s4);
+                    Database.Commit();
                 }
-                catch (Exception e)
-                {
-                    Database.Rollback();
-                    _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3 + ":SQL=" + s4).ConfigureAwait(false);
-                }
-            });
+            }
+            catch (Exception e)
+            {
+                Database.Rollback();
+                _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3 + ":SQL=" + s4).ConfigureAwait(false);
+            }
             return (rc1, rc2, rc3, rc4);
         }
 
         public (int, int, int, int, int) RunExecute(string s1, string s2, string s3, string s4, string s5)
         {
             int rc1 = 0, rc2 = 0, rc3 = 0, rc4 = 0, rc5 = 0;
-            Database.RunInTransaction(() =>
+            Database.BeginTransaction();
+            try
             {
-                try
+                lock (_locker)
                 {
-                    lock (_locker)
-                    {
-                        rc1 = Database.Execute(s1);
-                        rc2 = Database.Execute(s2);
-                        rc3 = Database.Execute(s3);
-                        rc4 = Database.Execute(s4);
-                        rc5 = Database.Execute(s5);
+                    rc1 = Database.Execute(s1);
+                    rc2 = Database.Execute(s2);
+                    rc3 = Database.Execute(s3);
+                    rc4 = Database.Execute(s4);
+                    rc5 = Database.Execute(s5);
 
-                        Database.Commit();
-                    }
+                    Database.Commit();
                 }
-                catch (Exception e)
-                {
-                    Database.Rollback();
-                    _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3 + ":SQL=" + s4 + ":SQL=" + s5).ConfigureAwait(false);
-                }
-            });
+            }
+            catch (Exception e)
+            {
+                Database.Rollback();
+                _crashService.RegisterCrash("SQLExecute.cs:DBRunExecute", e, 0, 0, "SQL=" + s1 + ":SQL=" + s2 + ":SQL=" + s3 + ":SQL=" + s4 + ":SQL=" + s5).ConfigureAwait(false);
+            }
             return (rc1, rc2, rc3, rc4, rc5);
         }
     }

@@ -31,7 +31,7 @@ namespace Cyvirex.Services.DatabaseServices
             {
                 // Resources are read from the assembly named "App". A missing resource name gives
                 // a null stream, which makes CopyTo throw.
-                Stream database = Assembly.Load("App").GetManifestResourceStream(embeddedResourceDb);
+                using Stream database = Assembly.Load("App").GetManifestResourceStream(embeddedResourceDb);
                 using (var db = new FileStream(dbPath, FileMode.Create, FileAccess.ReadWrite))
                 {
                     database.CopyTo(db);

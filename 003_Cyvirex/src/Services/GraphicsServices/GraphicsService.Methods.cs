@@ -27,7 +27,7 @@ namespace Cyvirex.Services.GraphicsServices
                 {
                     // The assembly query parameter names the assembly of the running Application
                     // type, which may differ from "App", the assembly the names were read from.
-                    ImageService.Instance.LoadEmbeddedResource(file + "?assembly=" + Uri.EscapeUriString(Xamarin.Forms.Application.Current.GetType()?.GetTypeAssemblyFullName()));
+                    ImageService.Instance.LoadEmbeddedResource(file + "?assembly=" + Uri.EscapeUriString(Xamarin.Forms.Application.Current.GetType()?.GetTypeAssemblyFullName())).Preload();
                 }
                 catch (Exception ex)
                 {

@@ -74,13 +74,11 @@ namespace Cyvirex.Services.HttpServices
                                 _ => throw new ArgumentException("Invalid API key for " + item.SerializedType),
                             };
 
-                            await ReallyPostDataToAzure(apiPathOffline, item.SerializedItem, apiKeyOffline).ConfigureAwait(false);
+                            // Each row leaves the queue once it is delivered; a refused row stays
+                            // queued, and rows queued meanwhile are kept.
+                            if (await ReallyPostDataToAzure(apiPathOffline, item.SerializedItem, apiKeyOffline).ConfigureAwait(false) != "Failure")
+                                DeleteOfflineData(item);
                         }
-
-                        // Runs only after every replay call returns, so a failure part way leaves
-                        // all rows queued and they are sent again next time, including those
-                        // already delivered.
-                        DeleteOfflineData();
 
                         await ReallyPostDataToAzure(apiPath, inputData, apiKey).ConfigureAwait(false);
                     }
@@ -119,13 +117,19 @@ namespace Cyvirex.Services.HttpServices
                     Location = "HttpService.Methods.cs:PostDataToAzure " + ex.StackTrace,
                     S1 = ""
                 };
-                // If this post throws too, nothing catches it and the exception leaves this
-                // method.
                 var jsonCrash = SerializeBaseClass(crash);
 
                 if (_connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
-                    await ReallyPostDataToAzure(Azure.RegisterCrashEndpoint, jsonCrash, Azure.RegisterCrashApiKey);
+                    // If this post fails too, the report is queued like an offline one.
+                    try
+                    {
+                        await ReallyPostDataToAzure(Azure.RegisterCrashEndpoint, jsonCrash, Azure.RegisterCrashApiKey);
+                    }
+                    catch (Exception)
+                    {
+                        AddOfflineData("Crash", jsonCrash);
+                    }
                 }
                 else
                 {
@@ -239,9 +243,8 @@ namespace Cyvirex.Services.HttpServices
         }
 
         /// <summary>
-        /// Clears the whole queue, including rows added by another caller between the read and this
-        /// delete.
+        /// Takes one delivered row out of the queue.
         /// </summary>
-        public void DeleteOfflineData() => _database1Service.DeleteAll<OfflineTracking>();
+        public void DeleteOfflineData(OfflineTracking row) => _database1Service.Delete(row);
     }
 }

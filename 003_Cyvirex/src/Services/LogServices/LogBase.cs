@@ -140,8 +140,8 @@ public class LogBase
     #region Constructors
 
     /// <summary>
-    /// Each date field reads DateTime.UtcNow separately, so a record built across midnight or a
-    /// month boundary can mix two dates.
+    /// Every date field is taken from the one instant in ActualDateAndTime, so a record built
+    /// across midnight or a month boundary still holds a single date.
     /// </summary>
     public LogBase(PerformanceService performanceService, IPhoneService phoneService, TrackingService trackingService)
     {
@@ -158,18 +158,18 @@ public class LogBase
         AppVersion = VersionTracking.CurrentVersion;
         CPUSpeed = _performanceService.CPUSpeed;
         DBSpeed = _performanceService.DatabaseSpeed;
-        DateDD = DateTime.UtcNow.Day;
-        DateMM = DateTime.UtcNow.Month;
-        DateWW = Helper.GetIso8601WeekOfYear(DateTime.UtcNow);
+        DateDD = ActualDateAndTime.Day;
+        DateMM = ActualDateAndTime.Month;
+        DateWW = Helper.GetIso8601WeekOfYear(ActualDateAndTime);
         // Last two digits of the year, e.g. 2024 gives 24; Substring assumes a four-digit year.
-        DateYY = int.Parse(DateTime.UtcNow.Year.ToString().Substring(2, 2));
+        DateYY = int.Parse(ActualDateAndTime.Year.ToString().Substring(2, 2));
         // Year, month and day, e.g. 5 March 2024 gives "240305"; "D2" keeps month and day two
         // digits so the string sorts by date.
-        DateYYMMDD = DateTime.UtcNow.Year.ToString().Substring(2, 2) +
-            DateTime.UtcNow.Month.ToString("D2") +
-            DateTime.UtcNow.Day.ToString("D2");
-        DateYYMM = DateTime.UtcNow.Year.ToString().Substring(2, 2) +
-            DateTime.UtcNow.Month.ToString("D2");
+        DateYYMMDD = ActualDateAndTime.Year.ToString().Substring(2, 2) +
+            ActualDateAndTime.Month.ToString("D2") +
+            ActualDateAndTime.Day.ToString("D2");
+        DateYYMM = ActualDateAndTime.Year.ToString().Substring(2, 2) +
+            ActualDateAndTime.Month.ToString("D2");
         DeviceManufacturer = DeviceInfo.Manufacturer;
         DeviceModel = DeviceInfo.Model;
         DeviceName = DeviceInfo.Name;
@@ -186,10 +186,10 @@ public class LogBase
         PixelHeight = (int) DeviceDisplay.MainDisplayInfo.Height;
         PixelWidth = (int) DeviceDisplay.MainDisplayInfo.Width;
         // ISO 8601 UTC text with milliseconds, e.g. "2024-03-05T14:07:09.123Z".
-        DateAndTime = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
-        // DateTime.UtcNow has Kind Utc while the epoch is Unspecified; Subtract ignores Kind, so
+        DateAndTime = ActualDateAndTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+        // ActualDateAndTime has Kind Utc while the epoch is Unspecified; Subtract ignores Kind, so
         // the result is correct seconds since 1970.
-        DateSecs = Math.Truncate(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds);
+        DateSecs = Math.Truncate(ActualDateAndTime.Subtract(new DateTime(1970, 1, 1)).TotalSeconds);
         Country = _phoneService.ICC;
         // Counted as a release build only when no debugger is attached.
         Release = !System.Diagnostics.Debugger.IsAttached;

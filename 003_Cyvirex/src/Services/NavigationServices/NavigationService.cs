@@ -131,9 +131,9 @@ namespace Cyvirex.Services.NavigationServices
 
             currentPage.ConfigureTabMiscViews(tab);
 
-            // On the first tab switch no earlier tab has been tracked, so the view model of the
-            // page's first tab is taken as the one being left.
-            if (_previousTabViewModel is null)
+            // On the first tab switch of this page no earlier tab of it has been tracked, so the
+            // view model of the page's first tab is taken as the one being left.
+            if (_previousTabViewModel is null || !currentPage.Tabs.Any(t => t.BindingContext == _previousTabViewModel))
                 _previousTabViewModel = (Cyvirex.ViewModels.Base.BaseViewModel)currentPage.Tabs[0].BindingContext;
 
             // The leaving tab's view model is told it disappears before the new one is told it

@@ -114,9 +114,9 @@ public class Calendar : SfCalendar
                 }
                 .Bind(
                     Label.TextProperty,
-                    nameof(SelectedDate),
+                    nameof(MoveToDate),
                     BindingMode.Default,
-                    (DateTime selectedDate) => $"{selectedDate:MMMM yyyy}",
+                    (DateTime shownDate) => $"{shownDate:MMMM yyyy}",
                     source: this)
                 .Bind(
                     Label.TextColorProperty,

@@ -4,8 +4,8 @@ using Xamarin.Forms;
 
 namespace Cyvirex.Templates.Labels {
     /// <summary>
-    /// Body text block whose height follows its row count; the font, size, margin, colour and row
-    /// count all come from theme resources.
+    /// Body text block whose height follows its row count; the font, size, margin and colour come
+    /// from theme resources, and the row height that Rows multiplies too.
     /// </summary>
     public class ContentBlockLabel : Label {
         public ContentBlockLabel( string text ) : this() {
@@ -17,7 +17,6 @@ namespace Cyvirex.Templates.Labels {
                 (Label.FontFamilyProperty, BaseFonts.DefaultRegular),
                 (Label.FontSizeProperty, BaseFonts.ContentBlockLabelTextFontSize),
                 (MarginProperty, BaseLayouts.ContentBlockMargin),
-                (RowsProperty, BaseLayouts.ContentBlockLabelRowHeight),
                 (TextColorProperty,BaseColorResources.ContentBlockLabelColor) );
         }
 

@@ -55,6 +55,10 @@ namespace Helpers.CustomUnits.NumberSystemUnits
         {
             long radix = numberSystemUnit.GetRadix();
 
+            // A negative number is written as its magnitude after a minus sign.
+            if (decimalNumber < 0)
+                return "-" + DecimalToArbitrarySystem(-decimalNumber, numberSystemUnit);
+
             // Number of digits needed: for example 255 in base 16 gives ceil(log16 256) = 2. Zero
             // gives a length of 0, so Max keeps at least one slot.
             int arrayLength = (int)Math.Ceiling(Math.Log(decimalNumber + 1, radix));
@@ -112,8 +116,20 @@ namespace Helpers.CustomUnits.NumberSystemUnits
                 {
                     // Registers every pair of units, self-conversion included; each one parses
                     // through long, then formats in the target base.
-                    unitConverter.SetConversionFunction<NumberSystem>(fromUnit, toUnit,
-                        e => new NumberSystem(DecimalToArbitrarySystem(ToBase10(e.Value, ((int)fromUnit) + 1), toUnit), toUnit));
+                    unitConverter.SetConversionFunction<NumberSystem>(fromUnit, toUnit, e =>
+                    {
+                        long decimalNumber;
+                        try
+                        {
+                            decimalNumber = ToBase10(e.Value, ((int)fromUnit) + 1);
+                        }
+                        catch (OverflowException)
+                        {
+                            Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Overflow", $"Cannot calculate the input as it is beyond the range of {fromUnit.ToString().ToLower()} number system", "OK");
+                            return new NumberSystem("Overflow", toUnit);
+                        }
+                        return new NumberSystem(DecimalToArbitrarySystem(decimalNumber, toUnit), toUnit);
+                    });
                 }
             }
         }
@@ -159,15 +175,16 @@ namespace Helpers.CustomUnits.NumberSystemUnits
                 /* Find the char in our list of allowed symbols */
                 var charIndex = allowedSymbols.IndexOf(c);
 
-                /* Check for a badly formed number - things like "-", "+" (depending on implementation), "/", "$", ".", "%", etc */
-                if (charIndex == -1)
+                /* Check for a badly formed number - things like "-", "+" (depending on implementation), "/", "$", ".", "%", etc -
+                 * or a digit that the radix does not have, such as 9 in binary */
+                if (charIndex == -1 || charIndex >= radix)
                     throw new ArgumentException("Invalid character in the arbitrary numeral system number", nameof(number));
 
-                /* All good, add the value */
-                returnValue += charIndex * multiplier;
-                // Unchecked arithmetic, so very long inputs wrap around silently rather than
-                // throwing.
-                multiplier *= radix;
+                /* All good, add the value. The place value grows only when a digit needs it, and
+                 * past the range of a long either step throws an OverflowException. */
+                if (i < number.Length - 1)
+                    multiplier = checked(multiplier * radix);
+                returnValue = checked(returnValue + charIndex * multiplier);
             }
 
             return returnValue;

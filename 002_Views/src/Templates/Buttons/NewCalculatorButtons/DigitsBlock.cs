@@ -108,6 +108,8 @@ namespace Templates.Buttons.NewCalculatorButtons
             if (grid == null)
                 return;
 
+            // The pad is rebuilt from scratch, so the buttons of an earlier layout are removed.
+            grid.Children.Clear();
             grid.RowDefinitions = Rows.Define(
                         Star,
                         Star,

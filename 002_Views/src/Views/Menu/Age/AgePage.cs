@@ -47,7 +47,7 @@ namespace Views.Menu.Age
         {
             FlexLayout contentFlexLayout = new FlexLayout
             {
-                Direction = FlexDirection.Row,
+                Direction = FlexDirection.Column,
                 Padding = new Thickness(40, 0),
                 JustifyContent = FlexJustify.SpaceEvenly
             };

@@ -213,18 +213,15 @@ namespace Views.Menu.BMI
                                         .DynamicResource(Label.TextColorProperty, AppColorResources.AdaptiveLabelColor),
                                     new AdaptiveLabel { FontFamily = AppFonts.DefaultRegular, Text = "Under", TextColor = "4F90E3".ToColor() }
                                         .Row(2)
-                                        .Center()
-                                        .DynamicResource(Label.TextColorProperty, AppColorResources.AdaptiveLabelColor),
+                                        .Center(),
                                     new AdaptiveLabel { FontFamily = AppFonts.DefaultRegular, Text = "Normal", TextColor = "5AB900".ToColor() }
                                         .Column(1)
                                         .Row(2)
-                                        .Center()
-                                        .DynamicResource(Label.TextColorProperty, AppColorResources.AdaptiveLabelColor),
+                                        .Center(),
                                     new AdaptiveLabel { FontFamily = AppFonts.DefaultRegular, Text = "Over", TextColor = "E75168".ToColor() }
                                         .Column(2)
                                         .Row(2)
-                                        .Center()
-                                        .DynamicResource(Label.TextColorProperty, AppColorResources.AdaptiveLabelColor),
+                                        .Center(),
                                     new BoxView { BackgroundColor = "4F90E3".ToColor() }
                                         .Row(3)
                                         .Height(2.5)

@@ -52,8 +52,8 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
             }
         }
         /// <summary>
-        /// Changes only IsEnabled and the text colour; border and background stay as the current
-        /// State set them.
+        /// Disabling changes only IsEnabled and the text colour; border and background stay as the
+        /// current State set them. Enabling again restores the current State's colours.
         /// </summary>
         static void IsDisabledPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -66,7 +66,7 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
             else
             {
                 source.IsEnabled = true;
-                source.SetDynamicResource(TextColorProperty, BaseColorResources.BaseButtonTextColor);
+                ConfigureColors(source, source.State);
             }
         }
 

@@ -153,21 +153,17 @@ public class HeadingBase : ContentPage
 
     /// <summary>
     /// In Xamarin.Forms, returning true from this override cancels the platform back navigation and
-    /// returning false lets it pop the page.
+    /// returning false lets it pop the page. The validations finish only later, so above the root
+    /// the platform pop is cancelled and BackArrowTappedHandler pops once both pass; at the root
+    /// the platform handles back.
     /// </summary>
     protected override bool OnBackButtonPressed()
     {
-        var isPopAllowed = false;
-        Task.Run(async () =>
-        {
-            var isPageValid = await ValidatePageAsync();
-            isPopAllowed = !ValidatePage() && !isPageValid;
-        });
+        if (Navigation.NavigationStack.Count < 2)
+            return false;
 
-        if (!isPopAllowed)
-            SetCurrentView();
-
-        return isPopAllowed;
+        _ = BackArrowTappedHandler();
+        return true;
     }
 
     /// <summary>

@@ -272,8 +272,8 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
         /// <summary>
         /// Rebuilds the whole page grid rather than toggling rows. Every header view is created
-        /// again and _rightStackLayout is reassigned, so icons that Test appended to the previous
-        /// layout are not carried over.
+        /// again and _rightStackLayout is reassigned, so the icons that Test appended to the
+        /// previous layout are appended again to the new one.
         /// </summary>
         static void IsFooterVisiblePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -335,7 +335,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
             headingFooterPage.Content = mainContent;
 
-          
+            Test(headingFooterPage, null, headingFooterPage.NavigationBarRightIcons);
         }
 
         public static readonly BindableProperty PageHeaderSeparatorVisibleProperty = BindableProperty.Create(propertyName: "PageHeaderSeparatorVisible",
@@ -408,9 +408,9 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
 
         /// <summary>
-        /// Appends the new icons only while the right layout still holds exactly its six built-in
-        /// children: help, gear, link, add, delete and more. After one append the count exceeds
-        /// six, so any later assignment is ignored.
+        /// Takes out the icons of the previous assignment, then appends the new icons while the
+        /// right layout holds exactly its six built-in children: help, gear, link, add, delete and
+        /// more. A null assignment appends nothing.
         /// </summary>
         static void Test(BindableObject bindable, object oldValue, object newValue)
         {
@@ -419,11 +419,17 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
                 return;
             }
 
-            if (headingFooterPage._rightStackLayout.Children.Count == 6)
+            if (oldValue is IEnumerable<Templates.Icons.PageHeadingIcon> oldIcons)
             {
-                // When the count is six, newValue must be a non-null sequence of PageHeadingIcon,
-                // otherwise the foreach throws.
-                foreach (Templates.Icons.PageHeadingIcon view in newValue as IEnumerable<Templates.Icons.PageHeadingIcon>)
+                foreach (Templates.Icons.PageHeadingIcon view in oldIcons)
+                {
+                    headingFooterPage._rightStackLayout.Children.Remove(view);
+                }
+            }
+
+            if (headingFooterPage._rightStackLayout.Children.Count == 6 && newValue is IEnumerable<Templates.Icons.PageHeadingIcon> icons)
+            {
+                foreach (Templates.Icons.PageHeadingIcon view in icons)
                 {
                     headingFooterPage._rightStackLayout.Children.Add(view);
                 }

@@ -35,6 +35,9 @@ namespace Cyvirex.Templates.Popups.PopupBases
 
             var bottomButtons = (System.Collections.Generic.List<PopupButton>)newValue;
 
+            // The buttons of an earlier assignment are replaced, not overlapped.
+            popupBase._bottomButtonGrid.Children.Clear();
+
             if (bottomButtons.Count == 1)
             {
                 var bottomButton = bottomButtons[0];
@@ -93,9 +96,9 @@ namespace Cyvirex.Templates.Popups.PopupBases
                 }
             }
 
-            // Runs on every assignment, so setting buttons again adds the same grid to the stack
-            // once more.
-            popupBase.ContentStack.AddRow(popupBase._bottomButtonGrid);
+            // The grid is added to the stack on the first assignment only.
+            if (!popupBase.ContentStack.Children.Contains(popupBase._bottomButtonGrid))
+                popupBase.ContentStack.AddRow(popupBase._bottomButtonGrid);
         }
 
         protected PopupBase(in TViewModel viewModel)
