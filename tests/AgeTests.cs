@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using Stubs.Device;
+using Xamarin.Forms;
 using Xunit;
 
 public class AgeTests
@@ -17,6 +19,17 @@ public class AgeTests
     public void AgeTotalsNextBirthdayAndCalendarEvent()
     {
         using var phone = OpenAge();
+        // On a phone-wide screen the three blocks stand one above the other.
+        var blocks = phone.RunOnMain(() =>
+        {
+            var page = Application.Current.MainPage.Navigation.NavigationStack.Last();
+            page.Layout(new Rectangle(0, 0, 392, 850));
+            return page.Descendants().OfType<FlexLayout>().First().Children.Select(block => block.Bounds).ToArray();
+        });
+        Assert.Equal(3, blocks.Length);
+        Assert.All(blocks, block => Assert.Equal(blocks[0].X, block.X));
+        Assert.True(blocks[0].Bottom <= blocks[1].Y && blocks[1].Bottom <= blocks[2].Y);
+
         phone.Do("tap Date of Birth");
         phone.Do("pick 1 1990-05-15");
         phone.Do("tap OK");

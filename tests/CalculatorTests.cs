@@ -1,3 +1,4 @@
+using System.Globalization;
 using Stubs.Device;
 using Xunit;
 
@@ -32,6 +33,23 @@ public class CalculatorTests
         Assert.Contains("12+3x4\n24\n", Tap(phone, "1", "2", "+", "3", "\\uF00D", "4", "="));
         Assert.Contains("1,234.5+1\n1,235.5\n", Tap(phone, "AC", "1", "2", "3", "4", ".", "5", "+", "1", "="));
         Assert.Contains("(2+3)^2\n25\n", Tap(phone, "AC", "(", "2", "+", "3", ")", "\\uF077", "2", "="));
+    }
+
+    [Fact]
+    public void ResultKeepsItsDecimalPointInACommaCulture()
+    {
+        using var phone = Open(null);
+        // The phone's main thread is the test's own, which Do runs the app on.
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Contains("7÷2\n3.5\n", Tap(phone, "7", "\\uF529", "2", "="));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

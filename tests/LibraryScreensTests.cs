@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using Cyvirex.Services.BaseConfigServices;
 using Cyvirex.Services.LanguageServices;
 using Cyvirex.Services.NavigationServices;
+using Cyvirex.Templates.Icons;
+using Cyvirex.Templates.Pages.Base;
+using Cyvirex.Templates.Pages.HeadingFooterPages;
+using Cyvirex.ViewModels.Base;
 using Cyvirex.Views.Welcome;
 using Microsoft.Extensions.DependencyInjection;
 using Stubs.Device;
@@ -13,6 +18,62 @@ using Xunit;
 
 public class LibraryScreensTests
 {
+    class GuardedViewModel : BaseViewModel
+    {
+        public bool MayLeave;
+        public override bool ValidatePage() => MayLeave;
+    }
+
+    class GuardedPage : HeadingFooterPage<GuardedViewModel>
+    {
+        public GuardedPage(GuardedViewModel viewModel) : base(viewModel) => PageTitle = "Guarded";
+    }
+
+    [Fact]
+    public void HardwareBackLeavesAPageOnlyOnceItsValidationPasses()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var viewModel = new GuardedViewModel();
+        phone.RunOnMain(() => phone.Services.GetRequiredService<NavigationService>().OpenPageAsync(new GuardedPage(viewModel)));
+
+        Assert.Contains("== GuardedPage", phone.Do("back"));
+        viewModel.MayLeave = true;
+        Assert.DoesNotContain("GuardedPage", phone.Do("back"));
+    }
+
+    [Fact]
+    public void HeaderIconsOutliveAFooterChangeAndGiveWayToNewOnes()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        phone.Do("tap Menu");
+        phone.Do("tap BMI");
+        var page = (HeadingFooterPage)HeadingBase.CurrentView;
+
+        phone.RunOnMain(() => page.IsFooterVisible = true);
+        Assert.Contains("\\uF005", phone.Screen());
+
+        phone.RunOnMain(() => page.NavigationBarRightIcons = new List<PageHeadingIcon> { new PageHeadingIcon("\uF00D", true) });
+        var screen = phone.Screen();
+        Assert.Contains("\\uF00D", screen);
+        Assert.DoesNotContain("\\uF005", screen);
+
+        phone.RunOnMain(() => page.NavigationBarRightIcons = null);
+        Assert.DoesNotContain("\\uF00D", phone.Screen());
+        Assert.DoesNotContain(phone.Output, line => line.StartsWith("crash"));
+    }
+
+    [Fact]
+    public void CalendarHeaderNamesTheMonthShown()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var calendar = new Cyvirex.Templates.Calendars.Calendar { MoveToDate = new DateTime(2026, 3, 1) };
+        phone.RunOnMain(() => phone.Services.GetRequiredService<NavigationService>().OpenPageAsync(new ContentPage { Content = calendar }));
+        Assert.Contains("\nMarch 2026\n", phone.Do("screen"));
+    }
+
     [Fact]
     public void WelcomeArrowsTimerAndGetStarted()
     {

@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using Enums;
+using Helpers.CustomUnits.NumberSystemUnits;
 using Stubs.Device;
 using Xunit;
 
@@ -48,6 +51,21 @@ public class UnitConverterTests
         var screen = phone.Do("tap 7");
         Assert.Contains("11111111", screen);
         Assert.DoesNotContain("111111117", screen);
+    }
+
+    [Fact]
+    public void NumberSystemRefusesForeignDigitsKeepsTheSignAndReportsOverflow()
+    {
+        using var phone = OpenConverter("Number System");
+        Assert.Throws<ArgumentException>(() => new NumberSystem("102", NumberSystemUnit.Binary).ToUnit(NumberSystemUnit.Decimal));
+        Assert.Equal("-255", new NumberSystem("-FF", NumberSystemUnit.Hexadecimal).ToUnit(NumberSystemUnit.Decimal).Value);
+
+        // Both past the largest long, 9223372036854775807: the second must not wrap around to a number.
+        var screen = "";
+        foreach (var digit in "98765432109876543210")
+            screen = phone.Do("tap " + digit);
+        Assert.Contains("98765432109876543210\nOverflow\n", screen);
+        Assert.Contains("== alert: Overflow", screen);
     }
 
     [Fact]
