@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
+using Cyvirex.Android.Renderers;
+using Cyvirex.Extensions;
+using Cyvirex.Renderers;
 using Cyvirex.Services.BaseConfigServices;
 using Cyvirex.Services.LanguageServices;
 using Cyvirex.Services.NavigationServices;
@@ -14,6 +17,7 @@ using Cyvirex.Views.Welcome;
 using Microsoft.Extensions.DependencyInjection;
 using Stubs.Device;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 public class LibraryScreensTests
@@ -21,7 +25,9 @@ public class LibraryScreensTests
     class GuardedViewModel : BaseViewModel
     {
         public bool MayLeave;
+        public int Left;
         public override bool ValidatePage() => MayLeave;
+        public override void OnDisappearing() => Left++;
     }
 
     class GuardedPage : HeadingFooterPage<GuardedViewModel>
@@ -40,6 +46,41 @@ public class LibraryScreensTests
         Assert.Contains("== GuardedPage", phone.Do("back"));
         viewModel.MayLeave = true;
         Assert.DoesNotContain("GuardedPage", phone.Do("back"));
+    }
+
+    [Fact]
+    public void ASecondTabbedPageTellsItsOwnTabThatItLeaves()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        phone.Do("tap Menu");
+        var nav = phone.Services.GetRequiredService<NavigationService>();
+        var (first, second) = (new GuardedViewModel(), new GuardedViewModel());
+        phone.RunOnMain(() => nav.OpenPageAsync(new HeadingFooterPage().SetupTabs(nav, phone.Services)
+            .AddTab<GuardedPage>("One", "\uF00D", true, first)
+            .AddTab<GuardedPage>("Two", "\uF00D", true, second)));
+
+        phone.RunOnMain(() => nav.OpenTab<GuardedPage>(second));
+        Assert.Equal(1, first.Left);
+    }
+
+    [Fact]
+    public void RoundedEntryAndPickerKeepTheBackgroundTheyAskFor()
+    {
+        using var phone = new Phone();
+        phone.Launch();
+        var context = Android.App.Application.Context;
+        var entry = new RoundedEntryRendererAndroid(context);
+        ((IVisualElementRenderer)entry).SetElement(new RoundedEntry { IsCurvedCornersEnabled = true, BackgroundColor = Color.Red, BorderWidth = 2, CornerRadius = 20 });
+        Assert.StartsWith("Rectangle fill #FFFF0000 stroke 2px", entry.Control.Background.ToString());
+
+        var element = new CustomPicker { BackgroundColor = Color.Red, BorderWidth = 2, CornerRadius = 20 };
+        var picker = new CustomPickerRendererAndroid(context);
+        ((IVisualElementRenderer)picker).SetElement(element);
+        var look = picker.Control.Background.ToString();
+        element.IsBorderErrorVisible = true;
+        element.IsBorderErrorVisible = false;
+        Assert.Equal(look, picker.Control.Background.ToString());
     }
 
     [Fact]
