@@ -55,7 +55,7 @@ public class LibraryScreensTests
         phone.Launch();
         phone.Do("tap Menu");
         var nav = phone.Services.GetRequiredService<NavigationService>();
-        var (first, second) = (new GuardedViewModel(), new GuardedViewModel());
+        var (first, second) = (new GuardedViewModel { MayLeave = true }, new GuardedViewModel { MayLeave = true });
         phone.RunOnMain(() => nav.OpenPageAsync(new HeadingFooterPage().SetupTabs(nav, phone.Services)
             .AddTab<GuardedPage>("One", "\uF00D", true, first)
             .AddTab<GuardedPage>("Two", "\uF00D", true, second)));
