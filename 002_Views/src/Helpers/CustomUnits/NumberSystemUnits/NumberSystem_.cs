@@ -76,8 +76,7 @@ namespace Helpers.CustomUnits.NumberSystemUnits
                 }
                 catch (Exception)
                 {
-                    Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Overflow", $"Cannot calculate the input as it is beyond the range of {numberSystemUnit.ToString().ToLower()} number system", "OK");
-                    return "Overflow";
+                    return Overflow(numberSystemUnit);
                 }
 
 
@@ -85,6 +84,16 @@ namespace Helpers.CustomUnits.NumberSystemUnits
 
             // Returns only the slots that were written, starting at a.
             return new string(sb, a, sb.Length - a);
+        }
+
+        /// <summary>
+        /// Tells the user that the number is beyond the range of the unit's number system, and
+        /// gives the text shown in its place.
+        /// </summary>
+        private static string Overflow(NumberSystemUnit numberSystemUnit)
+        {
+            Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Overflow", $"Cannot calculate the input as it is beyond the range of {numberSystemUnit.ToString().ToLower()} number system", "OK");
+            return "Overflow";
         }
 
         public static string GetAbbreviation(NumberSystemUnit unit)
@@ -125,8 +134,7 @@ namespace Helpers.CustomUnits.NumberSystemUnits
                         }
                         catch (OverflowException)
                         {
-                            Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Overflow", $"Cannot calculate the input as it is beyond the range of {fromUnit.ToString().ToLower()} number system", "OK");
-                            return new NumberSystem("Overflow", toUnit);
+                            return new NumberSystem(Overflow(fromUnit), toUnit);
                         }
                         return new NumberSystem(DecimalToArbitrarySystem(decimalNumber, toUnit), toUnit);
                     });

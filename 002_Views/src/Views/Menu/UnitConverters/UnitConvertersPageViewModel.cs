@@ -21,7 +21,7 @@ namespace Views.Menu.UnitConverters
     /// Two value lines, each with its unit. The keypad types into the input line and the other line
     /// shows the value converted into its unit.
     /// </summary>
-    public class UnitConvertersPageViewModel : BaseViewModel
+    public class UnitConvertersPageViewModel : KeypadFieldViewModel
     {
         /// <summary>
         /// The converters the Menu lists, by unit type; Favorites maps them back the same way.
@@ -103,6 +103,11 @@ namespace Views.Menu.UnitConverters
             }
         }
 
+        /// <summary>
+        /// The keypad types into the input line.
+        /// </summary>
+        protected override string SelectedValue { get => Input; set => Input = value; }
+
         private async Task Convert()
         {
             var (value, message) = await _unitConverterService.ConvertAsync(Input, InputUnit, OutputUnit);
@@ -172,18 +177,6 @@ namespace Views.Menu.UnitConverters
                 await Convert();
         }
 
-        private void DigitTapped(string digit) =>
-            Input = Input == "0" ? (digit == "00" ? "0" : digit) : Input + digit;
-
-        private void AppendDecimalPoint()
-        {
-            if (!Input.Contains("."))
-                Input += ".";
-        }
-
-        private void Delete() =>
-            Input = Input.Length > 1 ? Input.Substring(0, Input.Length - 1) : "0";
-
         private void FetchingCurrencyData(object sender, bool isFetching) =>
             Device.BeginInvokeOnMainThread(() => IsFetchingCurrencyConversionData = isFetching);
 
@@ -213,15 +206,9 @@ namespace Views.Menu.UnitConverters
 
         public ICommand AllClearCmd { get; }
 
-        public ICommand AppendDecimalPointCmd { get; }
-
         public ICommand ChangeSelectedEquationCmd { get; }
 
         public ICommand ChangeUnitCmd { get; }
-
-        public ICommand DeleteCmd { get; }
-
-        public ICommand DigitTappedCmd { get; }
 
         public ICommand ManipulateFavoriteCmd { get; }
 
@@ -397,11 +384,8 @@ namespace Views.Menu.UnitConverters
             _unitConverterService = unitConverterService;
 
             AllClearCmd = new Command(() => Input = "0");
-            AppendDecimalPointCmd = new Command(AppendDecimalPoint);
             ChangeSelectedEquationCmd = new Command<EquationArea>(SelectEquation);
             ChangeUnitCmd = new AsyncSingleCommand<EquationArea>(ChangeUnit);
-            DeleteCmd = new Command(Delete);
-            DigitTappedCmd = new Command<string>(DigitTapped);
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
 
             _unitConverterService.OnFetchingCurrencyData += FetchingCurrencyData;
