@@ -4,10 +4,10 @@ namespace App.Droid {
 	
 	
 	/// <summary>
-	///  NOTE: This is a PARTIAL FILE! For mo	re information, see
-	/// http://aka.ms/PartialResources. You should		 not modify this file directly. You
-	/// should rather modify your	 Strings.xml property values to suit
-	/// your needs.	 
+	///  NOTE: This is a PARTIAL FILE! For more information, see
+	/// http://aka.ms/PartialResources. You should not modify this file directly. You
+	/// should rather modify your Strings.xml property values to suit
+	/// your needs.
 	/// </summary>
 	public partial class Resource {
 		
