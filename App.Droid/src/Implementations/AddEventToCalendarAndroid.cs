@@ -17,7 +17,7 @@ namespace Implementations
         public void AddToCalendar(DateTime eventDate)
         {
             // Drops any time of day so the event always starts at local midnight.
-            DateTime eventDateThisYear = eventDate.Date;
+            DateTime eventDay = eventDate.Date;
 
             //Italiano: Creo un nuovo intent per andare ad inserire in calendario la nuova data
             //Español: I create a new intent to go and enter the new date in the calendar
@@ -41,7 +41,7 @@ namespace Implementations
             //Español: Event start date
             //Français: Date de début de l'événement
             //English: Event start date
-            addDateIntent.PutExtra("beginTime", GetMilliseconds(eventDateThisYear));
+            addDateIntent.PutExtra("beginTime", GetMilliseconds(eventDay));
 
             addDateIntent.PutExtra("eventTimezone", TimeZone.Default.ID);
 
@@ -49,7 +49,7 @@ namespace Implementations
             //Español: Event end date
             //Français: Date de fin de l'événement
             //English: Event end date
-            addDateIntent.PutExtra("endTime", GetMilliseconds(eventDateThisYear.AddHours(23).AddMinutes(59)));
+            addDateIntent.PutExtra("endTime", GetMilliseconds(eventDay.AddHours(23).AddMinutes(59)));
 
             addDateIntent.PutExtra("eventEndTimezone", TimeZone.Default.ID);
 
