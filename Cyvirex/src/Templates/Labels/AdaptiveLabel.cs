@@ -26,7 +26,7 @@ namespace Cyvirex.Templates.Labels
         public static readonly BindableProperty LineTriggerProperty =
             BindableProperty.Create(nameof(LineTrigger), typeof(int), typeof(AdaptiveLabel), 2, BindingMode.TwoWay);
 
-        public static readonly BindableProperty ShoouldAdjustFontSizeToFitWidthProperty =
+        public static readonly BindableProperty ShouldAdjustFontSizeToFitWidthProperty =
             BindableProperty.Create(nameof(ShouldAdjustFontSizeToFitWidth), typeof(bool), typeof(AdaptiveLabel), false, BindingMode.TwoWay);
 
         public double CurrentFontSize
@@ -87,46 +87,46 @@ namespace Cyvirex.Templates.Labels
 
         public bool ShouldAdjustFontSizeToFitWidth
         {
-            get { return (bool)GetValue(ShoouldAdjustFontSizeToFitWidthProperty); }
+            get { return (bool)GetValue(ShouldAdjustFontSizeToFitWidthProperty); }
             set
             {
                 if (ShouldAdjustFontSizeToFitWidth == value) return;
-                SetValue(ShoouldAdjustFontSizeToFitWidthProperty, value);
+                SetValue(ShouldAdjustFontSizeToFitWidthProperty, value);
                 OnPropertyChanged();
             }
         }
 
         static void OnLineCountPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (!(bindable is AdaptiveLabel adaptableLabel)) return;
+            if (!(bindable is AdaptiveLabel adaptiveLabel)) return;
 
             // FontSizeLimit acts as a floor. While below it, every line-count change grows the
             // font, whichever way the count moved. For example, 12 with limit 14 and step 1
             // becomes 13.
-            if(adaptableLabel.FontSize < adaptableLabel.FontSizeLimit)
+            if(adaptiveLabel.FontSize < adaptiveLabel.FontSizeLimit)
             {
-                adaptableLabel.FontSize += adaptableLabel.DecrementBy;
+                adaptiveLabel.FontSize += adaptiveLabel.DecrementBy;
             }
             else
             {
-                int old = (int)oldValue;
-                int check = (int)newValue;
+                int oldCount = (int)oldValue;
+                int newCount = (int)newValue;
                 // Counts at or below LineTrigger leave the size alone. Above it, more lines shrink
                 // and fewer lines regrow. For example, with trigger 2 and step 2 at size 16, going
                 // from 3 to 4 lines gives 14, and going from 4 to 3 gives 16. Dropping to 2 lines
                 // changes nothing.
-                if(check > adaptableLabel.LineTrigger)
+                if(newCount > adaptiveLabel.LineTrigger)
                 {
-                    if(old < check)
+                    if(oldCount < newCount)
                     {
-                        if(check != 1)
+                        if(newCount != 1)
                         {
-                            adaptableLabel.FontSize -= adaptableLabel.DecrementBy;
+                            adaptiveLabel.FontSize -= adaptiveLabel.DecrementBy;
                         }
                     }
                     else
                     {
-                        adaptableLabel.FontSize += adaptableLabel.DecrementBy;
+                        adaptiveLabel.FontSize += adaptiveLabel.DecrementBy;
                     }
                 }
             }

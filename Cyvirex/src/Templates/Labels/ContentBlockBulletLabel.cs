@@ -21,21 +21,21 @@ namespace Cyvirex.Templates.Labels
 			ColumnDefinitions = Columns.Define(Stars(1), Stars(14));
 			RowDefinitions = Rows.Define(Auto);
 
-			infoLabel1.Text = "\u2022";
+			symbolLabel.Text = "\u2022";
 
-			// Here Text is still its default "Default". Later changes reach infoLabel2 only
+			// Here Text is still its default "Default". Later changes reach textLabel only
 			// through TextPropertyChanged.
-			infoLabel2.Text = Text;
+			textLabel.Text = Text;
 
-			Children.Add(infoLabel1, 0, 0);
-			Children.Add(infoLabel2, 1, 0);
+			Children.Add(symbolLabel, 0, 0);
+			Children.Add(textLabel, 1, 0);
 		}
 
 		/// <summary>
 		/// Field initializers run before the constructor body, which adds these to the grid.
 		/// </summary>
-		public InfoLabel infoLabel1 = new InfoLabel();
-		public InfoLabel infoLabel2 = new InfoLabel();
+		public InfoLabel symbolLabel = new InfoLabel();
+		public InfoLabel textLabel = new InfoLabel();
 
 		public static readonly BindableProperty TextProperty =
 			BindableProperty.Create(
@@ -66,7 +66,7 @@ namespace Cyvirex.Templates.Labels
 		static void TextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
 			if (bindable is ContentBlockBulletLabel bulletLabel)
-				bulletLabel.infoLabel2.Text = newValue?.ToString();
+				bulletLabel.textLabel.Text = newValue?.ToString();
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Cyvirex.Templates.Labels {
     /// </summary>
     public class GenericLabel : Label {
         public GenericLabel() {
-            FontFamily = "DefaultRegular";
+            FontFamily = BaseFonts.DefaultRegular;
             
             this.DynamicResources( 
                 (TextColorProperty, BaseColorResources.TextColor), 

@@ -9,9 +9,9 @@ namespace Cyvirex.Templates.Misc
 		/// Chains to the default constructor first, so this height is applied after the default
 		/// resource.
 		/// </summary>
-		public Spacer(int Height) : this()
+		public Spacer(int height) : this()
 		{
-			HeightRequest = Height;
+			HeightRequest = height;
 		}
 
 		public Spacer()

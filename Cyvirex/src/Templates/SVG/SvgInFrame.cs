@@ -8,7 +8,7 @@ namespace Cyvirex.Templates.SVG
 {
     public class SvgInFrame : Frame
     {
-        public SvgInFrame(string IconName) : base()
+        public SvgInFrame(string iconName) : base()
         {
             BackgroundColor = Color.Transparent;
             HasShadow = false;
@@ -18,14 +18,12 @@ namespace Cyvirex.Templates.SVG
             this.Padding(9)
                 .DynamicResource(WidthRequestProperty, BaseLayouts.SvgIconWidthRequest);
 
-            // IconName is an application resource key whose value is the embedded SVG resource
+            // iconName is an application resource key whose value is the embedded SVG resource
             // path. A missing key throws KeyNotFoundException.
-            var svg = new SvgCachedImage
+            Content = new SvgCachedImage
             {
-                Source = SvgImageSource.FromResource(Application.Current.Resources[IconName]!.ToString()),
+                Source = SvgImageSource.FromResource(Application.Current.Resources[iconName]!.ToString()),
             };
-
-            Content = svg;
         }
     }
 }

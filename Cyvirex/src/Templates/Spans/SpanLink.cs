@@ -54,12 +54,12 @@ namespace Cyvirex.Templates.Spans
                 (Label.FontSizeProperty, BaseFonts.InfoTextFontSize)
             );
 
-            var tb = new TapGestureRecognizer();
-            tb.Tapped += Tb_Tapped;
-            GestureRecognizers.Add(tb);
+            var tapGesture = new TapGestureRecognizer();
+            tapGesture.Tapped += OnTapped;
+            GestureRecognizers.Add(tapGesture);
         }
 
-        private void Tb_Tapped(object sender, EventArgs e)
+        private void OnTapped(object sender, EventArgs e)
         {
             // CanExecute is not consulted, so Execute is called whenever a command is set. With no
             // command, the tap does nothing.

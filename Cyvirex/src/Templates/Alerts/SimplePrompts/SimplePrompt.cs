@@ -51,7 +51,7 @@ namespace Cyvirex.Templates.Alerts.SimplePrompts
                     .Bind(PopupEntry.MaxLengthProperty, nameof(SimplePromptViewModel.MaxLength), source: ViewModel)
                     .Bind(PopupEntry.PlaceholderProperty, nameof(SimplePromptViewModel.Placeholder), source: ViewModel)
                     .Assign(out PopupEntry popupEntry)
-                    .Invoke(_ => { _.SizeChanged += (_, _) =>
+                    .Invoke(entry => { entry.SizeChanged += (_, _) =>
                     {
                         // On Android the entry is pinned to its measured height; elsewhere it is
                         // forced to 28 whenever its size changes.

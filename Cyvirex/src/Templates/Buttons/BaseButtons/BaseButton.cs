@@ -99,13 +99,13 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
         }
 
         /// <summary>
-        /// Command is a binding path, not a command object. Chaining to this() applies the theme
+        /// commandPath is a binding path, not a command object. Chaining to this() applies the theme
         /// resources and the tap handler first.
         /// </summary>
-        public BaseButton(string text, string Command) : this()
+        public BaseButton(string text, string commandPath) : this()
         {
 
-            this.Bind(CommandProperty, Command);
+            this.Bind(CommandProperty, commandPath);
             Text = text;
 
         }
@@ -156,21 +156,20 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
         {
             // The switch expression needs a result, so each branch returns an empty string that is
             // then discarded.
-            string transtateNew = state switch
+            _ = state switch
             {
                 "D" or null =>
-              BranchD(control),
+              ApplyDefaultColors(control),
                 "C" =>
-                    BranchC(control),
+                    ApplyTappedColors(control),
                 "E" =>
-                    BranchE(control),
+                    ApplyEnabledColors(control),
                 _ => throw new Exception("Unhandled value: " + state),
             };
-            _ = transtateNew;
 
             // Only the default state keeps the disabled text colour; the tapped and enabled
             // branches always use their own text colour.
-            static string BranchD(BaseButton control)
+            static string ApplyDefaultColors(BaseButton control)
             {
 
                 control.DynamicResources(
@@ -179,7 +178,7 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
                     (TextColorProperty, control.IsDisabled ? BaseColorResources.ButtonDisabledTextColor : BaseColorResources.BaseButtonTextColor));
                 return "";
             }
-            static string BranchC(BaseButton control)
+            static string ApplyTappedColors(BaseButton control)
             {
                 control.DynamicResources(
                     (BorderColorProperty, BaseColorResources.ButtonTappedBorderColor),
@@ -188,7 +187,7 @@ namespace Cyvirex.Templates.Buttons.BaseButtons
                 return "";
 
             }
-            static string BranchE(BaseButton control)
+            static string ApplyEnabledColors(BaseButton control)
             {
 
                 control.DynamicResources(

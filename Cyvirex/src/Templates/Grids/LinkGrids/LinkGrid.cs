@@ -18,11 +18,11 @@ namespace Cyvirex.Templates.Grids.LinkGrids
 
             ColumnDefinitions = Columns.Define(Auto, Stars(1));
 
-            var goFrame = new Frames.IconFontFrame() { FrameButtonTextColor = Color.White }
+            var iconFrame = new Frames.IconFontFrame() { FrameButtonTextColor = Color.White }
             .Bind(Buttons.FrameButtons.FrameButton.FrameButtonTextProperty, nameof(IconText), source: this)
             .Bind(VisualElement.BackgroundColorProperty, nameof(IconBackgroundColor), source: this);
 
-            AddChild(item: goFrame, column: 0, row: 0);
+            AddChild(item: iconFrame, column: 0, row: 0);
             AddChild(item: label, column: 1, row: 0);
 
             // The whole row is the tap target, and TapCommand receives TapCommandParam.

@@ -45,12 +45,12 @@ namespace Cyvirex.Templates.Grids.OneButtonGrids
             // row.
             ColumnDefinitions = Columns.Define(Auto, Stars(1), Auto);
 
-            var testFrame = new Frames.IconFontFrame() { FrameButtonTextColor = Color.White }
+            var iconFrame = new Frames.IconFontFrame() { FrameButtonTextColor = Color.White }
             .Bind(Buttons.FrameButtons.FrameButton.FrameButtonTextProperty, nameof(IconText), source: this)
             .Bind(VisualElement.BackgroundColorProperty, nameof(IconBackgroundColor), source: this);
 
             // Column indexes must match the three definitions above: icon, caption, button.
-            AddChild(item: testFrame, column: 0, row: 0);
+            AddChild(item: iconFrame, column: 0, row: 0);
             AddChild(item: label, column: 1, row: 0);
             AddChild(item: button, column: 2, row: 0);
         }

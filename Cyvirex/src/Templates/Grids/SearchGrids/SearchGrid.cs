@@ -156,7 +156,7 @@ namespace Cyvirex.Templates.Grids.SearchGrids
                 (PaddingProperty, BaseLayouts.BaseGridPadding)
                 );
 
-            Entry logoEntry = new TextEntry()
+            Entry searchEntry = new TextEntry()
             {
                 BackgroundColor = Color.Transparent,
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -171,7 +171,7 @@ namespace Cyvirex.Templates.Grids.SearchGrids
 
             Frame entryFrame = new Frame()
             {
-                Content = logoEntry,
+                Content = searchEntry,
                 HasShadow = false,
                 Margin = new Thickness(0,8),
                 Padding = new Thickness(10,0)
@@ -185,7 +185,7 @@ namespace Cyvirex.Templates.Grids.SearchGrids
 
             // On iOS the entry sits inside the rounded, bordered frame; elsewhere the bare entry
             // is placed directly in cell 0,0.
-            this.AddChild(Device.RuntimePlatform == Device.iOS ? (View)entryFrame : logoEntry, 0, 0, 1, 1);
+            this.AddChild(Device.RuntimePlatform == Device.iOS ? (View)entryFrame : searchEntry, 0, 0, 1, 1);
         }
     }
 }

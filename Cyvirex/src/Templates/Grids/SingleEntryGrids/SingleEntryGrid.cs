@@ -185,22 +185,22 @@ namespace Cyvirex.Templates.Grids.SingleEntryGrids
 
         private static void IsEditablePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var editableEntry = (SingleEntryGrid)bindable;
+            var grid = (SingleEntryGrid)bindable;
 
-            if (editableEntry == null || newValue == null)
+            if (grid == null || newValue == null)
                 return;
 
             if ((bool)newValue)
             {
-                editableEntry.Opacity = 1;
-                editableEntry.IsEnabled = true;
+                grid.Opacity = 1;
+                grid.IsEnabled = true;
             }
             else
             {
                 // Half opacity shows the row as locked, and IsEnabled false on the grid blocks
                 // input to the icon, caption and entry inside it.
-                editableEntry.Opacity = 0.5;
-                editableEntry.IsEnabled = false;
+                grid.Opacity = 0.5;
+                grid.IsEnabled = false;
             }
         }
 
@@ -217,7 +217,7 @@ namespace Cyvirex.Templates.Grids.SingleEntryGrids
 
             // Each binding uses source: this, so it reads this grid's properties and not whatever
             // BindingContext the child inherits.
-            var iconFontFrame = new IconFontFrame{ FontFamily = "FaProRegular", FrameButtonTextColor = Color.White }
+            var iconFontFrame = new IconFontFrame{ FontFamily = BaseFonts.FaProRegular, FrameButtonTextColor = Color.White }
                 .Bind(FrameButton.FrameButtonTextProperty, nameof(IconText), source: this)
                 .Bind(BackgroundColorProperty, nameof(IconBackgroundColor), source: this);
 

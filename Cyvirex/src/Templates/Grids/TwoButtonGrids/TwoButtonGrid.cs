@@ -168,7 +168,7 @@ namespace Cyvirex.Templates.Grids.TwoButtonGrids
             .DynamicResource(property: Grid.ColumnSpacingProperty, key: BaseLayouts.GridTemplateColumnSpacing);
 
 			// The icon colour is fixed at white. Only the icon text and its background are bound.
-			IconFontFrame icFont = new IconFontFrame
+			IconFontFrame iconFrame = new IconFontFrame
 			{
                 FrameButtonTextColor =  Color.White
 			}
@@ -178,7 +178,7 @@ namespace Cyvirex.Templates.Grids.TwoButtonGrids
 			// Title and buttons take only the width they need. The value column takes whatever is
 			// left, and its End alignment keeps the value next to the buttons.
 			contentGrid.ColumnDefinitions= Columns.Define(Auto, Star, Auto, Auto);
-			this.AddChild(icFont, 0, 0);
+			this.AddChild(iconFrame, 0, 0);
 			this.AddChild(contentGrid, 0, 1);
 		}
 

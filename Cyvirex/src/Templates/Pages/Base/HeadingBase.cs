@@ -504,7 +504,7 @@ public class HeadingBase : ContentPage
     /// InputTransparent lets taps on the title fall through to the views beneath it. Long titles
     /// are cut at the end rather than wrapped.
     /// </summary>
-    protected PageHeaderLabel TitleStackLayout()
+    protected PageHeaderLabel TitleLabel()
     {
         return new PageHeaderLabel
             {

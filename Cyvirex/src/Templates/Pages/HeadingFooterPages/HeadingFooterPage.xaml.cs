@@ -55,7 +55,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
                      //Head page
                     new BoxView { }.Bind(BoxView.BackgroundColorProperty, "NavigationBarBackgroundColor", source:this).Row(0),
                     BackIconStackLayout().Row(0),
-                    TitleStackLayout().Row(0),
+                    TitleLabel().Row(0),
                     RightStackLayout().Row(0),
                     PageHeaderSeparator().Row(1),
 
@@ -272,8 +272,9 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
         /// <summary>
         /// Rebuilds the whole page grid rather than toggling rows. Every header view is created
-        /// again and _rightStackLayout is reassigned, so the icons that Test appended to the
-        /// previous layout are appended again to the new one.
+        /// again and _rightStackLayout is reassigned, so the icons that
+        /// NavigationBarRightIconsPropertyChanged appended to the previous layout are appended again
+        /// to the new one.
         /// </summary>
         static void IsFooterVisiblePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -307,7 +308,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
                 // the header layouts.
                 mainContent.AddChild(new BoxView { }.Bind(BoxView.BackgroundColorProperty, "NavigationBarBackgroundColor", source: headingFooterPage));
                 mainContent.AddChild(headingFooterPage.BackIconStackLayout());
-                mainContent.AddChild(headingFooterPage.TitleStackLayout());
+                mainContent.AddChild(headingFooterPage.TitleLabel());
                 mainContent.AddChild(headingFooterPage.RightStackLayout());
                 mainContent.AddChild(headingFooterPage.PageHeaderSeparator(), 1);
                 mainContent.AddChild(headingFooterPage.ScrollView(), 2);
@@ -327,7 +328,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
                 mainContent.AddChild(new BoxView { }.Bind(BoxView.BackgroundColorProperty, "NavigationBarBackgroundColor", source: headingFooterPage));
                 mainContent.AddChild(headingFooterPage.BackIconStackLayout());
-                mainContent.AddChild(headingFooterPage.TitleStackLayout());
+                mainContent.AddChild(headingFooterPage.TitleLabel());
                 mainContent.AddChild(headingFooterPage.RightStackLayout());
                 mainContent.AddChild(headingFooterPage.PageHeaderSeparator(), 1);
                 mainContent.AddChild(headingFooterPage.ScrollView(), 2);
@@ -335,7 +336,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
             headingFooterPage.Content = mainContent;
 
-            Test(headingFooterPage, null, headingFooterPage.NavigationBarRightIcons);
+            NavigationBarRightIconsPropertyChanged(headingFooterPage, null, headingFooterPage.NavigationBarRightIcons);
         }
 
         public static readonly BindableProperty PageHeaderSeparatorVisibleProperty = BindableProperty.Create(propertyName: "PageHeaderSeparatorVisible",
@@ -382,12 +383,13 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
 
 
         /// <summary>
-        /// Setting this appends the given icons after the built-in header icons; see Test.
+        /// Setting this appends the given icons after the built-in header icons; see
+        /// NavigationBarRightIconsPropertyChanged.
         /// </summary>
         public static readonly BindableProperty NavigationBarRightIconsProperty = BindableProperty.Create(propertyName: nameof(NavigationBarRightIcons),
               returnType: typeof(IEnumerable<Templates.Icons.PageHeadingIcon>),
               defaultBindingMode: BindingMode.TwoWay,
-              propertyChanged: Test,
+              propertyChanged: NavigationBarRightIconsPropertyChanged,
               declaringType: typeof(HeadingFooterPage)
               );
 
@@ -412,7 +414,7 @@ namespace Cyvirex.Templates.Pages.HeadingFooterPages
         /// right layout holds exactly its six built-in children: help, gear, link, add, delete and
         /// more. A null assignment appends nothing.
         /// </summary>
-        static void Test(BindableObject bindable, object oldValue, object newValue)
+        static void NavigationBarRightIconsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is HeadingFooterPage headingFooterPage))
             {
