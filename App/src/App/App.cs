@@ -62,7 +62,7 @@ namespace Apps
             appThemeService.Init();
 
             // The stored status-bar choices apply from launch, as the settings pages apply them.
-            Startup.GetService<IStatusBarVisibility>().SetStatusBarVisiblity(baseConfigService.ShowStatusBar);
+            Startup.GetService<IStatusBarVisibility>().SetStatusBarVisibility(baseConfigService.ShowStatusBar);
             Startup.GetService<IStatusBarStyle>().SetStatusBarColor((ThemeMode)baseConfigService.ThemeMode);
 
             CurrencyUnit.InitCurrencyConverterSpecificCodes();

@@ -2,6 +2,6 @@ namespace Cyvirex.Interfaces
 {
     public interface IStatusBarVisibility
     {
-        void SetStatusBarVisiblity(bool isVisible);
+        void SetStatusBarVisibility(bool isVisible);
     }
 }

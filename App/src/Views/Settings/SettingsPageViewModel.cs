@@ -113,7 +113,7 @@ namespace Views.Settings
             // that call does nothing.
             _baseConfigService.ShowStatusBar = showStatusText.ToBool();
 
-            _statusBarVisibility.SetStatusBarVisiblity(showStatusText.ToBool());
+            _statusBarVisibility.SetStatusBarVisibility(showStatusText.ToBool());
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Cyvirex.Platforms.Android
         protected void RequiredPlatformSpecificServices(IServiceCollection services)
         {
             services.AddSingleton<IStatusBarStyle, StatusBarStyleDroid>();
-            services.AddSingleton<IStatusBarVisibility, StatusBarVisiblityDroid>();
+            services.AddSingleton<IStatusBarVisibility, StatusBarVisibilityDroid>();
             services.AddSingleton<ISoundMethod, SoundMethodDroid>();
             services.AddSingleton<IRequestNotificationPermission, RequestNotificationPermission>();
             services.AddSingleton<IPhoneService, PhoneServiceDroid>();

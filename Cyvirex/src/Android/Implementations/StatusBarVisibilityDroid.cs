@@ -5,13 +5,13 @@ using Xamarin.Essentials;
 
 namespace Cyvirex.Android.Implementations
 {
-    public class StatusBarVisiblityDroid : IStatusBarVisibility
+    public class StatusBarVisibilityDroid : IStatusBarVisibility
     {
         /// <summary>
         /// Adding the Fullscreen flag hides the status bar and clearing it shows it again. Each
         /// call changes only the current activity's window.
         /// </summary>
-        public void SetStatusBarVisiblity(bool isVisible) =>
+        public void SetStatusBarVisibility(bool isVisible) =>
             (isVisible ? 
                 new Action(() =>
                 {
