@@ -19,7 +19,7 @@ public class AboutTests
         phone.Launch();
         phone.Do("tap About");
         phone.Do("tap Talk to us");
-        return phone.Services.GetRequiredService<TrackingService>().Trk1;
+        return phone.Services.GetRequiredService<TrackingService>().AppLaunches;
     }
 
     /// <summary>Waits until the server has taken this request, then shows the screen.</summary>
@@ -90,7 +90,7 @@ public class AboutTests
         {
             PhoneHost.NetworkOn = false;
             phone.Launch();
-            launches = phone.Services.GetRequiredService<TrackingService>().Trk1;
+            launches = phone.Services.GetRequiredService<TrackingService>().AppLaunches;
             var crashService = phone.Services.GetRequiredService<CrashService>();
             phone.RunOnMain(() => { _ = crashService.RegisterCrash("AboutTests", new InvalidOperationException("boom")); });
             Assert.Contains("A problem has been encountered", phone.Screen());
@@ -130,7 +130,7 @@ public class AboutTests
         using (var phone = new Phone(dataDir))
         {
             phone.Launch();
-            phone.Services.GetRequiredService<TrackingService>().Trk1 = 4;
+            phone.Services.GetRequiredService<TrackingService>().AppLaunches = 4;
             phone.Services.GetRequiredService<BaseConfigService>().AppReviewed = false;
         }
 

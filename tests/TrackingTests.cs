@@ -14,13 +14,13 @@ public class TrackingTests
         using (var phone = new Phone(dataDir))
         {
             phone.Launch();
-            firstCount = phone.Services.GetRequiredService<TrackingService>().Trk1;
+            firstCount = phone.Services.GetRequiredService<TrackingService>().AppLaunches;
         }
 
         using (var phone = new Phone(dataDir))
         {
             phone.Launch();
-            Assert.Equal(firstCount + 1, phone.Services.GetRequiredService<TrackingService>().Trk1);
+            Assert.Equal(firstCount + 1, phone.Services.GetRequiredService<TrackingService>().AppLaunches);
         }
     }
 }

@@ -148,12 +148,12 @@ namespace Cyvirex.App
       {
         _versionTracking.Track();
 
-        _trackingService.Trk1 = _trackingService.Trk1 + 1;
+        _trackingService.AppLaunches = _trackingService.AppLaunches + 1;
 
         if (_versionTracking.IsFirstLaunchForCurrentVersion)
-          _trackingService.Trk2 = 0;
+          _trackingService.AppLaunchesCurrentVersion = 0;
         else
-          _trackingService.Trk2 = _trackingService.Trk2 + 1;
+          _trackingService.AppLaunchesCurrentVersion = _trackingService.AppLaunchesCurrentVersion + 1;
 
         _performanceService.PopulateMetrics();
         await _logService.LogStart();
@@ -163,12 +163,12 @@ namespace Cyvirex.App
 
                 if (_connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
                 {
-                    switch (_trackingService.Trk1)
+                    switch (_trackingService.AppLaunches)
                     {
                         case 5:
                         case 10:
                         case 20:
-                            await ReviewAppAsync(_trackingService.Trk1);
+                            await ReviewAppAsync(_trackingService.AppLaunches);
                             break;
                         default:
                             break;
@@ -188,7 +188,7 @@ namespace Cyvirex.App
             _baseResourceService.SetLayouts();
         }
 
-        private Task<bool> DelayAndDisplayAlert(int count)
+        private Task<bool> DisplayReviewAlert(int count)
         {
             return _navigationService.ShowAlertPopupAsync("Review", $"We noticed that you've used this application {count} times. We'd love to get some feedback for the application.\n\nCan you help us by rating the application or leaving a review?", "Yes", "No");
         }
@@ -197,7 +197,7 @@ namespace Cyvirex.App
         {
             try
             {
-                bool result = count == 0 ? true : await DelayAndDisplayAlert(count);
+                bool result = count == 0 ? true : await DisplayReviewAlert(count);
 
                 if (result)
                     if (Plugin.StoreReview.CrossStoreReview.IsSupported)

@@ -41,11 +41,11 @@ public class LogService
         }).ConfigureAwait(false);
     }
 
-    public async Task<bool> LogFeedback(string name, string email, string comment, int FBType)
+    public async Task<bool> LogFeedback(string name, string email, string comment, int feedbackType)
     {
         return await _httpService.PostLogItem(new LogFeedback(_performanceService, _phoneService, _trackingService)
         {
-            FeedbackType = FBType,
+            FeedbackType = feedbackType,
             Name = name,
             Email = email,
             Comment = comment,
@@ -61,8 +61,8 @@ public class LogService
         return _httpService.PostLogItem(new LogStart(_performanceService, _phoneService, _trackingService)
         {
             AppFirstLaunchEver = VersionTracking.IsFirstLaunchEver,
-            AppLaunches = _trackingService.Trk1,
-            AppLaunchesCurrentVersion = _trackingService.Trk2,
+            AppLaunches = _trackingService.AppLaunches,
+            AppLaunchesCurrentVersion = _trackingService.AppLaunchesCurrentVersion,
             IsFirstLaunchForCurrentVersion = VersionTracking.IsFirstLaunchForCurrentVersion
         });
     }

@@ -27,7 +27,7 @@ namespace Cyvirex.Services.TrackingServices
         /// <summary>
         /// Launches in total.
         /// </summary>
-        public int Trk1
+        public int AppLaunches
         {
             get => _tracking.Trk1;
             set
@@ -40,7 +40,7 @@ namespace Cyvirex.Services.TrackingServices
         /// <summary>
         /// Launches of the current version.
         /// </summary>
-        public int Trk2
+        public int AppLaunchesCurrentVersion
         {
             get => _tracking.Trk2;
             set
