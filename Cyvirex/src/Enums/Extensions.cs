@@ -29,31 +29,31 @@ namespace Cyvirex.Enums
         #endregion
 
         #region BiometricMethod
-        public static string GetBiometricText(this BiometricMethod biometricMethods)
+        public static string GetBiometricText(this BiometricMethod biometricMethod)
         {
             // Android always uses generic wording for any method other than None. Other platforms
             // name Face ID or Touch ID.
             return (Device.RuntimePlatform == "Android") switch
             {
-                true => (biometricMethods != BiometricMethod.None) ? "Unlock with biometrics"
+                true => (biometricMethod != BiometricMethod.None) ? "Unlock with biometrics"
                                                                    : "Turn on lock",
-                false => biometricMethods switch
+                false => biometricMethod switch
                 {
                     BiometricMethod.Face => "Unlock with Face ID",
                     BiometricMethod.Fingerprint => "Unlock with Touch ID",
                     BiometricMethod.None => "Turn on lock",
-                    _ => throw new InvalidEnumArgumentException($"Unhandlved value {biometricMethods}")
+                    _ => throw new InvalidEnumArgumentException($"Unhandlved value {biometricMethod}")
                 }
             };
         }
 
 
-        public static string GetBiomtricImage(this BiometricMethod biometricMethods)
+        public static string GetBiometricImage(this BiometricMethod biometricMethod)
         {
             // Android shows the lock glyph whatever the method, to match the generic text.
             if (Device.RuntimePlatform == "Android")
                 return "\uF023";
-            return biometricMethods switch
+            return biometricMethod switch
             {
                 //Face ID
                 BiometricMethod.Face => "\uE2FF",
@@ -63,7 +63,7 @@ namespace Cyvirex.Enums
 
                 //Default lock open
                 BiometricMethod.None => "\uF023",
-                _ => throw new InvalidEnumArgumentException($"Unhandled value: {biometricMethods}")
+                _ => throw new InvalidEnumArgumentException($"Unhandled value: {biometricMethod}")
             };
         }
         #endregion
@@ -111,7 +111,7 @@ namespace Cyvirex.Enums
         /// The match is exact and case-sensitive against the strings from Text. Any other string,
         /// null included, throws.
         /// </summary>
-        public static OnOff ToONOFF(this string onOff) => onOff switch
+        public static OnOff ToOnOff(this string onOff) => onOff switch
         {
             "On" => OnOff.On,
             "Off" => OnOff.Off,
@@ -176,15 +176,15 @@ namespace Cyvirex.Enums
         /// An unspecified OS theme maps to Automatic, so the round trip through the
         /// ThemeMode-to-OSAppTheme overload keeps the value.
         /// </summary>
-        public static ThemeMode ToThemeMode(this OSAppTheme oSAppTheme) => oSAppTheme switch
+        public static ThemeMode ToThemeMode(this OSAppTheme osAppTheme) => osAppTheme switch
         {
             OSAppTheme.Unspecified => ThemeMode.Automatic,
             OSAppTheme.Light => ThemeMode.LightMode,
             OSAppTheme.Dark => ThemeMode.DarkMode,
-            _ => throw new InvalidEnumArgumentException($"Unhandled value: {oSAppTheme}")
+            _ => throw new InvalidEnumArgumentException($"Unhandled value: {osAppTheme}")
         };
 
-        public static OSAppTheme ToThemeMode(this ThemeMode theme) => theme switch
+        public static OSAppTheme ToOSAppTheme(this ThemeMode theme) => theme switch
         {
             ThemeMode.LightMode => OSAppTheme.Light,
             ThemeMode.DarkMode => OSAppTheme.Dark,

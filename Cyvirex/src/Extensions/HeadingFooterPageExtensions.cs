@@ -26,19 +26,17 @@ namespace Cyvirex.Extensions
         /// </summary>
         public static HeadingFooterPage AddTab<TTab>(this HeadingFooterPage headingFooterPage, string tabName, string tabIcon, bool isTab = true,params object[] parameters) where TTab : HeadingFooterPage
         {
-            var  page = headingFooterPage;
+            headingFooterPage.Tabs ??= new List<HeadingFooterPage>();
 
-            page.Tabs ??= new List<HeadingFooterPage>();
-
-            var x  = headingFooterPage.HeadingFooterPageMainContent as Grid;
-            if (x != null) {
-                var y = x.Children.Last() as StackLayout;
-                if (y != null)
+            var mainGrid = headingFooterPage.HeadingFooterPageMainContent;
+            if (mainGrid != null) {
+                var footer = mainGrid.Children.Last() as StackLayout;
+                if (footer != null)
                 {
                     // The new tab is selected only when the footer is still empty, that is, when
                     // it is the first tab.
                     var pageTab = new PageFooterTab(tabIcon, tabName) {
-                        IsSelected = !y.Children.Any()
+                        IsSelected = !footer.Children.Any()
                     }.TapGesture(
                         (TapGestureRecognizer tap) =>
                         {
@@ -50,22 +48,22 @@ namespace Cyvirex.Extensions
                             }
                             );
                         });
-                    y.Children.Add(pageTab);
+                    footer.Children.Add(pageTab);
 
                     // With parameters, a new instance is always built from them. Without
                     // parameters, a registered service is used if there is one, so a singleton tab
                     // page is shared.
                     if (parameters.Any())
                     {
-                        var tab1 = ActivatorUtilities.CreateInstance<TTab>(_serviceProvider, parameters);
-                        headingFooterPage.Tabs.Add(tab1);
-                        if (HeadingBase.CurrentView == null) HeadingBase.CurrentView = tab1;
+                        var tab = ActivatorUtilities.CreateInstance<TTab>(_serviceProvider, parameters);
+                        headingFooterPage.Tabs.Add(tab);
+                        if (HeadingBase.CurrentView == null) HeadingBase.CurrentView = tab;
                     }
                     else
                     {
-                        var tab1 = ActivatorUtilities.GetServiceOrCreateInstance<TTab>(_serviceProvider);
-                        headingFooterPage.Tabs.Add(tab1);
-                        if (HeadingBase.CurrentView == null) HeadingBase.CurrentView = tab1;
+                        var tab = ActivatorUtilities.GetServiceOrCreateInstance<TTab>(_serviceProvider);
+                        headingFooterPage.Tabs.Add(tab);
+                        if (HeadingBase.CurrentView == null) HeadingBase.CurrentView = tab;
                     }
                 }
             }
@@ -110,9 +108,9 @@ namespace Cyvirex.Extensions
                 if (container._rightStackLayout.Children.Count > 5)
                 {
                     var viewsToBeRemoved = viewsRemovable.ToList();
-                    foreach (var viewsInList in viewsToBeRemoved)
+                    foreach (var view in viewsToBeRemoved)
                     {
-                        container._rightStackLayout.Children.Remove(viewsInList);
+                        container._rightStackLayout.Children.Remove(view);
                     }
 
                     foreach (var icon in destinationTab.NavigationBarRightIcons)
@@ -124,9 +122,9 @@ namespace Cyvirex.Extensions
             else
             {
                 var viewsToBeRemoved = viewsRemovable.ToList();
-                foreach (var viewsInList in viewsToBeRemoved)
+                foreach (var view in viewsToBeRemoved)
                 {
-                    container._rightStackLayout.Children.Remove(viewsInList);
+                    container._rightStackLayout.Children.Remove(view);
                 }
             }
             // Build must run before InnerContent is read, or the container would show content that
@@ -135,16 +133,16 @@ namespace Cyvirex.Extensions
             container.InnerContent = destinationTab.InnerContent;
             container.PageHeaderSeparatorVisible = destinationTab.PageHeaderSeparatorVisible;
             container.PageFooterSeparatorVisible = destinationTab.PageFooterSeparatorVisible;
-            var y = container.HeadingFooterPageMainContent.Children.Last() as StackLayout;
-            if (y != null)
+            var footer = container.HeadingFooterPageMainContent.Children.Last() as StackLayout;
+            if (footer != null)
             {
-                for (int i = 0; i < y.Children.Count; i++)
+                for (int i = 0; i < footer.Children.Count; i++)
                 {
-                    var x = (PageFooterTab)y.Children[i];
+                    var footerTab = (PageFooterTab)footer.Children[i];
                     var destType = destinationTab.GetType();
                     // Selection is matched by type, so two tabs of the same type would both show
                     // as selected.
-                    x.IsSelected = container.Tabs[i].GetType() == destType;
+                    footerTab.IsSelected = container.Tabs[i].GetType() == destType;
                 }
             }
 
@@ -158,11 +156,11 @@ namespace Cyvirex.Extensions
         /// </summary>
         public static HeadingFooterPage SetupTabs(this HeadingFooterPage headingFooterPage, NavigationService navigationService, IServiceProvider serviceProvider)
         {
-            var stacker = new StackLayout()
+            var footer = new StackLayout()
             {
                 HeightRequest = 60, HorizontalOptions = LayoutOptions.Fill, Orientation = StackOrientation.Horizontal, Spacing = 0, Margin = new Thickness(0, 10, 0, 0),
             };
-            headingFooterPage.HeadingFooterPageMainContent.Children.Add(stacker.Row(4));
+            headingFooterPage.HeadingFooterPageMainContent.Children.Add(footer.Row(4));
             _navigationService = navigationService;
             _serviceProvider = serviceProvider;
             return headingFooterPage;

@@ -13,7 +13,7 @@ namespace Cyvirex.Renderers
     /// The registered name "OnDateSelected" is the CLR property name, not the name of the field.
     /// Code that looks it up by name must use that string.
     /// </summary>
-    public static readonly BindableProperty OnDateSelectedCommandProperty =
+    public static readonly BindableProperty OnDateSelectedProperty =
      BindableProperty.Create(
        propertyName: "OnDateSelected",
        returnType: typeof(Action),
@@ -23,14 +23,14 @@ namespace Cyvirex.Renderers
 
     public Action OnDateSelected
     {
-      get => (Action)GetValue(OnDateSelectedCommandProperty);
+      get => (Action)GetValue(OnDateSelectedProperty);
       set
       {
         // Assigning the same delegate returns early, so no change notification is raised.
         if (Equals(OnDateSelected, value))
           return;
 
-        SetValue(OnDateSelectedCommandProperty, value);
+        SetValue(OnDateSelectedProperty, value);
         OnPropertyChanged();
       }
     }

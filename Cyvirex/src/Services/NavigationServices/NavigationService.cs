@@ -55,7 +55,7 @@ namespace Cyvirex.Services.NavigationServices
         }
 
         /// <summary>
-        /// Pushes an existing page to the navigationstack.
+        /// Pushes an existing page to the navigation stack.
         /// </summary>
         /// <param name="page">page to be pushed</param>
         public async Task OpenPageAsync(Page page)
@@ -89,7 +89,7 @@ namespace Cyvirex.Services.NavigationServices
         /// <summary>
         /// Opens a popup and passes it parameters.
         /// </summary>
-        /// <typeparam name="TPopup">Pupup's type</typeparam>
+        /// <typeparam name="TPopup">Popup's type</typeparam>
         /// <param name="parameters">Parameters to be passed to the Popup's constructor</param>
         public Task OpenPopupAsync<TPopup>(params object[] parameters) where TPopup : PopupPage
         {
@@ -172,9 +172,7 @@ namespace Cyvirex.Services.NavigationServices
 
             await OpenPopupAsync(alertPopup);
 
-            var result = await alertPopup.GetResult();
-
-            return (bool)result;
+            return (bool)await alertPopup.GetResult();
         }
 
         /// <summary>
@@ -193,9 +191,7 @@ namespace Cyvirex.Services.NavigationServices
 
             await OpenPopupAsync(promptPopup);
 
-            var result = await promptPopup.GetResult();
-
-            return result;
+            return await promptPopup.GetResult();
         }
 
 

@@ -173,16 +173,16 @@ namespace Cyvirex.ViewModels.Base
             }
         }
 
-        private string oKText;
+        private string okText;
         public string OKText
         {
-            get => oKText;
+            get => okText;
             set
             {
-                if (string.Equals(oKText, value, StringComparison.Ordinal))
+                if (string.Equals(okText, value, StringComparison.Ordinal))
                     return;
 
-                oKText = value;
+                okText = value;
 
                 OnPropertyChanged();
             }
@@ -274,19 +274,19 @@ namespace Cyvirex.ViewModels.Base
 
 
 
-        IAsyncCommand oKCmd;
+        IAsyncCommand okCmd;
         /// <summary>
         /// The command to perform when saving
         /// </summary>
         public IAsyncCommand OKCmd
         {
-            get => oKCmd;
+            get => okCmd;
             set
             {
-                if (Equals(oKCmd, value))
+                if (Equals(okCmd, value))
                     return;
 
-                oKCmd = value;
+                okCmd = value;
 
                 OnPropertyChanged();
             }
@@ -294,16 +294,16 @@ namespace Cyvirex.ViewModels.Base
         /// <summary>
         /// Starts false and is never set by this class. A subclass or binding must turn it on.
         /// </summary>
-        bool oKEnabled;
+        bool okEnabled;
         public bool OKEnabled
         {
-            get => oKEnabled;
+            get => okEnabled;
             set
             {
-                if (oKEnabled == value)
+                if (okEnabled == value)
                     return;
 
-                oKEnabled = value;
+                okEnabled = value;
 
                 OnPropertyChanged();
             }
