@@ -3,8 +3,8 @@ using Cyvirex.ViewModels.Base;
 namespace Cyvirex.Views.About.Details;
 
 /// <summary>
-/// Has no state or commands of its own. It exists so the page can satisfy the generic view model
-/// argument of its base class.
+/// The parameterless constructor; the version details and the constructor that reads them are in
+/// DetailsPageViewModel.VersionInfo.cs.
 /// </summary>
 public partial class DetailsPageViewModel : BaseViewModel
 {
