@@ -8,8 +8,8 @@ namespace Cyvirex.Android.Implementations
     {
         public void PlayButtonSound()
         {
-            AudioManager audioManager_ = (AudioManager)Platform.CurrentActivity.GetSystemService(Context.AudioService);
-            audioManager_.PlaySoundEffect(SoundEffect.KeypressStandard, 100);
+            AudioManager audioManager = (AudioManager)Platform.CurrentActivity.GetSystemService(Context.AudioService);
+            audioManager.PlaySoundEffect(SoundEffect.KeypressStandard, 100);
 
         }
 

@@ -12,13 +12,13 @@ namespace Cyvirex.Android.Implementations
         {
             string silentMode = "";
 
-            int? stream = (Platform.CurrentActivity.ApplicationContext?.GetSystemService(Context.AudioService) as AudioManager)?.GetStreamVolume(Stream.Music);
-            if (stream is >= 1 and  < 5)
+            int? musicVolume = (Platform.CurrentActivity.ApplicationContext?.GetSystemService(Context.AudioService) as AudioManager)?.GetStreamVolume(Stream.Music);
+            if (musicVolume is >= 1 and  < 5)
             {
                 silentMode = "Phone volume set low.";
             }
 
-            if (stream < 1)
+            if (musicVolume < 1)
             {
                 silentMode = "Phone volume set to zero.";
             }

@@ -35,7 +35,7 @@ namespace Cyvirex.Android.Renderers
             base.OnElementChanged(e);
             if (e.OldElement == null)
             {
-                var element = ((CustomPicker)Element);
+                var element = (CustomPicker)Element;
                 Control.Background = null;
                 var layoutParams = new MarginLayoutParams(Control.LayoutParameters);
                 layoutParams.SetMargins(0, 0, 0, 0);
@@ -46,8 +46,8 @@ namespace Cyvirex.Android.Renderers
                 var background = new GradientDrawable();
                 background.SetShape(ShapeType.Rectangle);
 
-                background.SetColor(((VisualElement)element).BackgroundColor.ToAndroid());
-                background.SetStroke((int)element.BorderWidth, element.BorderColor.ToAndroid());
+                background.SetColor(element.BackgroundColor.ToAndroid());
+                background.SetStroke(element.BorderWidth, element.BorderColor.ToAndroid());
                 background.SetCornerRadius(DpToPixels(base.Context, Convert.ToSingle(element.CornerRadius)));
                 Control.SetBackground(background);
             }
@@ -79,7 +79,7 @@ namespace Cyvirex.Android.Renderers
             }
             else
             {
-                gd.SetStroke((int)((CustomPicker)Element).BorderWidth, ((CustomPicker)Element).BorderColor.ToAndroid());
+                gd.SetStroke(((CustomPicker)Element).BorderWidth, ((CustomPicker)Element).BorderColor.ToAndroid());
                 Control.SetBackground(gd);
             }
 

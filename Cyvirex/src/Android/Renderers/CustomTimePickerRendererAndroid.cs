@@ -16,7 +16,7 @@ namespace Cyvirex.Android.Renderers
         protected Xamarin.Forms.TimePicker _element;
         private global::Android.App.TimePickerDialog _dialog;
         private bool _isCancel = false;
-        private CustomTimePicker _normalTimePicker = null;
+        private CustomTimePicker _customTimePicker = null;
 
         public CustomTimePickerRendererAndroid(Context context) : base(context)
         {
@@ -33,7 +33,7 @@ namespace Cyvirex.Android.Renderers
 
             _isCancel = false;
 
-            _dialog.DismissEvent += OnDisimissEvent;
+            _dialog.DismissEvent += OnDismissEvent;
             _dialog.CancelEvent += OnCancelEvent;
             return _dialog;
         }
@@ -43,17 +43,17 @@ namespace Cyvirex.Android.Renderers
             _isCancel = true;
         }
 
-        private void OnDisimissEvent(object sender, EventArgs e)
+        private void OnDismissEvent(object sender, EventArgs e)
         {
             // In xamarin forms, the focus/unfocus relies on the renderer implementation.
-            // Normally, the picker losts focus after user selected an item from the picker.
+            // Normally, the picker loses focus after user selected an item from the picker.
             // But in our android app, the picker use the TimePickerDialog to present time picker with material
-            // style. The dialog doesn't inherit from the picker view, hence the picker couldn't lost force automatically
+            // style. The dialog doesn't inherit from the picker view, hence the picker couldn't lose focus automatically
             // after selection.
-            // The cancel button also invokes On`DisimissEvent`, so check if it's caused by pressing the cancel button here.
+            // The cancel button also invokes OnDismissEvent, so check if it's caused by pressing the cancel button here.
             _element.Unfocus();
             if (!_isCancel)
-                _normalTimePicker?.OnTimeSelected?.Invoke();
+                _customTimePicker?.OnTimeSelected?.Invoke();
         }
 
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.TimePicker> e)
@@ -71,7 +71,7 @@ namespace Cyvirex.Android.Renderers
 
             if (_element is CustomTimePicker customTimePicker)
             {
-                _normalTimePicker = customTimePicker;
+                _customTimePicker = customTimePicker;
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Cyvirex.Android.Renderers
                     // The plain border shape is the background only where no curved one was built.
                     UpdateBorders();
                 }
-                Control.SetPadding( (int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingTop, (int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingBottom);
+                Control.SetPadding( (int)DpToPixels(Context, 12f), Control.PaddingTop, (int)DpToPixels(Context, 12f), Control.PaddingBottom);
             }
         }
 

@@ -30,7 +30,7 @@ public class AboutPage : HeadingFooterPage<AboutPageViewModel>
 
     private ContentBlock FeedbackBlock()
     {
-        var contents = new ContentBlock("Feedback")
+        return new ContentBlock("Feedback")
         {
             CustomFrame = new List<View>
             {
@@ -57,14 +57,11 @@ public class AboutPage : HeadingFooterPage<AboutPageViewModel>
                 new ContentBlockEndSpacer()
             }
         };
-
-
-        return contents;
     }
 
     private ContentBlock InformationBlock()
     {
-        var contents = new ContentBlock("Information")
+        return new ContentBlock("Information")
         {
             CustomFrame = new List<View>
             {
@@ -92,7 +89,5 @@ public class AboutPage : HeadingFooterPage<AboutPageViewModel>
                 new ContentBlockEndSpacer()
             }
         };
-
-        return contents;
     }
 }

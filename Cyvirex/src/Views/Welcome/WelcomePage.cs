@@ -40,7 +40,7 @@ namespace Cyvirex.Views.Welcome
         /// </summary>
         /// <returns>Returns stack layout as a view for UI</returns>
         private StackLayout BottomButtons() => new StackLayout { Orientation = StackOrientation.Horizontal, Spacing = 0d }
-            .Add(Btn2())
+            .Add(SkipBtn())
             .Width(150d)
             .CenterHorizontal()
             .CenterVertical();
@@ -49,7 +49,7 @@ namespace Cyvirex.Views.Welcome
         /// Tapping runs SkipBtnTappedCmd, which only calls the view model's OnSkip action; nothing
         /// happens if no handler was attached.
         /// </summary>
-        private BaseButton Btn2() => new BaseButton
+        private BaseButton SkipBtn() => new BaseButton
         {
             Text = "Get started",
         }
@@ -67,9 +67,9 @@ namespace Cyvirex.Views.Welcome
             ColumnDefinitions = Columns.Define(Stars(2), Stars(10), Stars(2)),
             Children =
                 {
-                    PrevBtnGrid().Column(0),
+                    PrevBtnIcon().Column(0),
                     _indicatorView.Column(1),
-                    NextBtnGrid().Column(2)
+                    NextBtnIcon().Column(2)
                 },
             HorizontalOptions = LayoutOptions.CenterAndExpand,
             VerticalOptions = LayoutOptions.CenterAndExpand
@@ -79,7 +79,7 @@ namespace Cyvirex.Views.Welcome
         /// Visible only while the current slide is not the last; tapping adds one to the carousel
         /// position.
         /// </summary>
-        private WelcomeIcon NextBtnGrid() => new WelcomeIcon
+        private WelcomeIcon NextBtnIcon() => new WelcomeIcon
         {
             Text = "\uF054",
             WidthRequest = 20,
@@ -92,7 +92,7 @@ namespace Cyvirex.Views.Welcome
         /// Visible only while the current slide is not the first; tapping subtracts one from the
         /// carousel position.
         /// </summary>
-        private WelcomeIcon PrevBtnGrid() => new WelcomeIcon
+        private WelcomeIcon PrevBtnIcon() => new WelcomeIcon
         {
             Text = "\uF053",
             WidthRequest = 20,
@@ -166,8 +166,9 @@ namespace Cyvirex.Views.Welcome
             ItemTemplate = new DataTemplate(() =>
             {
                 // The grid adds 20 units of side padding so each rounded card stands clear of the
-                // screen edges.
-                var grid = new Grid
+                // screen edges. A new grid per item, because the template factory runs for every
+                // realized slide.
+                return new Grid
                 {
                     Padding = new Thickness(20,0,20,0),
                     Children =
@@ -182,9 +183,6 @@ namespace Cyvirex.Views.Welcome
                             }.DynamicResource(VisualElement.BackgroundColorProperty, BaseColorResources.ContentBlockFrameBackgroundColor),
                         }
                 };
-
-                // A new grid per item, because the template factory runs for every realized slide.
-                return grid;
             }),
             IsBounceEnabled = true,
             IsScrollAnimated = true,

@@ -60,9 +60,7 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
 
         #region Links to other websites
 
-        // The variable names in this method do not match their block titles. Go by the title
-        // string when looking for a section.
-        var infoCollectionBlock = new ContentBlock(title: "Links to other websites")
+        var linksBlock = new ContentBlock(title: "Links to other websites")
         {
             CustomFrame = new List<View>
             {
@@ -81,8 +79,7 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
 
         #region Disclaimer
 
-        // This is the disclaimer block, even though the variable name suggests something else.
-        var logDataBlock = new ContentBlock(title: "Disclaimer")
+        var disclaimerBlock = new ContentBlock(title: "Disclaimer")
         {
             CustomFrame = new List<View>
             {
@@ -99,8 +96,7 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
 
         #region Governing law
 
-        // This is the governing-law block, even though the variable name suggests something else.
-        var serviceProvidersBlock = new ContentBlock(title: "Governing law")
+        var governingLawBlock = new ContentBlock(title: "Governing law")
         {
             CustomFrame = new List<View>
             {
@@ -117,8 +113,7 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
 
         #region Changes
 
-        // This is the changes block, even though the variable name suggests something else.
-        var securityBlock = new ContentBlock(title: "Changes")
+        var changesBlock = new ContentBlock(title: "Changes")
         {
             CustomFrame = new List<View>
             {
@@ -139,7 +134,7 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
 
         // The contact block gives no address, so the reader has to find the contact route
         // elsewhere in the app.
-        var compliance = new ContentBlock(title: "Contact us")
+        var contactBlock = new ContentBlock(title: "Contact us")
         {
             CustomFrame = new List<View>
             {
@@ -158,11 +153,11 @@ public class TermsPage : HeadingFooterPage<TermsPageViewModel>
         var content = new ContentStack
         {
             termsBlock,
-            infoCollectionBlock,
-            logDataBlock,
-            serviceProvidersBlock,
-            securityBlock,
-            compliance
+            linksBlock,
+            disclaimerBlock,
+            governingLawBlock,
+            changesBlock,
+            contactBlock
         };
 
         // Assigning InnerContent is what shows the built content. Without this line the page stays

@@ -41,14 +41,13 @@ public class AppearancePage : HeadingFooterPage<AppearancePageViewModel>
                             // Each row binds its tap command to the page view model, not the item,
                             // and passes the item itself (".") as the parameter, so the handler
                             // receives the tapped ParamHelper.
-                            var stack = new ContentStack {
+                            return new ContentStack {
                                 new RadioButtonGrid()
                                     .Bind(BaseGrid.LabelTextProperty, "Text")
                                     .Bind(RadioButtonGrid.CheckVisibleProperty, "Selected")
                                     .Bind(BaseGrid.TapCommandProperty, "THCTappedCmd", source: ViewModel)
                                     .Bind(BaseGrid.TapCommandParamProperty, ".")
                             }.Paddings(10,0,0,0).FillExpandVertical();
-                            return stack;
                         })
                     }
                     .Bind(ItemsView.ItemsSourceProperty, "THCCollection", source: ViewModel)

@@ -31,7 +31,7 @@ public class AppearancePageViewModel : BaseViewModel
     {
         // One row per enum member, so a new ThemeMode value appears in the list without further
         // changes; every row starts unselected until SetState marks the current one.
-        var data = ((ThemeMode[])Enum.GetValues(typeof(ThemeMode))).Cast<ThemeMode>().Select(x => new ParamHelper
+        var data = ((ThemeMode[])Enum.GetValues(typeof(ThemeMode))).Select(x => new ParamHelper
         {
             Id = ((int)x),
             Text = x.GetThemeName(),
