@@ -87,13 +87,13 @@ namespace Enums
         /// the second field. The empty string for the other systems matches
         /// IsSecondWeightFieldVisible returning false for them.
         /// </summary>
-        public static string GetSecondWeightUnit(this BMIUnitType bMIUnitType) =>
-            bMIUnitType switch
+        public static string GetSecondWeightUnit(this BMIUnitType bmiUnitType) =>
+            bmiUnitType switch
             {
                 BMIUnitType.ImperialPound => string.Empty,
                 BMIUnitType.ImperialStone => "Weight in pounds",
                 BMIUnitType.Metric => string.Empty,
-                _ => throw new InvalidEnumArgumentException($"Unhandled value: {bMIUnitType}")
+                _ => throw new InvalidEnumArgumentException($"Unhandled value: {bmiUnitType}")
             };
 
         /// <summary>
@@ -101,26 +101,26 @@ namespace Enums
         /// label there. Unlike the label methods, an unknown enum value returns false here instead
         /// of throwing.
         /// </summary>
-        public static bool IsSecondHeightFieldVisible(this BMIUnitType bMIUnitType) =>
-            bMIUnitType == BMIUnitType.ImperialPound || bMIUnitType == BMIUnitType.ImperialStone;
+        public static bool IsSecondHeightFieldVisible(this BMIUnitType bmiUnitType) =>
+            bmiUnitType == BMIUnitType.ImperialPound || bmiUnitType == BMIUnitType.ImperialStone;
         
         /// <summary>
         /// True only for ImperialStone, matching the only non-empty label in GetSecondWeightUnit.
         /// </summary>
-        public static bool IsSecondWeightFieldVisible(this BMIUnitType bMIUnitType) =>
-            bMIUnitType == BMIUnitType.ImperialStone;
+        public static bool IsSecondWeightFieldVisible(this BMIUnitType bmiUnitType) =>
+            bmiUnitType == BMIUnitType.ImperialStone;
 
         /// <summary>
         /// Display text for the unit picker. Each enum value must have its own case here, because
         /// the discard arm throws.
         /// </summary>
-        public static string ToFriendlyString(this BMIUnitType bMIUnitType) =>
-            bMIUnitType switch
+        public static string ToFriendlyString(this BMIUnitType bmiUnitType) =>
+            bmiUnitType switch
             {
                 BMIUnitType.ImperialPound => "Imperial (lb)",
                 BMIUnitType.ImperialStone => "Imperial (st/lb)",
                 BMIUnitType.Metric => "Metric (kg)",
-                _ => throw new InvalidEnumArgumentException($"Unhandled value: {bMIUnitType}")
+                _ => throw new InvalidEnumArgumentException($"Unhandled value: {bmiUnitType}")
             };
 
         /// <summary>

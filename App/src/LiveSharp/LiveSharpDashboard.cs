@@ -40,11 +40,11 @@ namespace LiveSharp
                     
                     // Anything that is not a BasePage subclass is treated as a HeadingFooterPage,
                     // and the cast throws otherwise.
-                    var currentPage2 = ((HeadingFooterPage)currentPage);
+                    var headingFooterPage = (HeadingFooterPage)currentPage;
 
                     // The footer tab bar is expected to be the last child of the main content; if
                     // it is not a StackLayout, the whole page is rebuilt instead.
-                    var tabBar = currentPage2.HeadingFooterPageMainContent.Children.Last() as StackLayout;
+                    var tabBar = headingFooterPage.HeadingFooterPageMainContent.Children.Last() as StackLayout;
                     if(tabBar != null)
                     {
                         // Every child of the bar must be a PageFooterTab or Cast throws; the
@@ -54,13 +54,13 @@ namespace LiveSharp
                             if (tab.IsSelected)
                             {
                                 var index = tabBar.Children.IndexOf(tab);
-                                var currentTab = currentPage2.Tabs[index];
+                                var currentTab = headingFooterPage.Tabs[index];
                                 // Rebuilding happens on the main thread because the update
                                 // callback may arrive on another thread.
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     currentTab.Build();
-                                    currentPage2.ConfigureTabMiscViews(currentTab);
+                                    headingFooterPage.ConfigureTabMiscViews(currentTab);
                                 });
                             }
                         }
@@ -69,8 +69,8 @@ namespace LiveSharp
                     {
                            Device.BeginInvokeOnMainThread(() =>
                             {
-                                currentPage2.Build();
-                                currentPage2.ConfigureTabMiscViews(currentPage2);
+                                headingFooterPage.Build();
+                                headingFooterPage.ConfigureTabMiscViews(headingFooterPage);
                             });
                     }
                     

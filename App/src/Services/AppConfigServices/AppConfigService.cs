@@ -50,13 +50,13 @@ namespace Services.AppConfigServices
                 _database2Service.Insert(_appConfig);
             }
 
-            var deserializedDb2TableScehma =
+            var storedConfig =
                 JsonConvert.DeserializeObject<AppConfigService>(_appConfig.SerializedAppConfig);
 
             // Each assignment writes the config straight back through UpdateAppConfig.
-            DecimalPlacesShown = deserializedDb2TableScehma.DecimalPlacesShown;
-            FavoriteCalculators = deserializedDb2TableScehma.FavoriteCalculators;
-            SelectedLocale = deserializedDb2TableScehma.SelectedLocale;
+            DecimalPlacesShown = storedConfig.DecimalPlacesShown;
+            FavoriteCalculators = storedConfig.FavoriteCalculators;
+            SelectedLocale = storedConfig.SelectedLocale;
         }
 
         /// <summary>
@@ -82,10 +82,8 @@ namespace Services.AppConfigServices
                 isFavorite = calculators.Add(menuItem);
             }
 
-            var serializedCalculators = JsonConvert.SerializeObject(calculators);
-
             // The property setter persists the change and raises the change notification.
-            FavoriteCalculators = serializedCalculators;
+            FavoriteCalculators = JsonConvert.SerializeObject(calculators);
             return isFavorite.Value;
         }
 

@@ -30,11 +30,11 @@ namespace Services.CalculatorServices
             _crashService = crashService;
             _equationPrettierRegex = new Regex(@"[0-9]+(?:\.[0-9]+)?", RegexOptions.Compiled);
             _navigationService = navigationService;
-            ArithemticSeperators ??= new[] { '+', '-', 'x', '÷', '/', '.', '(', ')', '^', '√' };
+            ArithmeticSeparators ??= new[] { '+', '-', 'x', '÷', '/', '.', '(', ')', '^', '√' };
         }
 
 
-        public char[] ArithemticSeperators { get; }
+        public char[] ArithmeticSeparators { get; }
 
 
         /// <summary>
@@ -53,8 +53,7 @@ namespace Services.CalculatorServices
             {
                 // The result is turned into text with the invariant culture, the equation's own
                 // format, before being reformatted.
-                var prettyResult = EquationPrettier(result.ToString(CultureInfo.InvariantCulture));
-                return prettyResult;
+                return EquationPrettier(result.ToString(CultureInfo.InvariantCulture));
             }
 
             await _navigationService.ShowAlertPopupAsync("Invalid equation", "The equation you entered is invalid. Please check it again", "OK", "");
@@ -67,22 +66,15 @@ namespace Services.CalculatorServices
             try
             {
                 // Commas are stripped first so that already formatted text can be parsed again.
-                var sbEquation = new StringBuilder(equation.Replace(",", ""));
-
-                var sbToString = sbEquation.ToString();
-
-                var formattedEquation = _equationPrettierRegex.Replace(sbToString,
+                return _equationPrettierRegex.Replace(equation.Replace(",", ""),
                     match =>
                     {
                         var decimalValue = decimal.Parse(match.Value, CultureInfo.InvariantCulture);
                         // Byte 2 of the decimal flags word holds the scale, so 1234.50 keeps its
                         // two decimals and is shown as "1,234.50".
                         var numberOfDecimalDigitsToShow = BitConverter.GetBytes(decimal.GetBits(decimalValue)[3])[2];
-                        var strDecimal = decimalValue.ToString($"N{numberOfDecimalDigitsToShow}", CultureInfo.InvariantCulture);
-
-                        return strDecimal;
+                        return decimalValue.ToString($"N{numberOfDecimalDigitsToShow}", CultureInfo.InvariantCulture);
                     });
-                return formattedEquation;
             }
             catch (Exception e)
             {

@@ -62,8 +62,7 @@ namespace Services.CurrencyConverterServices
             {
                 // A missing or expired key throws, which is what sends control to the fetch path
                 // below.
-                var currencyModelCache = await _blobCache.GetObject<CurrencyConversionModel>(currencyModelKey);
-                return currencyModelCache;
+                return await _blobCache.GetObject<CurrencyConversionModel>(currencyModelKey);
             }
             catch (Exception)
             {
@@ -93,10 +92,10 @@ namespace Services.CurrencyConverterServices
                         // the fetch happened.
                         var nextDay = DateTime.Now.AddDays(1).Date;
 
-                        var dtNextFriday9AM =
+                        var expiration =
                             DateTime.SpecifyKind(nextDay.AddHours(9), DateTimeKind.Unspecified);
 
-                        await _blobCache.InsertObject(currencyModelKey, currencyModel, dtNextFriday9AM);
+                        await _blobCache.InsertObject(currencyModelKey, currencyModel, expiration);
 
                         _currencyFetchWeakEventManager.RaiseEvent(null, false, nameof(OnFetchingCurrencyData));
 
@@ -123,14 +122,14 @@ namespace Services.CurrencyConverterServices
                 }
 
                 // Reached only when the device reports no usable internet connection.
-                var currencyModel2 = new CurrencyConversionModel()
+                var noConnectionModel = new CurrencyConversionModel()
                 {
                     Message = "There is a problem with your internet connection. Please try again later.",
                     Multiplier = 0
                 };
 
                 _currencyFetchWeakEventManager.RaiseEvent(null, false, nameof(OnFetchingCurrencyData));
-                return currencyModel2;
+                return noConnectionModel;
             }
         }
     }

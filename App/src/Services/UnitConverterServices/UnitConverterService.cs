@@ -58,7 +58,7 @@ namespace Services.UnitConverterServices
 
         public string GetSIUnit(Enum unit) => unit switch
         {
-            CurrencyConverterUnit currency => CurrencyUnit.GetAbbrevieation(currency),
+            CurrencyConverterUnit currency => CurrencyUnit.GetAbbreviation(currency),
             NumberSystemUnit numberSystem => NumberSystem.GetAbbreviation(numberSystem),
             _ => UnitAbbreviationsCache.Default.GetDefaultAbbreviation(unit)
         };

@@ -37,7 +37,7 @@ namespace Views.ArithmeticCalculator
             if (token == ".")
             {
                 var text = _equation.ToString();
-                var lastSeparator = text.LastIndexOfAny(_basicCalculatorService.ArithemticSeperators);
+                var lastSeparator = text.LastIndexOfAny(_basicCalculatorService.ArithmeticSeparators);
                 if (lastSeparator >= 0 && text[lastSeparator] == '.')
                     return;
             }

@@ -19,7 +19,7 @@ Enum.GetValues(typeof(CurrencyConverterUnit)).Cast<CurrencyConverterUnit>().Wher
 .Select(e => new UnitInfo<CurrencyConverterUnit>(e, e.GetCurrencyName(), BaseUnits.Undefined)).ToArray(),
 CurrencyConverterUnit.USD,
 Zero,
-new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
+BaseDimensions.Dimensionless);
 
         QuantityInfo IQuantity.QuantityInfo => QuantityInfo;
 
@@ -67,7 +67,7 @@ new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
         public bool Equals(IQuantity other, IQuantity tolerance) =>
             other is CurrencyUnit currency && Math.Abs(As(Unit) - currency.As(Unit)) <= tolerance.As(Unit);
 
-        public string ToString(IFormatProvider provider) => $"{Value} {GetAbbrevieation(Unit)}";
+        public string ToString(IFormatProvider provider) => $"{Value} {GetAbbreviation(Unit)}";
 
         public string ToString(string format, IFormatProvider provider) => ToString(provider);
 
@@ -78,7 +78,7 @@ new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
             Value = valueWithLetters;
         }
 
-        public static string GetAbbrevieation(CurrencyConverterUnit unit)
+        public static string GetAbbreviation(CurrencyConverterUnit unit)
         {
             return UnitAbbreviationsCache.Default.GetDefaultAbbreviation(unit);
         }

@@ -9,7 +9,6 @@ using System.Linq;
 
 namespace Helpers.CustomUnits.NumberSystemUnits
 {
-    // Length, mass, time, electric current, thermodynamic temperature, amount of substance, luminous intensity
     public readonly partial struct NumberSystem : IQuantity<NumberSystemUnit>
     {
         /// <summary>
@@ -34,7 +33,7 @@ namespace Helpers.CustomUnits.NumberSystemUnits
     .Select(e => new UnitInfo<NumberSystemUnit>(e, string.Empty, BaseUnits.Undefined)).ToArray(),
     NumberSystemUnit.Decimal,
     Zero,
-    new BaseDimensions(0, 0, 0, 0, 0, 0, 0));
+    BaseDimensions.Dimensionless);
 
         QuantityInfo IQuantity.QuantityInfo => QuantityInfo;
 
@@ -62,16 +61,16 @@ namespace Helpers.CustomUnits.NumberSystemUnits
             // Number of digits needed: for example 255 in base 16 gives ceil(log16 256) = 2. Zero
             // gives a length of 0, so Max keeps at least one slot.
             int arrayLength = (int)Math.Ceiling(Math.Log(decimalNumber + 1, radix));
-            char[] sb = new char[Math.Max(arrayLength, 1)];
+            char[] digits = new char[Math.Max(arrayLength, 1)];
 
-            int a = sb.Length;
+            int index = digits.Length;
             // Fills digits from the right: 255 in base 16 gives 255 % 16 = 15, 'F', then 15 gives
             // 'F', producing "FF".
             do
             {
                 try
                 {
-                    sb[--a] = numberSystemUnit.GetBaseChars()[decimalNumber % radix];
+                    digits[--index] = numberSystemUnit.GetBaseChars()[decimalNumber % radix];
                     decimalNumber /= numberSystemUnit.GetRadix();
                 }
                 catch (Exception)
@@ -82,8 +81,8 @@ namespace Helpers.CustomUnits.NumberSystemUnits
 
             } while (decimalNumber > 0);
 
-            // Returns only the slots that were written, starting at a.
-            return new string(sb, a, sb.Length - a);
+            // Returns only the slots that were written, starting at index.
+            return new string(digits, index, digits.Length - index);
         }
 
         /// <summary>

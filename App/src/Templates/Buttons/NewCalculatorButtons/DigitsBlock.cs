@@ -132,7 +132,7 @@ namespace Templates.Buttons.NewCalculatorButtons
                 // these properties rather than through BindingContext.
                 grid.Children.Add(
                     new BaseCalculatorButton() { CalculatorButtonType = Enums.CalculatorButtonType.Special1, Text = "AC" }
-                        .BindCommand($"{nameof(AllClearCmd)}", source: grid)
+                        .BindCommand(nameof(AllClearCmd), source: grid)
                         .Column(3)
                         .RowSpan(2)
                         .FillVertical()
@@ -141,7 +141,7 @@ namespace Templates.Buttons.NewCalculatorButtons
                 // The text is a glyph of the FaProSolid font, so the Font call must stay with it.
                 grid.Children.Add(
                         new BaseCalculatorButton() { CalculatorButtonType = Enums.CalculatorButtonType.Special2, Text = "\uF55A" }
-                            .BindCommand($"{nameof(DeleteCmd)}", source: grid)
+                            .BindCommand(nameof(DeleteCmd), source: grid)
                             .Column(3)
                             .Row(2)
                             .RowSpan(2)
@@ -158,19 +158,19 @@ namespace Templates.Buttons.NewCalculatorButtons
                     );
             }
 
-            var button7 = grid.GenerateCalculatorButtons("7", "8", "9");
-            var button4 = grid.GenerateCalculatorButtons("4", "5", "6");
-            var button1 = grid.GenerateCalculatorButtons("1", "2", "3");
-            var button0 = grid.GenerateCalculatorButtons("0", "00", ".");
+            var row789 = grid.GenerateCalculatorButtons("7", "8", "9");
+            var row456 = grid.GenerateCalculatorButtons("4", "5", "6");
+            var row123 = grid.GenerateCalculatorButtons("1", "2", "3");
+            var row0 = grid.GenerateCalculatorButtons("0", "00", ".");
 
             // Each row list holds three buttons, placed left to right in columns 0-2. Column 3 is
             // left to the standard-only buttons.
             for (int i = 0; i < 3; i++)
             {
-                grid.Children.Add(button7[i].Column(i));
-                grid.Children.Add(button4[i].Column(i).Row(1));
-                grid.Children.Add(button1[i].Column(i).Row(2));
-                grid.Children.Add(button0[i].Column(i).Row(3));
+                grid.Children.Add(row789[i].Column(i));
+                grid.Children.Add(row456[i].Column(i).Row(1));
+                grid.Children.Add(row123[i].Column(i).Row(2));
+                grid.Children.Add(row0[i].Column(i).Row(3));
             }
         }
 
@@ -190,7 +190,7 @@ namespace Templates.Buttons.NewCalculatorButtons
                     CommandParameter = calcBtnTexts[i],
                     Text = calcBtnTexts[i]
                 }
-                .Bind(Button.CommandProperty, calcBtnTexts[i] == "." ? $"{nameof(DecimalPointTapCmd)}" : $"{nameof(CalcBtnTapCmd)}", source: this);
+                .Bind(Button.CommandProperty, calcBtnTexts[i] == "." ? nameof(DecimalPointTapCmd) : nameof(CalcBtnTapCmd), source: this);
 
                 calculatorButtons.Add(button);
             }
