@@ -44,7 +44,7 @@ namespace Views.ArithmeticCalculator
                 Children =
                 {
                     EquationBlock(),
-                    AritmethicCalculator().Row(1)
+                    KeysBlock().Row(1)
                 }
             };
         }
@@ -55,7 +55,7 @@ namespace Views.ArithmeticCalculator
         /// The key area is a 5x5 grid of equal star cells. The digit pad fills columns 0-2 of rows
         /// 1-4, the special keys fill row 0, and the operators fill columns 3-4 of rows 1-4.
         /// </summary>
-        Grid AritmethicCalculator()
+        Grid KeysBlock()
         {
             var grid = new Grid
             {
@@ -245,7 +245,7 @@ namespace Views.ArithmeticCalculator
 
 
             //*SECTION: Add to Favorites
-            new BaseCalculatorButton{ CalculatorButtonType = CalculatorButtonType.Digits, Text = "\uF005" }.Bind(Button.CommandProperty, nameof(ArithmeticCalculatorPageViewModel.ManipulateFavoriteCmd), source: ViewModel)
+            new BaseCalculatorButton{ CalculatorButtonType = CalculatorButtonType.Digits, Text = Fonts.FontAwesomeSolid.Star }.Bind(Button.CommandProperty, nameof(ArithmeticCalculatorPageViewModel.ManipulateFavoriteCmd), source: ViewModel)
                 .Bind(Button.TextColorProperty, nameof(ArithmeticCalculatorPageViewModel.FavoriteBtnTextColor), source: ViewModel)
                 .Column(2)
                 .Font(size: 25, family: BaseFonts.FaProSolid),

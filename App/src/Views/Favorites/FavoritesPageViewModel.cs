@@ -79,22 +79,22 @@ namespace Views.Favorites
         void GenerateFavoriteMenuItems()
         {
             // Get all menu item grids
-            var arrowGridsEnumerable = JsonConvert.DeserializeObject<HashSet<MenuItem>>(_appConfigService.FavoriteCalculators).Select(_ => new ArrowGrid
+            var arrowGridsEnumerable = JsonConvert.DeserializeObject<HashSet<MenuItem>>(_appConfigService.FavoriteCalculators).Select(menuItem => new ArrowGrid
             {
-                ClassId = GetFavoriteItemName(_),
-                IconText = GetFavoriteItemIcon(_),
-                IconBackgroundColor = GetFavoriteItemIconColor(_),
-                LabelText = GetFavoriteItemName(_),
-                TapCommand = GetFavoriteItemCategory(_) switch
+                ClassId = GetFavoriteItemName(menuItem),
+                IconText = GetFavoriteItemIcon(menuItem),
+                IconBackgroundColor = GetFavoriteItemIconColor(menuItem),
+                LabelText = GetFavoriteItemName(menuItem),
+                TapCommand = GetFavoriteItemCategory(menuItem) switch
                 {
-                    CalculatorCategory.Converters => new AsyncSingleCommand(() => NavigationService.OpenPageAsync<UnitConvertersPage>(GetConverterPage(_))),
+                    CalculatorCategory.Converters => new AsyncSingleCommand(() => NavigationService.OpenPageAsync<UnitConvertersPage>(GetConverterUnitType(menuItem))),
                     CalculatorCategory.Calculators =>
-                        _ switch
+                        menuItem switch
                         {
                             MenuItem.ArithmeticCalculator => new Command(() => NavigationService.OpenTab<ArithmeticCalculatorPage>()),
-                            _ => new AsyncSingleCommand(() => GetCalculatorPage(_))
+                            _ => new AsyncSingleCommand(() => OpenCalculatorPage(menuItem))
                         },
-                    _ => throw new InvalidEnumArgumentException($"Unhandled value: {_}")
+                    _ => throw new InvalidEnumArgumentException($"Unhandled value: {menuItem}")
                 }
             });
 
@@ -187,7 +187,7 @@ namespace Views.Favorites
         /// Runs only when a tile is tapped, so an unmapped calculator fails at tap time rather than
         /// when the list is built.
         /// </summary>
-        async Task GetCalculatorPage(MenuItem menuItem)
+        async Task OpenCalculatorPage(MenuItem menuItem)
         {
             // Return the calculator based on the item clicked
             switch (menuItem)
@@ -222,7 +222,7 @@ namespace Views.Favorites
         /// DurationUnit and Data to InformationUnit, so the menu name and the unit type name can
         /// differ.
         /// </summary>
-        Type GetConverterPage(MenuItem menuItem)
+        Type GetConverterUnitType(MenuItem menuItem)
         {
             // Return the converter unit type based on the item clicked
             switch (menuItem)
@@ -296,10 +296,10 @@ namespace Views.Favorites
         }
 
         /// <summary>
-        /// Every value mapped here must also be handled by GetConverterPage or GetCalculatorPage.
+        /// Every value mapped here must also be handled by GetConverterUnitType or OpenCalculatorPage.
         /// Otherwise the tile is built without error, but its tap throws
         /// InvalidEnumArgumentException. ArithmeticCalculator is the one calculator that does not
-        /// go through GetCalculatorPage, because it opens as a tab.
+        /// go through OpenCalculatorPage, because it opens as a tab.
         /// </summary>
         CalculatorCategory GetFavoriteItemCategory(MenuItem menuItem)
         {

@@ -104,16 +104,16 @@ namespace Views.Settings
         /// </summary>
         private void ShowStatusBar(string btnText)
         {
-            var showStatusText = btnText == "Yes" ? OnOff.Off : OnOff.On;
+            var showStatusBar = btnText == "Yes" ? OnOff.Off : OnOff.On;
 
-            ShowStatusBarText = showStatusText.ToBool() ? "Yes" : "No";
-            ShowStatusBarState = showStatusText.ToBool() ? "E" : "D";
+            ShowStatusBarText = showStatusBar.ToBool() ? "Yes" : "No";
+            ShowStatusBarState = showStatusBar.ToBool() ? "E" : "D";
 
             // The setting is stored before the platform call, so the stored value holds even if
             // that call does nothing.
-            _baseConfigService.ShowStatusBar = showStatusText.ToBool();
+            _baseConfigService.ShowStatusBar = showStatusBar.ToBool();
 
-            _statusBarVisibility.SetStatusBarVisibility(showStatusText.ToBool());
+            _statusBarVisibility.SetStatusBarVisibility(showStatusBar.ToBool());
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Views.Menu.Age
                 new PageHeadingIcon("\uF271", true)
                     .BindTapGesture(nameof(viewModel.AddToCalendarCmd), viewModel, nameof(viewModel.DateOfBirth), viewModel),
 
-               new PageHeadingIcon("\uF005", true)
+               new PageHeadingIcon(Fonts.FontAwesomeSolid.Star, true)
                     .Bind(PageHeadingIcon.IconColorProperty, nameof(viewModel.FavoriteBtnTextColor), source: viewModel)
                     .BindTapGesture(nameof(viewModel.ManipulateFavoriteCmd), viewModel, null),
             };
@@ -60,7 +60,7 @@ namespace Views.Menu.Age
         {
             // Years span two columns and are start-aligned with a margin, while months and days
             // each take one of the three star columns.
-            ContentBlock calculatedAgeBlock = new ContentBlock
+            return new ContentBlock
             {
                 CustomFrame = new List<View>
                 {
@@ -79,12 +79,12 @@ namespace Views.Menu.Age
                                 new ContentBlockHeaderLabel{Text="Calculated Age", TextColor = Color.White}
                                     .Column(0).ColumnSpan(3).Row(0),
 
-                                AgeSummaryStacklayouts("CurrentAgeYears", "Year")
+                                AgeSummaryStackLayout("CurrentAgeYears", "Year")
                                     .Column(0).ColumnSpan(2).Row(1).Start().Margin(15,0),
 
-                                AgeSummaryStacklayouts("ExtraMonths", "Month").Column(1).Row(1),
+                                AgeSummaryStackLayout("ExtraMonths", "Month").Column(1).Row(1),
 
-                                AgeSummaryStacklayouts("ExtraDays", "Day").Column(2).Row(1),
+                                AgeSummaryStackLayout("ExtraDays", "Day").Column(2).Row(1),
                             }
                         }
                     }.DynamicResource(VisualElement.BackgroundColorProperty,AdaptiveOrange)
@@ -118,7 +118,6 @@ namespace Views.Menu.Age
                     }.Margin(15,0)
                 }
             }.Padding(-20,0);
-            return calculatedAgeBlock;
         }
 
         /// <summary>
@@ -126,7 +125,7 @@ namespace Views.Menu.Age
         /// second passes the value through CalendricalSingularOrPluralConverter with the unit name
         /// as the parameter to get the unit text.
         /// </summary>
-        StackLayout AgeSummaryStacklayouts(string ageSummaryBindingPath, string calendrical, bool isDynamicColor = false)
+        StackLayout AgeSummaryStackLayout(string ageSummaryBindingPath, string calendrical, bool isDynamicColor = false)
         {
             AdaptiveLabel durationValueAdaptiveLabel = new AdaptiveLabel { TextColor = Color.White }
             .Bind(Label.TextProperty, ageSummaryBindingPath, source: ViewModel).Center().FontSize(30);
@@ -183,12 +182,12 @@ namespace Views.Menu.Age
             => new ContentBlockLine().Column(0).ColumnSpan(2).Row(row).Bottom().Height(0.5).Margins(0, 0, 0, 0);
 
         /// <summary>
-        /// TapCommandParam tells OpenCalandarCmd which date to open: 1 for the date of birth and 0
+        /// TapCommandParam tells OpenCalendarCmd which date to open: 1 for the date of birth and 0
         /// for the current date. Changing these values changes which date the picker edits.
         /// </summary>
         ContentBlock InputDatesBlock()
         {
-            ContentBlock dataColllectionContentBlock = new ContentBlock("Input dates to calculate")
+            return new ContentBlock("Input dates to calculate")
             {
                 CustomFrame = new List<View>
                 {
@@ -199,7 +198,7 @@ namespace Views.Menu.Age
                         LabelText = "Date of Birth",
                         TapCommandParam = 1,
                         Padding=0,
-                    }.Bind(BaseGrid.TapCommandProperty, nameof(ViewModel.OpenCalandarCmd), source: ViewModel)
+                    }.Bind(BaseGrid.TapCommandProperty, nameof(ViewModel.OpenCalendarCmd), source: ViewModel)
                     .Bind(BaseGrid.ValueTextProperty, nameof(ViewModel.DateOfBirth), converter: new Converters.FormattedDateConverter(),source: ViewModel)
                     .DynamicResource(BaseGrid.IconBackgroundColorProperty, AdaptiveOrange)
                     .Padding(15, 0),
@@ -210,14 +209,13 @@ namespace Views.Menu.Age
                         LabelText = "Current Date",
                         TapCommandParam = 0,
                         Padding=0,
-                    }.Bind(BaseGrid.TapCommandProperty, nameof(ViewModel.OpenCalandarCmd), source: ViewModel)
+                    }.Bind(BaseGrid.TapCommandProperty, nameof(ViewModel.OpenCalendarCmd), source: ViewModel)
                     .Bind(BaseGrid.ValueTextProperty, nameof(ViewModel.CurrentDate), converter: new Converters.FormattedDateConverter(),source:ViewModel)
                     .DynamicResource(BaseGrid.IconBackgroundColorProperty, AdaptiveOrange)
                     .Padding(15, 0),
                     new ContentBlockEndSpacer(),
                 }
             }.Padding(-20, 0).Top();
-            return dataColllectionContentBlock;
         }
 
         /// <summary>
@@ -226,7 +224,7 @@ namespace Views.Menu.Age
         /// </summary>
         ContentBlock NextBirthdayBlock()
         {
-            ContentBlock agesummaryBlock = new ContentBlock("Next birthday")
+            return new ContentBlock("Next birthday")
             {
                 CustomFrame = new List<View>
                 {
@@ -236,16 +234,15 @@ namespace Views.Menu.Age
                         ColumnDefinitions = Columns.Define(Star,Star,Star),
                         Children=
                         {
-                            AgeSummaryStacklayouts("NextBirthDayMonths","Month",isDynamicColor:true).Column(0),
-                            AgeSummaryStacklayouts("NextBirthdayDays","Day",isDynamicColor:true).Column(1),
-                            new AdaptiveLabel{FontFamily = Constants.AppFonts.DefaultRegular}.Bind(Label.TextProperty, "NextBirthdayDayDayOfWeek", source: ViewModel)
+                            AgeSummaryStackLayout("NextBirthdayMonths","Month",isDynamicColor:true).Column(0),
+                            AgeSummaryStackLayout("NextBirthdayDays","Day",isDynamicColor:true).Column(1),
+                            new AdaptiveLabel{FontFamily = Constants.AppFonts.DefaultRegular}.Bind(Label.TextProperty, "NextBirthdayDayOfWeek", source: ViewModel)
                                 .FontSize(17).Column(2).Center().DynamicResource(Label.TextColorProperty, AdaptiveLabelColor)
                         }
                     }.Margins(0,0,5,0),
                     new ContentBlockEndSpacer()
                 }
             }.Padding(-20,0);
-            return agesummaryBlock;
         }
     }
 }

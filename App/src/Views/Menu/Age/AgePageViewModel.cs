@@ -33,8 +33,8 @@ namespace Views.Menu.Age
         private string _minutesBreakdown;
         private string _monthsBreakdown;
         private int _nextBirthdayDays;
-        private string _nextBirthdayDayDayOfWeek;
-        private int _nextBirthDayMonths;
+        private string _nextBirthdayDayOfWeek;
+        private int _nextBirthdayMonths;
         private string _secondsBreakdown;
         private string _weeksBreakdown;
 
@@ -72,8 +72,8 @@ namespace Views.Menu.Age
             var nextBirthday = DateOfBirth.AddYears(CurrentDate.Year - DateOfBirth.Year);
             if (nextBirthday <= CurrentDate)
                 nextBirthday = DateOfBirth.AddYears(CurrentDate.Year - DateOfBirth.Year + 1);
-            (NextBirthDayMonths, NextBirthdayDays) = MonthsAndDays(CurrentDate, nextBirthday);
-            NextBirthdayDayDayOfWeek = nextBirthday.ToString("dddd");
+            (NextBirthdayMonths, NextBirthdayDays) = MonthsAndDays(CurrentDate, nextBirthday);
+            NextBirthdayDayOfWeek = nextBirthday.ToString("dddd");
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Views.Menu.Age
 
         public ICommand ManipulateFavoriteCmd { get; }
 
-        public ICommand OpenCalandarCmd { get; }
+        public ICommand OpenCalendarCmd { get; }
 
         #endregion commands
 
@@ -250,26 +250,26 @@ namespace Views.Menu.Age
             }
         }
 
-        public string NextBirthdayDayDayOfWeek
+        public string NextBirthdayDayOfWeek
         {
-            get => _nextBirthdayDayDayOfWeek;
+            get => _nextBirthdayDayOfWeek;
             set
             {
-                if (string.Equals(_nextBirthdayDayDayOfWeek, value, StringComparison.Ordinal))
+                if (string.Equals(_nextBirthdayDayOfWeek, value, StringComparison.Ordinal))
                     return;
-                _nextBirthdayDayDayOfWeek = value;
+                _nextBirthdayDayOfWeek = value;
                 OnPropertyChanged();
             }
         }
 
-        public int NextBirthDayMonths
+        public int NextBirthdayMonths
         {
-            get => _nextBirthDayMonths;
+            get => _nextBirthdayMonths;
             set
             {
-                if (_nextBirthDayMonths == value)
+                if (_nextBirthdayMonths == value)
                     return;
-                _nextBirthDayMonths = value;
+                _nextBirthdayMonths = value;
                 OnPropertyChanged();
             }
         }
@@ -308,7 +308,7 @@ namespace Views.Menu.Age
             _addEventToCalendar = addEventToCalendar;
             AddToCalendarCmd = new Command<DateTime>(_addEventToCalendar.AddToCalendar);
             ManipulateFavoriteCmd = new Command(ManipulateFavorite);
-            OpenCalandarCmd = new AsyncSingleCommand<int>(OpenCalendar);
+            OpenCalendarCmd = new AsyncSingleCommand<int>(OpenCalendar);
             Calculate();
             FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.Age, checkIfFavorite: true).ToFavoriteColor();
         }

@@ -34,11 +34,11 @@ namespace Views.Menu.BMI
             PageTitle = "Body Mass Index (BMI)";
 
             // The solid star icon's colour follows FavoriteBtnTextColor, and tapping it runs
-            // ManipualateFavoriteCmd. The page marks nothing as a favourite itself.
+            // ManipulateFavoriteCmd. The page marks nothing as a favourite itself.
             NavigationBarRightIcons = new List<PageHeadingIcon>
-            { new PageHeadingIcon("\uf005", isSolidIcon: true)
+            { new PageHeadingIcon(Fonts.FontAwesomeSolid.Star, isSolidIcon: true)
                 .Bind(PageHeadingIcon.IconColorProperty, nameof(viewModel.FavoriteBtnTextColor), source: viewModel)
-                .BindTapGesture(nameof(viewModel.ManipualateFavoriteCmd), source: viewModel) };
+                .BindTapGesture(nameof(viewModel.ManipulateFavoriteCmd), source: viewModel) };
         }
 
         public override void Build()
@@ -49,12 +49,12 @@ namespace Views.Menu.BMI
 
             // The horizontal padding of 40 on each side comes out of the width that the relative
             // bases below are measured against.
-            var containinerLayout = new FlexLayout {
+            var containerLayout = new FlexLayout {
                 Direction = FlexDirection.Row, JustifyContent = FlexJustify.SpaceBetween, Padding = new Thickness(40, 0) };
             // The entry column's width depends on the unit type, because the imperial modes use
             // longer labels and show extra fields. The basis is re-evaluated whenever BMIUnitType
             // changes.
-            containinerLayout.Children.Add(BodyMassIndexCalculationBlock()
+            containerLayout.Children.Add(BodyMassIndexCalculationBlock()
                 .Bind(FlexLayout.BasisProperty,  nameof(ViewModel.BMIUnitType),
                       convert: (Enums.BMIUnitType unitType) =>
                       {
@@ -74,9 +74,9 @@ namespace Views.Menu.BMI
                       source: ViewModel));
             // The results block has no basis and takes the remaining width. Top keeps it from
             // stretching to the full height of the row.
-            containinerLayout.Children.Add(ResultsBlock().Top());
+            containerLayout.Children.Add(ResultsBlock().Top());
 
-            InnerContent = containinerLayout;
+            InnerContent = containerLayout;
         }
 
         /// <summary>
@@ -158,7 +158,14 @@ namespace Views.Menu.BMI
             // The card's padding of -20 is matched by the inner grid's padding of 20, so the
             // content lines up with the card's outer edge. Row 0 is a fixed 80 high for the result
             // sign, and row 1 takes the rest for the scale.
-            var contentBlock = new ContentBlock("Body Mass Index Result")
+            // The scale grid uses three equal star columns, one band per class. The band bars sit
+            // in row 3. The outer bars have margins of -5.9 on their inner side, which reaches
+            // across the grid's default column spacing of 6 so the three bars join with almost no
+            // gap. The middle bar has no margins. The "18.5" and "25.0" labels each span two
+            // columns and are centred, so they sit on the boundary between bands. "0" and "30.0+"
+            // are pinned to the far left and far right. Changing the column count or spacing means
+            // moving these labels and margins as well.
+            return new ContentBlock("Body Mass Index Result")
             {
                 Padding = new Thickness(-20,0),
                 VerticalOptions = LayoutOptions.Start,
@@ -268,14 +275,6 @@ namespace Views.Menu.BMI
                     }
                 }
             };
-            // The scale grid uses three equal star columns, one band per class. The band bars sit
-            // in row 3. The outer bars have margins of -5.9 on their inner side, which reaches
-            // across the grid's default column spacing of 6 so the three bars join with almost no
-            // gap. The middle bar has no margins. The "18.5" and "25.0" labels each span two
-            // columns and are centred, so they sit on the boundary between bands. "0" and "30.0+"
-            // are pinned to the far left and far right. Changing the column count or spacing means
-            // moving these labels and margins as well.
-            return contentBlock;
         }
     }
 }

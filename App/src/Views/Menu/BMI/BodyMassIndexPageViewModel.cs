@@ -109,7 +109,7 @@ namespace ViewModels.Menu.BMI
 
         public ICommand ChangeUnitTypeCmd { get; }
 
-        public ICommand ManipualateFavoriteCmd { get; }
+        public ICommand ManipulateFavoriteCmd { get; }
 
         #endregion commands
 
@@ -230,7 +230,7 @@ namespace ViewModels.Menu.BMI
             _appConfigService = Startup.GetService<AppConfigService>();
 
             ChangeUnitTypeCmd = new Command(ChangeUnitType);
-            ManipualateFavoriteCmd = new Command(ManipulateFavorite);
+            ManipulateFavoriteCmd = new Command(ManipulateFavorite);
 
             FavoriteBtnTextColor = _appConfigService.ManipulateFavoriteCalculators(MenuItem.BMI, checkIfFavorite: true).ToFavoriteColor();
         }

@@ -28,7 +28,9 @@ namespace Views.Menu.Interest
         /// </summary>
         private Frame CalculatedInterestBlock()
         {
-            Frame calculatedBlock = new Frame
+            // The frame is transparent with a light grey border and no shadow, so only its outline
+            // sets it apart.
+            return new Frame
             {
                 BackgroundColor = Color.Transparent,
                 BorderColor = Color.LightGray,
@@ -61,10 +63,6 @@ namespace Views.Menu.Interest
                     }
                 }
             };
-
-            // The frame is transparent with a light grey border and no shadow, so only its outline
-            // sets it apart.
-            return calculatedBlock;
         }
 
         /// <summary>
@@ -181,7 +179,7 @@ namespace Views.Menu.Interest
 
             NavigationBarRightIcons = new List<Cyvirex.Templates.Icons.PageHeadingIcon>()
             {
-                new Cyvirex.Templates.Icons.PageHeadingIcon("\uF005", true)
+                new Cyvirex.Templates.Icons.PageHeadingIcon(Fonts.FontAwesomeSolid.Star, true)
                 .Bind(Cyvirex.Templates.Icons.PageHeadingIcon.IconColorProperty,nameof(viewModel.FavoriteBtnTextColor),source: viewModel)
                 .BindTapGesture(nameof(viewModel.ManipulateFavoriteCmd), source: viewModel)
             };
@@ -217,7 +215,7 @@ namespace Views.Menu.Interest
             Grid mainGrid = new Grid
             {
                 Padding = new Thickness(40,0),
-                RowDefinitions = Rows.Define((GridLength)220, (GridLength)100, Star),
+                RowDefinitions = Rows.Define(220, 100, Star),
                 Children =
                 {
                     InterestEntitiesBlock(),

@@ -171,7 +171,7 @@ namespace Views.Menu.SplitBill
             // Negative horizontal padding widens the block by 20 units on each side, pulling it
             // out past the page's 40-unit padding; the inner grid's 15-unit padding then insets
             // the content again.
-            var contributionSummaryBlock = new ContentBlock("Contribution Summary")
+            return new ContentBlock("Contribution Summary")
             {
                 Padding = new Thickness(-20, 0),
                 CustomFrame = new List<View>
@@ -338,8 +338,7 @@ namespace Views.Menu.SplitBill
                                             // item in PersonAndContributionCollection, not against
                                             // the view model, so they are not checked at compile
                                             // time.
-                                            var personalContributionSummaryBlock =
-                                            new Grid
+                                            return new Grid
                                             {
                                                 ColumnDefinitions = Columns.Define
                                                 (
@@ -404,7 +403,6 @@ namespace Views.Menu.SplitBill
                                                     )
                                                 }
                                             };
-                                            return personalContributionSummaryBlock;
                                         })
                                     }.Bind
                                     (
@@ -423,7 +421,6 @@ namespace Views.Menu.SplitBill
                     }
                 }
             };
-            return contributionSummaryBlock;
         }
 
         private CollectionView PersonsBlock()
@@ -431,7 +428,7 @@ namespace Views.Menu.SplitBill
             // Horizontal list of people with one editable row each; its height is bound to
             // PersonAndContributionCollHeight because a CollectionView inside a StackLayout does
             // not size itself to its items.
-            var personsBlock = new CollectionView
+            return new CollectionView
             {
                 ItemsLayout = new LinearItemsLayout
                 (
@@ -445,7 +442,7 @@ namespace Views.Menu.SplitBill
                     // The row's columns come from the view model's ContributionsColumn binding,
                     // not from this template, so the column indices used by the children below (0
                     // to 3) assume that collection defines at least four columns.
-                    var subBlock = new Grid
+                    return new Grid
                     {
                         ColumnSpacing = 15,
                         Children =
@@ -612,7 +609,6 @@ namespace Views.Menu.SplitBill
                         nameof(ViewModel.ContributionsColumn),
                         source: ViewModel
                     );
-                    return subBlock;
                 })
             }.Bind
             (
@@ -625,7 +621,6 @@ namespace Views.Menu.SplitBill
                 nameof(ViewModel.PersonAndContributionCollHeight),
                 source: ViewModel
             ).Margins(0, 20, 0, 0);
-            return personsBlock;
         }
 
         /// <summary>
@@ -641,7 +636,7 @@ namespace Views.Menu.SplitBill
             // state reflects whether this page is in favourites.
             this.NavigationBarRightIcons = new List<PageHeadingIcon>
             {
-                new PageHeadingIcon("\U0000f005", true).Bind
+                new PageHeadingIcon(Fonts.FontAwesomeSolid.Star, true).Bind
                 (
                     PageHeadingIcon.IconColorProperty, 
                     nameof(viewModel.FavoriteBtnTextColor),

@@ -176,7 +176,7 @@ public partial class UnitConvertersPage
     /// </summary>
     private Grid LettersBlock()
     {
-        var gr = new Grid()
+        return new Grid()
         {
             ColumnDefinitions = Columns.Define(Star, Star, Star, Star, Star),
             RowDefinitions = Rows.Define(Auto, Auto),
@@ -289,8 +289,6 @@ public partial class UnitConvertersPage
                     .Row(1)
             }
         };
-
-        return gr;
     }
 
     /// <summary>

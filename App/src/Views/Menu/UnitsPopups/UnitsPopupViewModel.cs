@@ -19,16 +19,16 @@ namespace Views.Menu.UnitsPopups
 		private int _originallySelectedUnitId;
 		private ObservableCollection<ParamHelper> _unitsCollection;
 		private double _unitsCollectionHeight;
-		private IAsyncCommand<ParamHelper> _unitTappedCmdCmd;
+		private IAsyncCommand<ParamHelper> _unitTappedCmd;
 
 		#region Commands
 		public IAsyncCommand<ParamHelper> UnitTappedCmd
 		{
-			get => _unitTappedCmdCmd;
+			get => _unitTappedCmd;
 			set
 			{
-				if (Equals(_unitTappedCmdCmd, value)) return;
-				_unitTappedCmdCmd = value;
+				if (Equals(_unitTappedCmd, value)) return;
+				_unitTappedCmd = value;
 				OnPropertyChanged();
 			}
 		}

@@ -77,7 +77,7 @@ namespace Views.Settings.Appearance
             InnerContent = contentStack;
         }
 
-        object THCItemTemplat() => new ContentStack()
+        object THCItemTemplate() => new ContentStack()
         {
             Children =
             {
