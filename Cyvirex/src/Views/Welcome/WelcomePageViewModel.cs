@@ -196,8 +196,8 @@ namespace Cyvirex.Views.Welcome
         {
             // Arrows hide at the ends: with three slides, the first shows only Next and the last
             // shows only Prev.
-            NextBtnIsVisible = (ListOfItems.Last() != CurrentWelcomeItem) ? true : false;
-            PrevBtnIsVisible = (ListOfItems.First() != CurrentWelcomeItem) ? true : false;
+            NextBtnIsVisible = ListOfItems.Last() != CurrentWelcomeItem;
+            PrevBtnIsVisible = ListOfItems.First() != CurrentWelcomeItem;
         }
 
         private void SkipBtnTapped() => OnSkip?.Invoke();

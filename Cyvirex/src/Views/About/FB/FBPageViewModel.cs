@@ -8,7 +8,6 @@ using Cyvirex.Helpers.Command;
 using Cyvirex.Services.HttpServices;
 using Cyvirex.Services.LogServices;
 using Cyvirex.ViewModels.Base;
-using String = System.String;
 
 namespace Cyvirex.Views.About.FB;
 
