@@ -499,8 +499,7 @@ namespace Views.Menu.SplitBill
                                 nameof(ViewModel.SplitBillType),
                                 convert: (Enums.SplitBillType splitBillType) =>
                                 {
-                                    return (splitBillType == Enums.
-                                    SplitBillType.Percentage) ? false : true;
+                                    return splitBillType != Enums.SplitBillType.Percentage;
                                 },
                                 source: ViewModel
                             ).DynamicResource
@@ -593,8 +592,7 @@ namespace Views.Menu.SplitBill
                                 nameof(ViewModel.SplitBillType),
                                 convert: (Enums.SplitBillType splitBillType) =>
                                 {
-                                    return (splitBillType == Enums.
-                                    SplitBillType.Percentage) ? true : false;
+                                    return splitBillType == Enums.SplitBillType.Percentage;
                                 },
                                 source: ViewModel
                             ).DynamicResource
